@@ -109,11 +109,13 @@ public class CommonBanner
 				// index no.
 				m_mat.Add (m_file [m_cnt].LoadMaterial (tex, false));
 				int bannerMax = DataBase.Inst ().Master ().Banner ().Count;
-				// When banners remain, m_end goes back to false and the next Proc runs Load.
+				// When banners remain, m_end goes back to false and the next Proc polls the next
+				// file; after the last one Wait stops.
 				m_cnt++;
 				if (m_cnt < bannerMax) {
 					m_end = false;
-					m_mainFunc = Load;
+				} else {
+					m_mainFunc = null;
 				}
 			}
 		}

@@ -142,10 +142,10 @@ public class NAHsp
         IS_CHANGED_ID = false;
 
         HSPCore.HSPState emState = HSPCore.GetInstance().GetState();	// HSPの状態を取得
-        // Only an offline or unknown state triggers a login; otherwise the existing session and
+        // Only an offline or init state triggers a login; otherwise the existing session and
         // flags are kept.
         if(emState == HSPCore.HSPState.HSP_STATE_OFFLINE				// 通信は使われていない
-            || emState == HSPCore.HSPState.HSP_STATE_UNKNOWN)
+            || emState == HSPCore.HSPState.HSP_STATE_INIT)
         {												
             m_loginFlg = false;
             m_loginSuccess = false;

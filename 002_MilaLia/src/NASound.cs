@@ -142,9 +142,8 @@ public class NASound
     {
         if(m_audiosource != null)
         {
-            // Only recorded here and read back by Loop(); the AudioSource loop setting is never
-            // touched.
             m_loopFlg = flg;
+            m_audiosource.loop = flg;
         }
     }
     public bool Loop()

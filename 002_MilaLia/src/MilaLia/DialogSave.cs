@@ -126,6 +126,8 @@ namespace MilaLia
 
         Int32 m_nLabel = 1;
 
+        string m_message;   // the result message shown after the server save
+
         public SaveDialog(bool bFinish,Int32 nLabel)
             : base()
         {
@@ -254,6 +256,17 @@ namespace MilaLia
 
                         // セーブ
                         NAFileSave.Inst().ScriptSave(GameState.GetScriptPlayData().label);
+
+                        // The position goes to the server too; its notice shows until the reply,
+                        // then step 2 goes on as below.
+                        ScriptPlayData play = GameState.GetScriptPlayData();
+                        DataBase.Inst().SetStorySave().Command(play.label, play.No, play.Part, play.Branch, string.Join(",", NAFileSave.Inst().ScriptSave().param.sel), play.finish, NAFileSave.Inst().getMemories(), play.state.ToString());
+                        DataBase.Inst().Access(DataBase.Type.SetStorySave);
+                        CommonDialog.Inst().Open(CommonDialog.emType.OK, CommonDialog.emSize.Large);
+                        CommonDialog.Inst().SetText(TEXTDefine.SERVER_SAVE);
+                        m_message = messag;
+                        m_step = 2;
+                        return;
                     }
                     else if (CommonDialog.Inst().Result == emResult.No)
                     {
@@ -288,6 +301,24 @@ namespace MilaLia
                     CommonDialog.Inst().Close();
 
                     m_result = emResult.Yes;
+                }
+            }
+            else if (m_step == 2)
+            {
+                // Waits for the server save, then ends as step 0 does after its answer.
+                if (DataBase.Inst().IsDone())
+                {
+                    if (GameState.GetScriptPlayData().ticketType && !m_bFinish)
+                    {
+                        CommonDialog.Inst().Close();
+                        m_result = emResult.Yes;
+                    }
+                    else
+                    {
+                        CommonDialog.Inst().Open(CommonDialog.emType.OK, CommonDialog.emSize.Small);
+                        CommonDialog.Inst().SetText(m_message);
+                        m_step = 1;
+                    }
                 }
             }
         }

@@ -295,8 +295,8 @@ namespace MilaLia
             m_bg.Scale(new UnityEngine.Vector2(2.22f, 2.23f));
             m_bg.PosZ(0.5f);
             m_layout.GetButton(5).Visible(false);
-            // The sample button is invalid for stories that have a sample (m_sample_num of 1) and
-            // valid otherwise, and it starts hidden.
+            // The sample button is valid for stories that have a sample (m_sample_num of 1) and
+            // invalid otherwise, and it starts hidden.
             m_layout.GetButton(5).SetValid(m_sample_num == 1 ? false : true);
             m_layout.GetButton(5).SetPos(new UnityEngine.Vector2(m_sampleVoicePosX, m_sampleVoicePosY));
             m_layout.GetMesh(23).Visible(false);
@@ -928,7 +928,7 @@ namespace MilaLia
                     break;
             }
 
-            // With no save yet, "continue" is left valid. The finished mark is hidden, because an
+            // With no save yet, "continue" is made invalid. The finished mark is hidden, because an
             // unused save says nothing about finishing.
             if (m_isNothingSaveFile)
             {// 新規セーブデータを生成している
@@ -1038,9 +1038,9 @@ namespace MilaLia
                         m_continueButton.Visible(true);
                     }
                     m_endButton.Visible(false);
-                    m_startButton.SetValid(true);
+                    m_startButton.SetValid(false);
                     m_startButton.ButtonType((int)PrileLin.ButtonBase.ButtonType.DEFAULT);
-                    m_continueButton.SetValid(true);
+                    m_continueButton.SetValid(m_isNothingSaveFile);
                     m_continueButton.ButtonType((int)PrileLin.ButtonBase.ButtonType.DEFAULT);
                     m_voisceParchaseButton.Visible(false);
                     m_noVoisceParchaseButton.Visible(false);
@@ -1414,9 +1414,9 @@ namespace MilaLia
                 DataBase.Inst().Access(DataBase.Type.StoryBuy);
                 // These buttons are made valid right away so they accept input once the buy
                 // completes and the buttons are redrawn.
-                m_memoriesButton.SetValid(true);
-                m_startButton.SetValid(true);
-                m_continueButton.SetValid(true);
+                m_memoriesButton.SetValid(false);
+                m_startButton.SetValid(false);
+                m_continueButton.SetValid(false);
                 m_mainFunc = waitcommunicate;
             }
             
@@ -1776,7 +1776,7 @@ namespace MilaLia
                 ngm.Release();
                 return;
             }
-            m_scene.ChangeScene(new ScriptStart(m_scene));
+            m_scene.ChangeScene(new ScriptStart(m_scene, null, false));
             ngm.Release();
         }
     }

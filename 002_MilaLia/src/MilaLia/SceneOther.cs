@@ -368,7 +368,7 @@ namespace MilaLia
 
         void CheckSNO()
         {
-            int sno_before = GameState.GetBeforeSno();
+            string sno_before = GameState.GetBeforeSno();
 
             // The member number differs from the stored one, so all downloads are flagged for
             // deletion and the app goes to the init scene after the dialog. m_bTranser tells

@@ -10,7 +10,7 @@ namespace MilaLia
     {
         private PrileLin.NAFile		m_file = null;      // ファイル処理
         private PrileLin.NAFileMng    m_fileMng = null;   // テクスチャ取得
-        private NAScript.ScriptEngin	m_script = null;	// スクリプト
+        private NAScript.ScriptEngine	m_script = null;	// スクリプト
         private byte m_type = 0;                            // 読込するものがセーブデータか
         private byte m_loadType = 0;                        // 読込するものの種類
         private bool m_menuFlg = false;                     // メニューが押されたフラグ
@@ -537,7 +537,7 @@ namespace MilaLia
                         m_fileMng.SetSelect(i);
                         mate[i] = m_fileMng.GetMaterial();
                     }
-                    m_script = new NAScript.ScriptEngin(mate[0], mate[1]);
+                    m_script = new NAScript.ScriptEngine(mate[0], mate[1]);
                     m_script.Load(m_file.GetByteData());
                     m_file.Release();
                     m_file = null;
@@ -752,7 +752,7 @@ namespace MilaLia
                         m_fileMng.SetSelect(i);
                         mate[i] = m_fileMng.GetMaterial();
                     }
-                    m_script = new NAScript.ScriptEngin(mate[0], mate[1]);
+                    m_script = new NAScript.ScriptEngine(mate[0], mate[1]);
                     // The play mode is set before Load so the engine knows whether to expect saved
                     // data.
                     m_script.ScriptPlay(m_type);

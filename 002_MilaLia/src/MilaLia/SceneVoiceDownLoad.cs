@@ -287,7 +287,7 @@ namespace MilaLia
 								m_downloadDialog.Text(2);
 						}
 
-						if (result != DialogBase.emResult.Non)
+						if (result != DialogBase.emResult.None)
 						{
 								//Result
 								if (result == DialogBase.emResult.Yes)
@@ -380,8 +380,6 @@ namespace MilaLia
 
 										CommonDialog.Inst().SetText("エラー", "通信に失敗しました。");
 
-										// From here the scene only runs the dialog, and no
-										// transition happens after it.
 										m_mainFunc = ErrorDialogProc;
 								}
 						}
@@ -391,6 +389,15 @@ namespace MilaLia
 				{
 						// ダイアログ表示処理
 						CommonDialog.Inst().Proc();
+
+						// OK goes back as a cancel does.
+						if (CommonDialog.Inst().Result != DialogBase.emResult.None)
+						{
+								CommonDialog.Inst().Close();
+								returnRelease();
+								m_changeType = m_type == SceneVoice.emReturnType.Collection ? emChangeSceneType.Collection : emChangeSceneType.GachaResult;
+								m_mainFunc = FadeOut;
+						}
 				}
 
 				private void waitCommunicateDownLoadCompleted()

@@ -338,7 +338,7 @@ namespace NAScript
 
 				if (bShow && (i == (int)Button.Save))
 				{
-					// The save button is forced on for memories, ticket play and mini, sample or
+					// The save button is made invalid for memories, ticket play and mini, sample or
 					// extra stories.
 					COMMDefine.StoryType type = NAUtil.CheckStoryType( GameState.GetScriptPlayData().label );
 

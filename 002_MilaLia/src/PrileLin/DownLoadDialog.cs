@@ -267,7 +267,7 @@ namespace PrileLin
 				return;
 			}
 
-			PrileLin.NADebug.Log(m_currentPercent.ToString() + "%");
+			NADebug.Log(m_currentPercent.ToString() + "%");
 			
 			if(m_currentPercent < 0)
 			{

@@ -1,8 +1,4 @@
-using DefineData;
-using HangameFramework;
-using NAMessageBoxButton;
 using MilaLia;
-using NetStruct;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -367,7 +363,7 @@ namespace PrileLin {
 				// stay in step.
 				for( int i=0; i<INFO_NEW_MAX; i++ )
 				{
-					// INFO_NEW_MAXに対して不足していたらボタンを有効化
+					// INFO_NEW_MAXに対して不足していたらボタンを無効化
 					if (i >= info.Count) {
 						m_layout.GetButton(button_base).SetValid(true);
 						break;
@@ -386,8 +382,7 @@ namespace PrileLin {
 					m_dayTextMeshs[colm].PosZ(mesh.PosZ()+0.01f);
 					m_dayTextMeshs[colm].Draw(info[i].data);
 
-					// A row with an empty title stays invisible and, having been disabled above,
-					// cannot be tapped.
+					// A row with an empty title stays invisible, so it cannot be tapped.
 					if( info[i].title.Length > 0)
 					{
 						m_layout.GetButton(button_base).Visible(true);
@@ -425,10 +420,9 @@ namespace PrileLin {
 			}
 			// バナー展開
 			SetBanner();
-			// Both entries wrap button 11; banner index 1 is driven by button 12's tap but holds
-			// button 11's object.
+			// Banner index 0 wraps button 11 and index 1 button 12, the buttons whose taps drive them.
 			m_bannerButton.Add(new BannerButton(m_layout.GetButton(11)));
-			m_bannerButton.Add(new BannerButton(m_layout.GetButton(11)));
+			m_bannerButton.Add(new BannerButton(m_layout.GetButton(12)));
 
 			List<BannerMst> bannerData = DataBase.Inst().Master().Banner();
 			int bannerButtonCount = 0;

@@ -673,7 +673,7 @@ namespace PrileLin
 				string storyStr			= string.Empty;
 				string titleStr			= story.title;
 				string routeStr			= string.Empty;
-				string partStr			= ( type == COMMDefine.StoryType.PROLOGUE ? "プロローグ" : "本編" );
+				string partStr			= ( type == COMMDefine.StoryType.Prologue ? "プロローグ" : "本編" );
 
 				//本編後編の場合.
 				if( story.label == 3 ) {
@@ -702,7 +702,7 @@ namespace PrileLin
 
 				// partStr is extended only after the line above has used it. The dialogue line
 				// therefore names only the part, while the content text also gets 前編 or 後編.
-				if( type != COMMDefine.StoryType.PROLOGUE ) {
+				if( type != COMMDefine.StoryType.Prologue ) {
 					partStr = partStr + "・" + ( story.label == 3 ? "後編" : "前編" );
 				}
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The campaign text from getMast ("campaigninfo").
+/// </summary>
+public class CampaignMst {
+	public string caption;
+}

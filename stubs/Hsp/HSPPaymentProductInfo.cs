@@ -1,0 +1,20 @@
+// Stand-in for the HSP SDK's store product info (HSPPaymentProductInfo): a product id and its price.
+using System;
+
+public class HSPPaymentProductInfo : IDisposable
+{
+    private string m_productId;
+    private double m_price;
+
+    public HSPPaymentProductInfo(string productId, double price)
+    {
+        m_productId = productId;
+        m_price = price;
+    }
+
+    public string GetProductID() { return m_productId; }
+
+    public double GetPrice() { return m_price; }
+
+    public void Dispose() { }
+}

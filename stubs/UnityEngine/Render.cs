@@ -1,0 +1,145 @@
+// Stand-in for the Unity engine: textures, materials, renderers and text meshes. Nothing is drawn;
+// the Player's `dump` prints what would be on screen.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public partial class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public partial class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        /// <summary>Reads the size from a PNG header; any other data keeps the size.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            return true;
+        }
+
+        /// <summary>A blank PNG of the given size (the renderer's stand-in for captured frames).</summary>
+        public static byte[] BlankPng(int w, int h)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                BinaryWriter bw = new BinaryWriter(ms);
+                bw.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 });
+                byte[] ihdr = new byte[13];
+                Be(ihdr, 0, w); Be(ihdr, 4, h); ihdr[8] = 8; ihdr[9] = 0;
+                Chunk(bw, "IHDR", ihdr);
+                byte[] raw = new byte[(w + 1) * h];
+                using (MemoryStream z = new MemoryStream())
+                {
+                    using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true))
+                        zs.Write(raw, 0, raw.Length);
+                    Chunk(bw, "IDAT", z.ToArray());
+                }
+                Chunk(bw, "IEND", new byte[0]);
+                return ms.ToArray();
+            }
+        }
+        static void Be(byte[] b, int o, int v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
+        static void Chunk(BinaryWriter bw, string type, byte[] data)
+        {
+            byte[] len = new byte[4]; Be(len, 0, data.Length); bw.Write(len);
+            byte[] td = new byte[4 + data.Length];
+            for (int i = 0; i < 4; i++) td[i] = (byte)type[i];
+            Array.Copy(data, 0, td, 4, data.Length);
+            bw.Write(td);
+            uint crc = 0xffffffff;
+            foreach (byte x in td)
+            {
+                crc ^= x;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1;
+            }
+            byte[] c = new byte[4]; Be(c, 0, (int)(crc ^ 0xffffffff)); bw.Write(c);
+        }
+    }
+
+    public partial class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public partial class Material : Object
+    {
+        public Shader shader;
+        public Texture mainTexture;
+        public Color color = Color.white;
+        public Vector2 mainTextureOffset;
+        public Vector2 mainTextureScale = Vector2.one;
+        public int renderQueue;
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material src) { shader = src.shader; mainTexture = src.mainTexture; color = src.color; }
+    }
+
+    public partial class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material;
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+    }
+
+    public partial class MeshRenderer : Renderer { }
+
+    public partial class Mesh : Object
+    {
+        public Vector3[] vertices;
+        public Vector2[] uv;
+        public int[] triangles;
+        public Color[] colors;
+        public void Clear() { vertices = null; uv = null; triangles = null; }
+        public void RecalculateBounds() { }
+        public void RecalculateNormals() { }
+    }
+
+    public partial class MeshFilter : Component
+    {
+        public Mesh mesh;
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public partial class Font : Object { }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAlignment { Left, Center, Right }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public partial class TextMesh : Component
+    {
+        public string text = "";
+        public int fontSize;
+        public float characterSize = 1;
+        public float lineSpacing = 1;
+        public TextAnchor anchor;
+        public TextAlignment alignment;
+        public FontStyle fontStyle;
+        public Font font;
+        public Color color = Color.white;
+    }
+
+    public partial class TextAsset : Object
+    {
+        public byte[] bytes { get; internal set; }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+    }
+
+    public partial class Camera : Behaviour
+    {
+        public static Camera main { get; internal set; }
+        public float orthographicSize;
+        public bool orthographic;
+    }
+
+    public static partial class GL
+    {
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
+    }
+}

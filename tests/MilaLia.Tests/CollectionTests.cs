@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading;
+using PrileLin;
+using UnityEngine;
+using Xunit;
+
+namespace MilaLia.Tests
+{
+    /// <summary>
+    /// The collection, the voice/drama-CD player and the film viewer with their pack downloads,
+    /// against the GameServer stand-in, each test with a save folder and server state of its own.
+    /// </summary>
+    /// <summary>
+    /// The tests that drive the engine share its state and the game's singletons (save folder,
+    /// DataBase, NAFileSave) with every other test, so they run alone, after the others.
+    /// </summary>
+    [CollectionDefinition("Engine", DisableParallelization = true)]
+    public class EngineCollection
+    {
+    }
+
+    /// <summary>
+    /// The engine's HTTP client keeps the proxy it first sees for the whole run. This one is in place
+    /// before any test and hands each request to whatever HttpClient.DefaultProxy is at that moment,
+    /// so a test class can point the game's HTTP at its own server and put the earlier one back.
+    /// </summary>
+    internal class CurrentProxy : IWebProxy
+    {
+        private static IWebProxy s_first;
+
+        [ModuleInitializer]
+        internal static void Install()
+        {
+            s_first = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = new CurrentProxy();
+        }
+
+        private static IWebProxy Target
+        {
+            get { return HttpClient.DefaultProxy is CurrentProxy ? s_first : HttpClient.DefaultProxy; }
+        }
+
+        public ICredentials Credentials { get; set; }
+        public Uri GetProxy(Uri uri) { return Target.GetProxy(uri); }
+        public bool IsBypassed(Uri uri) { return Target.IsBypassed(uri); }
+    }
+
+    [Collection("Engine")]
+    public class CollectionTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "milalia_collection_" + Guid.NewGuid().ToString("N"));
+        private readonly SceneMng m_mng = new SceneMng();
+        private readonly IWebProxy m_proxy = HttpClient.DefaultProxy;
+
+        static CollectionTests()
+        {
+            new GameObject("LoadSoundObject");
+        }
+
+        public CollectionTests()
+        {
+            Application.persistentDataPath = m_dir;
+            GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
+            HttpClient.DefaultProxy = new WebProxy(GameServer.Server.ProxyUrl);
+            NAFileSave.Inst().Release();
+            NAFileSave.Inst().LoadInit();
+            GameState.DL_URL = URLDefine.BASE_URL;
+            DataBase.Inst().Release();
+            DataBase.Inst().Login().Command(0);
+            Send(DataBase.Type.Login);
+            DataBase.Inst().Master().Command(0);
+            Send(DataBase.Type.Master);
+            while (EngineHost.InputPending)
+            {
+                EngineHost.Frame();
+            }
+            NATouch.Initialize();
+            m_mng.Init(SceneMng.emSceneNo.Splash);
+        }
+
+        public void Dispose()
+        {
+            m_mng.Release();
+            NAFileSave.Inst().Release();
+            DataBase.Inst().Release();
+            HttpClient.DefaultProxy = m_proxy;
+            if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
+        }
+
+        private static void Send(DataBase.Type type)
+        {
+            DataBase.Inst().Access(type);
+            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++) Thread.Sleep(10);
+            Assert.Equal(0, DataBase.Inst().ErrorCode());
+        }
+
+        /// <summary>Frames as main runs them: the scenes, the engine, then NAUtil.Proc.</summary>
+        private void Run(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                m_mng.Proc();
+                EngineHost.Frame();
+                NAUtil.Proc();
+            }
+        }
+
+        private static string Screen()
+        {
+            StringWriter w = new StringWriter();
+            EngineHost.Dump(w);
+            return w.ToString();
+        }
+
+        /// <summary>Runs frames (in real time, for the network) until the screen shows the text.</summary>
+        private void UntilScreen(string text)
+        {
+            for (int i = 0; i < 2000 && !Screen().Contains(text); i++)
+            {
+                Run(1);
+                Thread.Sleep(2);
+            }
+            Assert.Contains(text, Screen());
+        }
+
+        /// <summary>Runs frames until the scene has started and faded in.</summary>
+        private void WaitScene(string name)
+        {
+            int from = EngineHost.LogCount;
+            for (int i = 0; i < 2000 && !EngineHost.LogSince(from).Contains("[Scene] " + name); i++)
+            {
+                Run(1);
+                Thread.Sleep(2);
+            }
+            Assert.Contains("[Scene] " + name, EngineHost.LogSince(from));
+            Run(40);
+        }
+
+        private void Start(Scene scene)
+        {
+            m_mng.ChangeScene(scene);
+            WaitScene(scene.GetType().Name);
+        }
+
+        /// <summary>Taps the shown text (a button's label sits at its middle).</summary>
+        private void Tap(string text)
+        {
+            Match m = Regex.Match(Screen(), @"pos=\((\d+),(\d+)\) size=\S+ text=""" + Regex.Escape(text) + @"""");
+            Assert.True(m.Success, text + " is not on screen");
+            EngineHost.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+            Run(5);
+        }
+
+        /// <summary>Taps the middle of the shown button of that name.</summary>
+        private void TapButton(string name)
+        {
+            Match m = Regex.Match(Screen(), "^" + name + @" pos=\((\d+),(\d+)\) size=\((\d+)x(\d+)\).* button=\d+\r?$", RegexOptions.Multiline);
+            Assert.True(m.Success, name + " is not on screen");
+            EngineHost.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2);
+            Run(5);
+        }
+
+        private static bool Shown(string name)
+        {
+            return Regex.IsMatch(Screen(), "^" + name + " ", RegexOptions.Multiline);
+        }
+
+        /// <summary>The server stand-in's master entry of a voice, cd or film.</summary>
+        private static JsonObject Entry(string table, string id)
+        {
+            foreach (JsonNode chara in GameServer.Store.Data["master"][table + "mst"].AsArray())
+            {
+                foreach (JsonNode e in chara[table + "list"].AsArray())
+                {
+                    if ((string)e[table + "id"] == id) return e.AsObject();
+                }
+            }
+            throw new ArgumentException(id);
+        }
+
+        private void Download()
+        {
+            UntilScreen("text=\"完了\"");
+            Tap("ＯＫ");
+        }
+
+        [Fact]
+        public void VoiceFromTheCollectionDownloadsPlaysAndStepsOn()
+        {
+            Entry("voice", "YKRvo02").Remove("needs");
+            Start(new SceneCollectionBase(m_mng, CollectionMenu.emMenuType.Voice, 0, 0, false));
+            // Only the characters with voices in the master data.
+            Assert.Contains("text=\"葵\"", Screen());
+            Assert.DoesNotContain("六条", Screen());
+            Tap("夕顔");
+            Tap("おはよう");
+            WaitScene("SceneVoiceDownLoad");
+            Download();
+            WaitScene("SceneVoice");
+            Assert.Contains("text=\"おはよう\"", Screen());
+
+            // The clip plays for its length (the stand-in's half-second silence), then play shows again.
+            TapButton("btn_play");
+            Assert.True(Shown("btn_stop") && !Shown("btn_play"));
+            Run(20);
+            Assert.True(Shown("btn_play") && !Shown("btn_stop"));
+
+            // The next track is not on the device yet: its pack comes first.
+            TapButton("btn_playnext");
+            WaitScene("SceneVoiceDownLoad");
+            Download();
+            WaitScene("SceneVoice");
+            Assert.Contains("text=\"おやすみ\"", Screen());
+
+            TapButton("btn_back");
+            WaitScene("SceneCollectionBase");
+            Assert.Contains("text=\"ボイス　夕顔\"", Screen());
+        }
+
+        [Fact]
+        public void TrackGetsItsOwnPackWhoseFirstVersionStaysRecorded()
+        {
+            // A drama CD's pack is asked for as a CD (type 5) by the track's id; the character comes
+            // from the id's tag.
+            string header = Path.Combine(m_dir, "cd/header/YKRcd01.dat");
+            Start(new SceneVoiceDownLoad(m_mng, -1, 0, new Dictionary<int, string> { { 0, "YKRcd01" } }, "", SceneVoice.emReturnType.Collection, 0));
+            Assert.Contains("type=5&name=YKRcd01", DataBase.Inst().GetDL().Command());
+            Download();
+            WaitScene("SceneVoice");
+            Assert.True(File.Exists(header));
+
+            // Fetched again after the server raised its version: the first one stays recorded.
+            Entry("cd", "YKRcd01")["ver"] = "2";
+            File.Delete(header);
+            Start(new SceneVoiceDownLoad(m_mng, -1, 0, new Dictionary<int, string> { { 0, "YKRcd01" } }, "", SceneVoice.emReturnType.Collection, 0));
+            Download();
+            WaitScene("SceneVoice");
+            Assert.Equal("2", DataBase.Inst().GetDL().Ver());
+            FileData data = Assert.Single(NAFileSave.Inst().VersionList().cd);
+            Assert.Equal("YKRcd01", data.name);
+            Assert.Equal("1", data.ver);
+
+            TapButton("btn_back");
+            WaitScene("SceneCollectionBase");
+            Assert.Contains("text=\"ドラマCD　夕顔\"", Screen());
+        }
+
+        [Fact]
+        public void TrackBelongsToItsMasterCharacterAndARefusedPackShowsTheError()
+        {
+            // 葵's voice on the device, opened without a character: the player finds 葵 in the master.
+            Directory.CreateDirectory(Path.Combine(m_dir, "cd/header"));
+            Directory.CreateDirectory(Path.Combine(m_dir, "cd/sound"));
+            File.WriteAllText(Path.Combine(m_dir, "cd/header/AOIvo01.dat"), "file=cd/sound/AOIvo01.wav\n");
+            File.WriteAllBytes(Path.Combine(m_dir, "cd/sound/AOIvo01.wav"), GameServer.Files.Wav(0.5f));
+            Start(new SceneVoice(m_mng, 0, 0, new Dictionary<int, string> { { 0, "AOIvo01" } }, "", SceneVoice.emReturnType.Collection, null, 0));
+            Assert.Contains("text=\"ただいま\"", Screen());
+            TapButton("btn_back");
+            WaitScene("SceneCollectionBase");
+            Assert.Contains("text=\"ボイス　葵\"", Screen());
+
+            // Without it on the device, its pack is refused while its story is not bought; OK goes back.
+            Entry("voice", "AOIvo01")["needs"] = "GJ_ST01010";
+            File.Delete(Path.Combine(m_dir, "cd/header/AOIvo01.dat"));
+            Tap("ただいま");
+            WaitScene("SceneVoiceDownLoad");
+            UntilScreen("text=\"通信に失敗しました。\"");
+            TapButton("btn_dialog_01");
+            WaitScene("SceneCollectionBase");
+            Assert.Empty(NAFileSave.Inst().VersionList().cd);
+        }
+
+        [Fact]
+        public void FilmDownloadsKeepsItsPackAndShowsItsPictures()
+        {
+            Start(new SceneCollectionBase(m_mng, CollectionMenu.emMenuType.AnimeFilm, 0, 0, false));
+            Tap("夕顔");
+            Tap("夕顔 春の記憶");
+            WaitScene("SceneAnimeFilmDownLoad");
+            Download();
+            WaitScene("SceneAnimeFilm");
+            Assert.True(File.Exists(Path.Combine(m_dir, "YKRfm01.zip")));
+            Assert.Equal("YKRfm01", Assert.Single(NAFileSave.Inst().VersionList().film).name);
+
+            // A tap on the picture steps on, after the last back to the first.
+            Assert.Contains("text=\"1/2\"", Screen());
+            TapButton("film_00");
+            Assert.Contains("text=\"2/2\"", Screen());
+            TapButton("film_00");
+            Assert.Contains("text=\"1/2\"", Screen());
+
+            TapButton("btn_back");
+            WaitScene("SceneCollectionBase");
+            Assert.Contains("text=\"アニメフィルム　夕顔\"", Screen());
+        }
+    }
+}

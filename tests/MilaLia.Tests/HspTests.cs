@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using EVDANO.Hsp;
+using UnityEngine;
+using Xunit;
+
+namespace MilaLia.Tests
+{
+    /// <summary>The HSP layer: sign-in, transfer, configuration, the native codec and billing.</summary>
+    [Collection("Engine")]
+    public class HspTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "hsp_tests_" + Guid.NewGuid().ToString("N"));
+
+        private class LoginCB : HSPCore.HSPLoginCB
+        {
+            public HSPResult Result;
+            public void OnLogin(HSPResult result, bool isPlayable) { Result = result; }
+        }
+
+        private class MatesCountCB : HSPAmigo.HSPAmigoMatesCountCB
+        {
+            public HSPResult Result;
+            public void OnReceive(long count, HSPResult result) { Result = result; }
+        }
+
+        private class CheckPromotionCB : HSPCGP.HSPCheckPromotionCB
+        {
+            public HSPResult Result;
+            public void OnCheckPromotion(HSPCGP.HSPPromotionState promotionState, HSPResult result) { Result = result; }
+        }
+
+        public HspTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            Application.persistentDataPath = m_dir;
+            // Started as the splash scene starts it; a login earlier in the run is ended.
+            HSPConfiguration.LaunchingZone = HSPLaunchingZoneType.ALPHA_JP;
+            HSPUnityPlugin.ObjectName = "HspTests";
+            Assert.True(HSPCore.CreateInstance(0, "YOUR_GAME_ID", "1.0.0"));
+            HSPCore.GetInstance().Logout(null);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        [Fact]
+        public void GuestLoginThroughTheBridgeLeavesMemberTicketAndOnlineStateInHSPCore()
+        {
+            HSPCore core = HSPCore.GetInstance();
+            Assert.NotEqual(HSPCore.HSPState.HSP_STATE_ONLINE, core.GetState());
+            LoginCB cb = new LoginCB();
+            core.Login(HSPCore.HSPOAuthProviderType.GUEST, cb);
+            Assert.True(cb.Result.IsSuccess());
+            Assert.Equal(HSPCore.HSPState.HSP_STATE_ONLINE, core.GetState());
+            Assert.True(HSPCore.IsLoggedIn);
+            Assert.True(core.GetMemberNo() > 0);
+            Assert.False(string.IsNullOrEmpty(core.GetTicket()));
+
+            // The member number stays on this machine; each login has a new ticket.
+            long memberNo = core.GetMemberNo();
+            string ticket = core.GetTicket();
+            core.Login(false, cb);
+            Assert.Equal(memberNo, core.GetMemberNo());
+            Assert.NotEqual(ticket, core.GetTicket());
+        }
+
+        [Fact]
+        public void TransferRefusesAnEmptyCodeAndWithACodeTheForcedReLoginIsAnotherMember()
+        {
+            NAHsp.Login(false);
+            string before = NAHsp.GetMemberNo();
+            Assert.NotEqual(string.Empty, before);
+
+            NAHsp.TransferKey(string.Empty);
+            Assert.False(NAHsp.TransferKeySuccess());
+            Assert.Equal("無効な引継ぎコードです。", NAHsp.TransferKeyResult());
+
+            NAHsp.TransferKey("AB12cd34");
+            Assert.True(NAHsp.TransferKeySuccess());
+            NAHsp.Login(false);
+            Assert.True(NAHsp.LoginSuccessFlg(false));
+            Assert.NotEqual(before, NAHsp.GetMemberNo());
+            NAHsp.IS_CHANGED_ID = false;
+        }
+
+        [Fact]
+        public void ConfigurationKeepsZoneAndLogLevelStringsAndTheEditorSideRefusesARealZone()
+        {
+            HSPConfiguration.LogLevel = HSPLogLevelType.MIDDLE;
+            Assert.Equal("MIDDLE", HspNativeBridge.ConfigGet<string>(HspConfigContract.LogLevel));
+            Assert.Equal(HSPLogLevelType.MIDDLE, HSPConfiguration.LogLevel);
+            HSPConfiguration.LaunchingZone = HSPLaunchingZoneType.KAKAOGAME;
+            Assert.Equal("REAL-TOAST", HspNativeBridge.ConfigGet<string>(HspConfigContract.LaunchingZone));
+            Assert.Equal(HSPLaunchingZoneType.REAL_TOAST, HSPConfiguration.LaunchingZone);
+
+            HSPConfiguration.LaunchingZone = HSPLaunchingZoneType.REAL_JP;
+            Assert.Equal("REAL-JP", HspNativeBridge.ConfigGet<string>(HspConfigContract.LaunchingZone));
+            Assert.False(HspCoreImpl.Instance.Init(0, "YOUR_GAME_ID", "1.0.0"));
+            HSPConfiguration.LaunchingZone = HSPLaunchingZoneType.ALPHA_JP;
+        }
+
+        [Fact]
+        public void CallbackHandlesCountUpAndAnUnregisteredOrNullOneFindsNothing()
+        {
+            int a = HSPCallbackHandler.RegisterCallback("a");
+            int b = HSPCallbackHandler.RegisterCallback("b");
+            Assert.Equal(a + 1, b);
+            Assert.Equal(-1, HSPCallbackHandler.RegisterCallback(null));
+            Assert.Equal("b", HSPCallbackHandler.GetCallback(b));
+            HSPCallbackHandler.UnregisterCallback(b);
+            HSPCallbackHandler.UnregisterCallback(b);
+            Assert.Null(HSPCallbackHandler.GetCallback(b));
+            Assert.Equal("a", HSPCallbackHandler.GetCallback(a));
+        }
+
+        [Fact]
+        public void NativeMessageReadsBackEachKindListsAndDictionariesInOrder()
+        {
+            string s = NativePluginUtil.StringBuilder.MakeMessage(7, 8L, 1.5, true, "a$b",
+                new List<long> { 1, 2 }, new Dictionary<string, string> { { "k", "v$" } });
+            Assert.Equal(7, NativePluginUtil.StringBuilder.GetIntValue(ref s));
+            Assert.Equal(8L, NativePluginUtil.StringBuilder.GetLongValue(ref s));
+            Assert.Equal(1.5, NativePluginUtil.StringBuilder.GetDoubleValue(ref s));
+            Assert.True(NativePluginUtil.StringBuilder.GetBoolValue(ref s));
+            Assert.Equal("a$b", NativePluginUtil.StringBuilder.GetStringValue(ref s));
+            Assert.Equal(2, NativePluginUtil.StringBuilder.GetIntValue(ref s));
+            Assert.Equal(1L, NativePluginUtil.StringBuilder.GetLongValue(ref s));
+            Assert.Equal(2L, NativePluginUtil.StringBuilder.GetLongValue(ref s));
+            Assert.Equal(1, NativePluginUtil.StringBuilder.GetIntValue(ref s));
+            Assert.Equal("k", NativePluginUtil.StringBuilder.GetStringValue(ref s));
+            Assert.Equal("v$", NativePluginUtil.StringBuilder.GetStringValue(ref s));
+            Assert.Equal(string.Empty, s);
+            Assert.Equal(-1, NativePluginUtil.StringBuilder.GetIntValue(ref s));
+        }
+
+        [Fact]
+        public void AmigoAndCgpCallsReachTheirCallbacksWithAFailure()
+        {
+            MatesCountCB mates = new MatesCountCB();
+            HSPAmigo.QueryAmigoMatesCount(mates);
+            Assert.False(mates.Result.IsSuccess());
+            CheckPromotionCB promotion = new CheckPromotionCB();
+            Assert.True(HSPCGP.CheckPromotion(promotion));
+            Assert.False(promotion.Result.IsSuccess());
+        }
+
+        [Fact]
+        public void PurchaseIsUnpaidUnlessATestPaysAndAPaidOneIsDeliveredWithATransactionId()
+        {
+            NAHspPaymentController.Initialize();
+            Assert.True(NAHspPaymentController.ProductPurchase("i_10242_g_0001", "1", string.Empty));
+            Assert.Equal(NAHspPaymentController.emPurchaseState.Cancel, NAHspPaymentController.GetPurchaseState());
+
+            HSPPayment.SetPaidForTest(true);
+            try
+            {
+                NAHspPaymentController.ProductPurchase("i_10242_g_0001", "1", string.Empty);
+                Assert.Equal(NAHspPaymentController.emPurchaseState.Success, NAHspPaymentController.GetPurchaseState());
+                Assert.Equal(NAHspPaymentController.emDeliveryState.Success, NAHspPaymentController.GetDeliveryState());
+                Assert.NotEqual(0, NAHspPaymentController.GetTransactionId());
+                Assert.Equal(1, NAHspPaymentController.GetTransactionItemCnt());
+            }
+            finally
+            {
+                HSPPayment.SetPaidForTest(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MilaLia;
+using NAScript;
+using PrileLin;
+using UnityEngine;
+using Xunit;
+
+namespace MilaLia.Tests
+{
+    /// <summary>The scene manager, the fade, the common dialog and the sounds.</summary>
+    [Collection("Engine")]
+    public class SceneTests
+    {
+        /// <summary>Two load steps, then a fade in, then a change of scene; it records what SceneMng calls.</summary>
+        class StepScene : Scene
+        {
+            public readonly List<string> Calls = new List<string>();
+            public Scene Next;
+            public HKADefine.emErrorType Error = HKADefine.emErrorType.NON;
+
+            public StepScene(SceneMng scene) : base(scene) { }
+            public override void Load(byte count) { Calls.Add("Load" + count); }
+            public override bool IsDone(byte count)
+            {
+                Calls.Add("IsDone" + count);
+                if (count == 0) m_scene.OneMoreLoad();
+                return true;
+            }
+            public override void Init()
+            {
+                Calls.Add("Init" + m_scene.GetLoadCount());
+                if (m_scene.GetLoadCount() == 1) m_mainFunc = FadeIn;
+            }
+            public override void Proc() { if (m_mainFunc != null) m_mainFunc(); }
+            public override void Release() { Calls.Add("Release"); }
+            void FadeIn()
+            {
+                SetErrorType(Error, HKADefine.emErrorProcType.Loading);
+                m_fade.FadeIn(10, true);
+                m_mainFunc = FadeInWait;
+            }
+            void FadeInWait()
+            {
+                if (m_fade.EndFlg() == false && IsError() == false)
+                {
+                    Calls.Add("FadedIn");
+                    m_scene.ChangeScene(Next);
+                }
+            }
+        }
+
+        static void Run(SceneMng mng, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                EngineHost.Frame();
+                mng.Proc();
+                NAUtil.Proc();
+            }
+        }
+
+        [Fact]
+        public void SceneMngRunsLoadStepsInitAndChangesScene()
+        {
+            SceneMng mng = new SceneMng();
+            mng.Init(SceneMng.emSceneNo.Splash);
+            StepScene first = new StepScene(mng);
+            first.Next = new StepScene(mng);
+            mng.ChangeScene(first);
+            Run(mng, 20);
+
+            Assert.Equal(new[] { "Load0", "IsDone0", "Init0", "Load1", "IsDone1", "Init1", "FadedIn", "Release" }, first.Calls);
+            Assert.Equal(new[] { "Load0", "IsDone0", "Init0", "Load1", "IsDone1", "Init1" }, ((StepScene)first.Next).Calls.GetRange(0, 6));
+            mng.Release();
+        }
+
+        [Fact]
+        public void SceneErrorWaitsForOkInTheCommonDialog()
+        {
+            SceneMng mng = new SceneMng();
+            mng.Init(SceneMng.emSceneNo.Splash);
+            StepScene scene = new StepScene(mng) { Error = HKADefine.emErrorType.NetTexture, Next = new StepScene(mng) };
+            mng.ChangeScene(scene);
+            Run(mng, 20);
+            Assert.True(scene.IsError());
+            Assert.DoesNotContain("FadedIn", scene.Calls);
+
+            EngineHost.Tap(568, 460);   // OK
+            Run(mng, 4);
+            Assert.False(scene.IsError());
+            Assert.Contains("FadedIn", scene.Calls);
+            mng.Release();
+        }
+
+        [Fact]
+        public void OpeningPlaysTheMovieThenChangesToTheTitle()
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "milalia_scene_" + Guid.NewGuid().ToString("N"));
+            string movie = Application.persistentDataPath + "/movie/binan-CBR-800_452_1";
+            Directory.CreateDirectory(Path.GetDirectoryName(movie));
+            File.WriteAllBytes(movie, new byte[1]);
+            SceneMng mng = new SceneMng();
+            mng.Init(SceneMng.emSceneNo.Splash);
+            mng.ChangeScene(new SceneOpening(mng));
+            int log = EngineHost.LogCount;
+            Run(mng, 3);
+
+            List<string> lines = EngineHost.LogSince(log);
+            int opening = lines.IndexOf("[Scene] SceneOpening");
+            Assert.True(opening >= 0);
+            Assert.True(lines.IndexOf("[Movie] " + movie + ".mp4") > opening);
+            Assert.True(lines.IndexOf("[Scene] SceneTitle") > lines.IndexOf("[Movie] " + movie + ".mp4"));
+            mng.Release();
+            Directory.Delete(Application.persistentDataPath, true);
+        }
+
+        [Fact]
+        public void EndDialogAnswersYesAndNoThroughTheCommonDialog()
+        {
+            EndDialog end = new EndDialog();
+            end.Load(5);
+            Assert.True(end.IsDone(5));
+            DialogBase.emResult[] answers = new DialogBase.emResult[2];
+            float[] buttonX = { 418, 718 };     // はい, いいえ
+            for (int i = 0; i < 2; i++)
+            {
+                end.Open();
+                Assert.Equal(DialogBase.emResult.None, end.Result);
+                EngineHost.Tap(buttonX[i], 460);
+                for (int f = 0; f < 3 && end.Result == DialogBase.emResult.None; f++)
+                {
+                    EngineHost.Frame();
+                    NAUtil.Proc();
+                    end.Proc();
+                }
+                answers[i] = end.Result;
+                end.Close();
+            }
+            Assert.Equal(new[] { DialogBase.emResult.Yes, DialogBase.emResult.No }, answers);
+            end.Release();
+        }
+
+        [Fact]
+        public void ScriptFadeEndFlgTurnsFalseWhenTheFadeHasFinished()
+        {
+            ScriptFade fade = new ScriptFade();
+            fade.TagType((int)ScriptEngine.TAG_TYPE.TAG_FADEIN, "0");
+            bool[] running = new bool[31];
+            for (int i = 0; i < running.Length; i++)
+            {
+                running[i] = fade.EndFlg();
+                fade.Proc();
+            }
+            Assert.True(running[0] && running[29]);
+            Assert.False(running[30]);
+            fade.Release();
+        }
+
+        [Fact]
+        public void NASoundFadesOutAndIn()
+        {
+            GameObject holder = new GameObject("LoadSoundObject");
+            NASound sound = new NASound();
+            sound.Initialize();
+            sound.SetAudioClip(AudioClip.FromBytes("bgm", null));
+            sound.Play();
+            sound.FadeSpeed(0.5f);
+
+            sound.FadeOut();
+            Assert.False(sound.EndFlg());
+            for (int i = 0; i < 20; i++) EngineHost.Frame();
+            Assert.True(sound.EndFlg());
+            Assert.Equal(0f, sound.Volume());
+            Assert.False(sound.IsPlaying());
+
+            sound.Play();
+            sound.FadeIn();
+            for (int i = 0; i < 20; i++) EngineHost.Frame();
+            Assert.True(sound.EndFlg());
+            Assert.Equal(1f, sound.Volume());
+            sound.Release();
+            UnityEngine.Object.Destroy(holder);
+        }
+    }
+}
