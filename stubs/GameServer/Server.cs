@@ -33,7 +33,7 @@ namespace GameServer
         {
             bool named = stateFile != null;
             if (stateFile == null) stateFile = Environment.GetEnvironmentVariable("MILALIA_SERVER_STATE");
-            if (string.IsNullOrEmpty(stateFile)) stateFile = Path.Combine(Directory.GetCurrentDirectory(), "save/server/state.json");
+            if (string.IsNullOrEmpty(stateFile)) stateFile = Path.Combine(Directory.GetCurrentDirectory(), "server/state.json");
             if (s_listener != null)
             {
                 if (named && Path.GetFullPath(stateFile) != Store.StateFile)
@@ -92,6 +92,7 @@ namespace GameServer
         {
             try
             {
+                client.ReceiveTimeout = 30000;
                 using (client)
                 using (BufferedStream s = new BufferedStream(client.GetStream()))
                 {

@@ -35,6 +35,12 @@ namespace Player
             System.Reflection.Assembly.Load("MilaLia");
             // The game's Unity scene held the object the sounds hang on.
             new GameObject("LoadSoundObject");
+            if (className != "main")
+            {
+                // The HSP sample's scene held the plugin's callback object (the game's splash scene makes its own).
+                new GameObject("HSPCallbackObject");
+                EVDANO.Hsp.HSPUnityPlugin.ObjectName = "HSPCallbackObject";
+            }
             EngineHost.Boot(className);
             EngineHost.Frame();
             string line;

@@ -17,58 +17,16 @@ namespace MilaLia.Tests
     /// The collection, the voice/drama-CD player and the film viewer with their pack downloads,
     /// against the GameServer stand-in, each test with a save folder and server state of its own.
     /// </summary>
-    /// <summary>
-    /// The tests that drive the engine share its state and the game's singletons (save folder,
-    /// DataBase, NAFileSave) with every other test, so they run alone, after the others.
-    /// </summary>
-    [CollectionDefinition("Engine", DisableParallelization = true)]
-    public class EngineCollection
-    {
-    }
-
-    /// <summary>
-    /// The engine's HTTP client keeps the proxy it first sees for the whole run. This one is in place
-    /// before any test and hands each request to whatever HttpClient.DefaultProxy is at that moment,
-    /// so a test class can point the game's HTTP at its own server and put the earlier one back.
-    /// </summary>
-    internal class CurrentProxy : IWebProxy
-    {
-        private static IWebProxy s_first;
-
-        [ModuleInitializer]
-        internal static void Install()
-        {
-            s_first = HttpClient.DefaultProxy;
-            HttpClient.DefaultProxy = new CurrentProxy();
-        }
-
-        private static IWebProxy Target
-        {
-            get { return HttpClient.DefaultProxy is CurrentProxy ? s_first : HttpClient.DefaultProxy; }
-        }
-
-        public ICredentials Credentials { get; set; }
-        public Uri GetProxy(Uri uri) { return Target.GetProxy(uri); }
-        public bool IsBypassed(Uri uri) { return Target.IsBypassed(uri); }
-    }
-
     [Collection("Engine")]
     public class CollectionTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "milalia_collection_" + Guid.NewGuid().ToString("N"));
         private readonly SceneMng m_mng = new SceneMng();
-        private readonly IWebProxy m_proxy = HttpClient.DefaultProxy;
-
-        static CollectionTests()
-        {
-            new GameObject("LoadSoundObject");
-        }
 
         public CollectionTests()
         {
             Application.persistentDataPath = m_dir;
             GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
-            HttpClient.DefaultProxy = new WebProxy(GameServer.Server.ProxyUrl);
             NAFileSave.Inst().Release();
             NAFileSave.Inst().LoadInit();
             GameState.DL_URL = URLDefine.BASE_URL;
@@ -90,7 +48,6 @@ namespace MilaLia.Tests
             m_mng.Release();
             NAFileSave.Inst().Release();
             DataBase.Inst().Release();
-            HttpClient.DefaultProxy = m_proxy;
             if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
         }
 

@@ -27,16 +27,16 @@ namespace MilaLia.Tests
             Task.Run(Serve);
         }
 
-        private readonly IWebProxy m_proxy = HttpClient.DefaultProxy;
+        private readonly Uri m_proxy = TestHost.Target;
 
         public DataTests()
         {
-            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)s_listener.LocalEndpoint).Port);
+            TestHost.Target = new Uri("http://127.0.0.1:" + ((IPEndPoint)s_listener.LocalEndpoint).Port);
         }
 
         public void Dispose()
         {
-            HttpClient.DefaultProxy = m_proxy;
+            TestHost.Target = m_proxy;
         }
 
         static async Task Serve()

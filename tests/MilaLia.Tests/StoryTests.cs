@@ -26,6 +26,7 @@ namespace MilaLia.Tests
             NATouch.Initialize();
             Directory.CreateDirectory(m_dir);
             Application.persistentDataPath = m_dir;
+            NAFileSave.Inst().Release();
             Hashtable user = new Hashtable { { "id", "1" }, { "lastname", "山田" }, { "firstname", "花子" }, { "silver", 0 },
                 { "ticket", 0 }, { "point", 0 }, { "tryalcnt", 0 }, { "tutorialflg", 0 } };
             DataBase.Inst().User().ConvertData(new Hashtable { { "user", user } });
@@ -35,8 +36,6 @@ namespace MilaLia.Tests
             DataBase.Inst().Master().ConvertData(new Hashtable { { "storymst", new ArrayList {
                 new Hashtable { { "storytype", (int)COMMDefine.StoryType.Story }, { "storylist", new ArrayList { story } } } } } });
             GameState.ScriptFileID("GJ_ST01000", 0, 1, 1, 1, 0);
-            NAFileSave.Inst().ScriptSave().log = new List<string>();
-            NAFileSave.Inst().Option().msg = 1;
         }
 
         public void Dispose()
@@ -45,6 +44,8 @@ namespace MilaLia.Tests
             {
                 m_script.Release();
             }
+            DataBase.Inst().Release();
+            NAFileSave.Inst().Release();
             Directory.Delete(m_dir, true);
         }
 

@@ -35,7 +35,6 @@ namespace MilaLia
                     if (HSPCore.GetInstance() == null)
                     {
                         GameObject obj = new GameObject(HSP_OBJECT);
-                        Object.DontDestroyOnLoad(obj);
                         HSPUnityPlugin.ObjectName = obj.name;
                         NAHsp.Init();
                     }

@@ -1,7 +1,8 @@
 // Stand-in for the Hanoi sign-in service (Hanoi.Component.Auth): a guest signs in on this machine.
-// The member number is kept for the run and, written at each login, in a small file under
-// Application.persistentDataPath, so it stays the same across runs (and when the game deletes its
-// local data); each login makes a new ticket. No server is called.
+// The member number is kept for the run and, written at each login, in a small file of the
+// platform's own beside Application.persistentDataPath (the game's folder + ".hsp"), so it stays the
+// same across runs and when the game deletes its local data; each login makes a new ticket, which
+// names the member before its '-' as the game server's check of a ticket would. No server is called.
 using System;
 using System.IO;
 using UnityEngine;
@@ -51,7 +52,7 @@ namespace Hanoi.Component
             }
             SaveMemberNo(m_guestMemberNo);
             MemberNo = m_guestMemberNo;
-            Ticket = Guid.NewGuid().ToString("N");
+            Ticket = MemberNo + "-" + Guid.NewGuid().ToString("N");
             IsLoggedIn = true;
             m_loginTime = DateTime.Now;
             HanoiFactory.OrangeLog.Info("guest login: member " + MemberNo);
@@ -103,7 +104,7 @@ namespace Hanoi.Component
         private static long LoadMemberNo()
         {
             long memberNo;
-            string path = Path.Combine(Application.persistentDataPath, MEMBER_FILE);
+            string path = MemberFile();
             if (File.Exists(path) && long.TryParse(File.ReadAllText(path).Trim(), out memberNo))
             {
                 return memberNo;
@@ -113,7 +114,13 @@ namespace Hanoi.Component
 
         private static void SaveMemberNo(long memberNo)
         {
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, MEMBER_FILE), memberNo.ToString());
+            Directory.CreateDirectory(Path.GetDirectoryName(MemberFile()));
+            File.WriteAllText(MemberFile(), memberNo.ToString());
+        }
+
+        private static string MemberFile()
+        {
+            return Path.Combine(Application.persistentDataPath + ".hsp", MEMBER_FILE);
         }
     }
 }

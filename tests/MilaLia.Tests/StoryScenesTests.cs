@@ -1,0 +1,171 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using PrileLin;
+using UnityEngine;
+using Xunit;
+
+namespace MilaLia.Tests
+{
+    /// <summary>
+    /// The story page's purchase branches and the story pack download, against the GameServer
+    /// stand-in (its sample data: GJ_ST01000 free, GJ_ST01010 on sale; the player has 300 silver),
+    /// each test with a save folder and server state of its own.
+    /// </summary>
+    [Collection("Engine")]
+    public class StoryScenesTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "milalia_storyscenes_" + Guid.NewGuid().ToString("N"));
+        private readonly SceneMng m_mng = new SceneMng();
+        private int m_mark;     // the log line count before the last scene change asked for
+
+        public StoryScenesTests()
+        {
+            Application.persistentDataPath = m_dir;
+            GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
+            NAFileSave.Inst().Release();
+            NAFileSave.Inst().LoadInit();
+            GameState.DL_URL = URLDefine.BASE_URL;
+            DataBase.Inst().Release();
+            DataBase.Inst().Login().Command(0);
+            Send(DataBase.Type.Login);
+            // The player's silver on the server: 300.
+            GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["silver"] = 300;
+            DataBase.Inst().Master().Command(0);
+            Send(DataBase.Type.Master);
+            DataBase.Inst().User().Command(0);
+            Send(DataBase.Type.User);
+            DataBase.Inst().StoryInfo().Command(0);
+            Send(DataBase.Type.StoryInfo);
+            while (EngineHost.InputPending)
+            {
+                EngineHost.Frame();
+            }
+            NATouch.Initialize();
+            m_mng.Init(SceneMng.emSceneNo.Splash);
+        }
+
+        public void Dispose()
+        {
+            m_mng.Release();
+            NAFileSave.Inst().Release();
+            DataBase.Inst().Release();
+            if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
+        }
+
+        private static void Send(DataBase.Type type)
+        {
+            DataBase.Inst().Access(type);
+            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++) Thread.Sleep(10);
+            Assert.Equal(0, DataBase.Inst().ErrorCode());
+        }
+
+        /// <summary>Frames as main runs them, in real time for the network.</summary>
+        private void Run(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                m_mng.Proc();
+                EngineHost.Frame();
+                NAUtil.Proc();
+                Thread.Sleep(1);
+            }
+        }
+
+        private static string Screen()
+        {
+            StringWriter w = new StringWriter();
+            EngineHost.Dump(w);
+            return w.ToString();
+        }
+
+        private void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 3000 && !done(); i++) Run(1);
+            Assert.True(done(), Screen());
+        }
+
+        private void WaitScene(string name)
+        {
+            Until(() => EngineHost.LogSince(m_mark).Contains("[Scene] " + name));
+            Run(40);
+        }
+
+        private static string Button(int id)
+        {
+            return "button=" + id + @"\r?$";
+        }
+
+        /// <summary>Taps the middle of the shown object whose line matches (a button's tag or label).</summary>
+        private void Tap(string pattern)
+        {
+            Match m = Regex.Match(Screen(), @"pos=\((\d+),(\d+)\) size=\((\d+)x(\d+)\)[^\n]*" + pattern, RegexOptions.Multiline);
+            Assert.True(m.Success, pattern + " is not on screen:\n" + Screen());
+            m_mark = EngineHost.LogCount;
+            EngineHost.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2);
+            Run(5);
+        }
+
+        private void OpenStory(string storyID)
+        {
+            StoryInfo info = DataBase.Inst().StoryInfo().StoryInfo(storyID);
+            m_mark = EngineHost.LogCount;
+            m_mng.ChangeScene(new SceneExplainStory(m_mng, COMMDefine.StoryType.MainVolume, (COMMDefine.StoryPurchase)info.possessiontype, storyID));
+            WaitScene("SceneExplainStory");
+            // Ready once the silver is drawn (after the buttons are set), then faded in.
+            Until(() => Regex.IsMatch(Screen(), @"btn_silver pos=\S+ size=\S+ text="));
+            Run(60);
+        }
+
+        [Fact]
+        public void FreeStoryStartsThroughItsPackAndItsVersionIsRecordedOnce()
+        {
+            // An earlier download whose version the story page lowered: the new one replaces it.
+            NAFileSave.Inst().VersionList().story.Add(new FileData { name = "GJ_ST01000", ver = "0" });
+            OpenStory("GJ_ST01000");
+            Assert.DoesNotMatch("(?m)" + Button(9), Screen());
+
+            Tap(Button(6));
+            WaitScene("SceneStoryDownLoad");
+            Until(() => Screen().Contains("text=\"完了\""));
+            Tap("text=\"ＯＫ\"");
+            WaitScene("ScriptStart");
+
+            Assert.True(File.Exists(Path.Combine(m_dir, "script/GRP/HON/GRPHON_01_01.nasb")));
+            NAFileSave.Inst().VersionListLoad();
+            FileData data = Assert.Single(NAFileSave.Inst().VersionList().story);
+            Assert.Equal("GJ_ST01000", data.name);
+            Assert.Equal("1", data.ver);
+        }
+
+        [Fact]
+        public void StoryOnSaleOpensTheShopOnTooLittleSilverAndIsReadableOnceBought()
+        {
+            OpenStory("GJ_ST01010");
+            Assert.DoesNotMatch("(?m)" + Button(6), Screen());
+            System.Text.Json.Nodes.JsonNode user = GameServer.Store.State["users"][DataBase.Inst().Login().UID()];
+
+            // Voiced 500 silver: too little, the shop opens.
+            Tap(Button(8));
+            Until(() => Screen().Contains("金が不足しています。"));
+            Tap("text=\"とじる\"");
+            Assert.DoesNotContain("金が不足しています。", Screen());
+
+            // Unvoiced at the sale price 200: confirmed, bought on the server, then readable.
+            Tap(Button(9));
+            Until(() => Screen().Contains("購入しますか？"));
+            Tap("text=\"はい\"");
+            Until(() => Screen().Contains("text=\"100\""));
+            Assert.Equal(100, (int)user["silver"]);
+            Assert.Equal((int)COMMDefine.StoryPurchase.VoiceOff, (int)user["possession"]["GJ_ST01010"]);
+            // The first purchase's mission reward, then the story starts (its pack is not here yet).
+            Until(() => Screen().Contains("text=\"ＯＫ\""));
+            Tap("text=\"ＯＫ\"");
+            Until(() => !Screen().Contains("text=\"ＯＫ\""));
+            Tap(Button(6));
+            WaitScene("SceneStoryDownLoad");
+            Until(() => Screen().Contains("text=\"完了\""));
+        }
+    }
+}
