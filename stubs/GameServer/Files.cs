@@ -1,9 +1,9 @@
 // Stand-in for the game's download host (URLDefine.BASE_URL and the URLs the server hands out) and its
 // banner host: serves the files under data/files/, builds a zip pack on the fly from a folder there
 // ("<folder>.zip", or "<a>+<b>.zip" for two folders in one pack), and makes the placeholder media in
-// code: a zero-byte .png (or extension-less file under Texture/) is served as a blank PNG, a zero-byte
-// .wav (or extension-less file under sound/) as a short silent WAV; a banner the master data names is
-// a blank PNG.
+// code: a zero-byte .png or extension-less file is served as a blank PNG (under sound/: a short silent
+// WAV), a zero-byte .wav as a silent WAV; the game's art under Texture/ that the folder lacks, and a
+// banner the master data names, are blank PNGs (missing art is a blank placeholder).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -26,6 +26,7 @@ namespace GameServer
                 byte[] b = File.ReadAllBytes(full);
                 return Reply.Bytes(b.Length == 0 ? Placeholder(full) : b, "application/octet-stream");
             }
+            if (rel.StartsWith("Texture/") && Path.GetExtension(rel) == "") return Reply.Bytes(Png(64, 64), "application/octet-stream");
             if (!full.EndsWith(".zip")) return Reply.Status(404);
             string[] dirs = Path.GetFileNameWithoutExtension(full).Split('+');
             for (int i = 0; i < dirs.Length; i++)
@@ -58,8 +59,8 @@ namespace GameServer
         static byte[] Placeholder(string file)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant(), rel = Path.GetRelativePath(Root, file).Replace('\\', '/');
-            if (ext == ".png" || ext == "" && rel.Contains("Texture/")) return Png(64, 64);
             if (ext == ".wav" || ext == "" && rel.Contains("sound/")) return Wav(0.5f);
+            if (ext == ".png" || ext == "") return Png(64, 64);
             return new byte[0];
         }
 

@@ -83,7 +83,8 @@ namespace GameServer
                 TcpClient c;
                 try { c = await l.AcceptTcpClientAsync(); }
                 catch (Exception) { return; }
-                _ = Task.Run(() => Serve(c));
+                // A thread of its own a connection: a keep-alive connection waits on its socket.
+                new System.Threading.Thread(() => Serve(c)) { IsBackground = true }.Start();
             }
         }
 

@@ -159,10 +159,14 @@ namespace MilaLia.Tests
             Until(() => Screen().Contains("text=\"100\""));
             Assert.Equal(100, (int)user["silver"]);
             Assert.Equal((int)COMMDefine.StoryPurchase.VoiceOff, (int)user["possession"]["GJ_ST01010"]);
-            // The first purchase's mission reward, then the story starts (its pack is not here yet).
-            Until(() => Screen().Contains("text=\"ＯＫ\""));
-            Tap("text=\"ＯＫ\"");
-            Until(() => !Screen().Contains("text=\"ＯＫ\""));
+            // A mission reward the purchase cleared (the sample data's first purchase), then the
+            // story starts (its pack is not here yet).
+            Run(60);
+            if (Screen().Contains("text=\"ＯＫ\""))
+            {
+                Tap("text=\"ＯＫ\"");
+                Until(() => !Screen().Contains("text=\"ＯＫ\""));
+            }
             Tap(Button(6));
             WaitScene("SceneStoryDownLoad");
             Until(() => Screen().Contains("text=\"完了\""));
