@@ -25,7 +25,13 @@ namespace MilaLia.Tests
             s_listener = new TcpListener(IPAddress.Loopback, 0);
             s_listener.Start();
             Task.Run(Serve);
+            s_closed = new TcpListener(IPAddress.Loopback, 0);
+            s_closed.Start();
+            s_closed.Stop();
         }
+
+        /// <summary>A port nothing listens on.</summary>
+        static readonly TcpListener s_closed;
 
         private readonly Uri m_proxy = TestHost.Target;
 
@@ -175,27 +181,43 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void ServerAndNetworkErrorsShowInErrorCodeAndErrorMsg()
+        public void CommandsToTheServerStandInComeBackConvertedAndItsErrorsShowInErrorCode()
         {
-            DataBase.Inst().StoryBuy().Command("s1", 2);
-            Send(DataBase.Type.StoryBuy, @"{""errorcode"":3,""errormsg"":""not enough silver""}");
+            TestHost.Target = m_proxy;
+            GameServer.Server.Start(Path.Combine(Path.GetTempPath(), "milalia_data_" + Guid.NewGuid().ToString("N"), "state.json"));
+            DataBase.Inst().Login().Command(0);
+            SendToServer(DataBase.Type.Login);
+            DataBase.Inst().User().Command(0);
+            SendToServer(DataBase.Type.User);
+            Assert.Equal(0, DataBase.Inst().ErrorCode());
+            int silver = DataBase.Inst().User().User().silver;
+            Assert.True(silver > 0);
+
+            // The voiced edition of the paid story is bought once; buying it again is refused.
+            DataBase.Inst().StoryBuy().Command("GJ_ST01010", 1);
+            SendToServer(DataBase.Type.StoryBuy);
+            Assert.Equal(0, DataBase.Inst().ErrorCode());
+            Assert.True(DataBase.Inst().StoryBuy().Param().silver < silver);
+            DataBase.Inst().StoryBuy().Command("GJ_ST01010", 1);
+            SendToServer(DataBase.Type.StoryBuy);
+            Assert.NotEqual(0, DataBase.Inst().ErrorCode());
+            Assert.NotEqual("", DataBase.Inst().ErrorMsg());
             Assert.Equal("", DataBase.Inst().Error());
-            Assert.Equal(3, DataBase.Inst().ErrorCode());
-            Assert.Equal("not enough silver", DataBase.Inst().ErrorMsg());
             Assert.Null(DataBase.Inst().StoryBuy().Param());
 
+            // No server at all: a network error.
+            TestHost.Target = new Uri("http://127.0.0.1:" + ((IPEndPoint)s_closed.LocalEndpoint).Port);
             DataBase.Inst().User().Command(0);
-            Send(DataBase.Type.User, null);
+            SendToServer(DataBase.Type.User);
             Assert.Equal(-1, DataBase.Inst().ErrorCode());
             Assert.NotEqual("", DataBase.Inst().Error());
-
-            DataBase.Inst().StoryBuy().Command("s1", 2);
-            Send(DataBase.Type.StoryBuy, @"{""errorcode"":0,""silver"":700,""possessiontype"":2,""selltype"":1,""price"":300,
-                ""label"":""voice"",""listprice"":400,""missionidlist"":[101]}");
-            Assert.Equal(0, DataBase.Inst().ErrorCode());
-            Assert.Equal(700, DataBase.Inst().StoryBuy().Param().silver);
-            Assert.Equal(101, DataBase.Inst().StoryBuy().Param().missionIDList[0]);
             DataBase.Inst().Release();
+        }
+
+        private static void SendToServer(DataBase.Type type)
+        {
+            DataBase.Inst().Access(type);
+            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++) Thread.Sleep(10);
         }
 
         [Fact]

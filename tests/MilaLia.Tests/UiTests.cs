@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -63,6 +64,30 @@ namespace MilaLia.Tests
             Frames(4, dialog.Proc);
             Assert.Equal(DialogBase.emResult.Yes, dialog.Result);
             dialog.Release();
+        }
+
+        [Fact]
+        public void GlossaryPopupDrawsAKnownWordAndBlanksAnUnknownOne()
+        {
+            Hashtable word = new Hashtable { { "initial", "T" }, { "name", "月見" }, { "furigana", "つきみ" }, { "description", "月を眺める" } };
+            DataBase.Inst().Master().ConvertData(new Hashtable { { "worddictionarymst", new ArrayList { word } } });
+            DictionaryDialog dialog = new DictionaryDialog();
+            dialog.Load(0);
+            dialog.IsDone(0);
+            dialog.Open();
+
+            dialog.setTerm("月見");
+            StringWriter w = new StringWriter();
+            EngineHost.Dump(w);
+            Assert.Contains("text=\"月見(つきみ)\"", w.ToString());
+            Assert.Contains("text=\"月を眺める\"", w.ToString());
+
+            dialog.setTerm("花見");
+            w = new StringWriter();
+            EngineHost.Dump(w);
+            Assert.DoesNotContain("月", w.ToString());
+            dialog.Release();
+            DataBase.Inst().Release();
         }
 
         [Fact]
