@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -163,9 +160,12 @@ namespace MilaLia.Tests
             WaitScene("SceneVoice");
             Assert.Contains("text=\"おはよう\"", Screen());
 
-            // The clip plays for its length (the stand-in's half-second silence), then play shows again.
+            // Stop, or the clip's end (the stand-in's half-second silence), shows play again.
             TapButton("btn_play");
             Assert.True(Shown("btn_stop") && !Shown("btn_play"));
+            TapButton("btn_stop");
+            Assert.True(Shown("btn_play") && !Shown("btn_stop"));
+            TapButton("btn_play");
             Run(20);
             Assert.True(Shown("btn_play") && !Shown("btn_stop"));
 
@@ -175,6 +175,10 @@ namespace MilaLia.Tests
             Download();
             WaitScene("SceneVoice");
             Assert.Contains("text=\"おやすみ\"", Screen());
+            // Back to a track already on the device: no download.
+            TapButton("btn_playback");
+            WaitScene("SceneVoice");
+            Assert.Contains("text=\"おはよう\"", Screen());
 
             TapButton("btn_back");
             WaitScene("SceneCollectionBase");

@@ -6,8 +6,8 @@ namespace MilaLia
     /// Runs one scene at a time. A new scene's load steps come first: Load(n), then IsDone(n) each
     /// frame until true, then Init with GetLoadCount() = n; when IsDone asked OneMoreLoad, step n+1
     /// follows. After the last step Proc runs once a frame. ChangeScene takes effect at the end of
-    /// the frame: the old scene gets EndConnect and Release, and the change is logged as
-    /// "[Scene] ClassName".
+    /// the frame: the old scene gets EndConnect and Release, and once the server has answered the
+    /// new scene starts and the change is logged as "[Scene] ClassName".
     /// </summary>
     public class SceneMng
     {
@@ -136,14 +136,19 @@ namespace MilaLia
 
         void Start()
         {
-            Scene next = m_next;
-            m_next = null;
             if (m_now != null)
             {
                 m_now.EndConnect();
                 m_now.Release();
+                m_now = null;
             }
-            m_now = next;
+            // The new scene starts once the old one's last report (EndConnect) is answered.
+            if (!DataBase.Inst().IsDone(true))
+            {
+                return;
+            }
+            m_now = m_next;
+            m_next = null;
             m_now.m_fade = m_fade;
             m_loadCount = 0;
             m_oneMore = false;
