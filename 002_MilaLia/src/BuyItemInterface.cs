@@ -21,24 +21,7 @@ public class BuyItemInterface : NADB {
 
 	// コマンド作成
 	public void Command(int itemid, int selltype) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&itemid=" + itemid +
-						"&selltype=" + selltype;
-		m_command = "buyItem.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("buyItem", "&itemid=" + itemid + "&selltype=" + selltype);
 	}
 
 	// 変換

@@ -17,24 +17,7 @@ public class CompleteInterface : NADB {
 
 	// コマンド作成
 	public void Command(int type, string name) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&type=" + type +
-						"&name=" + name;
-		m_command = "completeDL.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("completeDL", "&type=" + type + "&name=" + name);
 	}
 
 	// 変換

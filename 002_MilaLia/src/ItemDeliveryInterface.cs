@@ -17,23 +17,7 @@ public class ItemDeliveryInterface : NADB {
 
 	// コマンド作成
 	public void Command(long transactionId) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&tid=" + transactionId;
-		m_command = "itemDelivery.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("itemDelivery", "&tid=" + transactionId);
 	}
 
 	// 変換

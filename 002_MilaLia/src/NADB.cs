@@ -30,6 +30,24 @@ public class NADB {
 		return m_command;
 	}
 
+	/// <summary>
+	/// Sets m_command to "&lt;name&gt;.privilix?" with the fields every command sends (uid, ticket,
+	/// app and data versions, os, s) and then args ("&amp;k=v..."), for the default server.
+	/// </summary>
+	protected void SetCommand(string name, string args) {
+		// ブラウザ用コマンド
+		string cmd = "uid=" + DataBase.Inst().Login().UID() +
+						"&ticket=" + NAHsp.GetTicket() +
+						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
+						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
+						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING;
+		m_command = name + ".privilix?" + cmd + args;
+
+		m_appUrl = string.Empty;
+		m_gameUrl = string.Empty;
+		m_fileUrl = string.Empty;
+	}
+
 	// 変換: reads the error fields every reply carries
 	public virtual void ConvertData(Hashtable table) {
 		m_errorCode = table["errorcode"] != null ? Convert.ToInt32(table["errorcode"]) : 0;

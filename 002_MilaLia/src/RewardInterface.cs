@@ -21,25 +21,7 @@ public class RewardInterface : NADB {
 
 	// コマンド作成: kind 0 = mission (no = mission id), kind 1 = login bonus (no = stamp count)
 	public void Command(int kind, int no, int bonusid) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&kind=" + kind +
-						"&no=" + no +
-						"&bonusid=" + bonusid;
-		m_command = "getReward.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("getReward", "&kind=" + kind + "&no=" + no + "&bonusid=" + bonusid);
 	}
 
 	// 変換

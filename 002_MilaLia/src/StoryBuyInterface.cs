@@ -38,24 +38,7 @@ public class StoryBuyInterface : NADB {
 
 	// コマンド作成
 	public void Command(string sid, int saletype) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&sid=" + sid +
-						"&saletype=" + saletype;
-		m_command = "storyBuy.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("storyBuy", "&sid=" + sid + "&saletype=" + saletype);
 	}
 
 	// 変換

@@ -17,24 +17,7 @@ public class StoryReadInterface : NADB {
 
 	// コマンド作成
 	public void Command(string sid, int state) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&sid=" + sid +
-						"&state=" + state;
-		m_command = "storyRead.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("storyRead", "&sid=" + sid + "&state=" + state);
 	}
 
 	// 変換

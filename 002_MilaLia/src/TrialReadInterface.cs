@@ -26,26 +26,7 @@ public class TrialReadInterface : NADB {
 
 	// コマンド作成
 	public void Command(string sid, int epno, int ptno, int tryalcnt) {
-		// ブラウザ用コマンド
-		string cmd = "uid=" + DataBase.Inst().Login().UID() +
-						"&ticket=" + NAHsp.GetTicket() +
-						"&appver=" + PrileLin.NAFileSave.Inst().Version().app +
-						"&dataver=" + PrileLin.NAFileSave.Inst().Version().file +
-						"&os=" + DBGDefine.OS + "&s=" + DBGDefine.CODING +
-						"&sid=" + sid +
-						"&epno=" + epno +
-						"&ptno=" + ptno +
-						"&tryalcnt=" + tryalcnt;
-		m_command = "trialRead.privilix?" +cmd;
-
-		m_appUrl = string.Empty;
-		m_gameUrl = string.Empty;
-		m_fileUrl = string.Empty;
-	}
-
-	// コマンド取得
-	public override string Command() {
-		return m_command;
+		SetCommand("trialRead", "&sid=" + sid + "&epno=" + epno + "&ptno=" + ptno + "&tryalcnt=" + tryalcnt);
 	}
 
 	// 変換

@@ -6,21 +6,17 @@ using System.Reflection;
 using UnityEngine;
 
 public enum GoEaseType { Linear, QuadIn, QuadOut, QuadInOut }
-public enum GoTweenState { Running, Paused, Complete, Destroyed }
+public enum GoTweenState { Running, Complete, Destroyed }
 
 public abstract class AbstractGoTween
 {
     public GoTweenState state { get; protected set; }
     public float duration { get; protected set; }
     public float totalElapsedTime { get; protected set; }
-    public bool isComplete { get { return state == GoTweenState.Complete; } }
 
     /// <summary>Advances by dt seconds; true once it has finished.</summary>
     internal abstract bool Tick(float dt);
-    public abstract void complete();
     public void destroy() { state = GoTweenState.Destroyed; Go.removeTween(this); }
-    public void pause() { state = GoTweenState.Paused; }
-    public void play() { if (state == GoTweenState.Paused) state = GoTweenState.Running; }
 }
 
 public class GoSpline
@@ -54,7 +50,7 @@ public class GoTweenConfig
     {
         m_prop = propertyName; m_end = endValue; m_relative = isRelative; return this;
     }
-    public GoTweenConfig positionPath(GoSpline path, bool isRelative = false) { m_path = path; return this; }
+    public GoTweenConfig positionPath(GoSpline path) { m_path = path; return this; }
     public GoTweenConfig onComplete(Action<AbstractGoTween> action) { m_onComplete = action; return this; }
 }
 
@@ -64,8 +60,6 @@ public class GoTween : AbstractGoTween
     readonly GoTweenConfig m_config;
     readonly MemberInfo m_member;
     float m_start;
-
-    public object target { get { return m_target; } }
 
     public GoTween(object target, float duration, GoTweenConfig config)
     {
@@ -108,7 +102,7 @@ public class GoTween : AbstractGoTween
 
     internal override bool Tick(float dt)
     {
-        if (state != GoTweenState.Running) return state != GoTweenState.Paused;
+        if (state != GoTweenState.Running) return true;
         totalElapsedTime += dt;
         if (totalElapsedTime >= duration) { complete(); return true; }
         Apply(totalElapsedTime / duration);
@@ -116,7 +110,7 @@ public class GoTween : AbstractGoTween
     }
 
     /// <summary>Jumps to the end and calls onComplete once.</summary>
-    public override void complete()
+    public void complete()
     {
         if (state == GoTweenState.Complete || state == GoTweenState.Destroyed) return;
         Apply(1f);
@@ -132,12 +126,6 @@ public static class Go
 
     public static void addTween(AbstractGoTween tween) { if (!s_tweens.Contains(tween)) s_tweens.Add(tween); }
     public static bool removeTween(AbstractGoTween tween) { return s_tweens.Remove(tween); }
-    public static GoTween to(object target, float duration, GoTweenConfig config)
-    {
-        GoTween t = new GoTween(target, duration, config);
-        addTween(t);
-        return t;
-    }
 
     /// <summary>Called by the engine once a frame.</summary>
     public static void Update(float dt)

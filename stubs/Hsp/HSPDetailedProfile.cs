@@ -1,5 +1,4 @@
-// Stand-in for the HSP SDK's detailed profile (HSPDetailedProfile): an index into the first
-// commit's HspProfileImpl detail list, and the gender values it reports.
+// Stand-in for the HSP SDK's detailed profile (HSPDetailedProfile) and the gender values it reports.
 public class HSPDetailedProfile
 {
     public enum HSPGender
@@ -9,10 +8,7 @@ public class HSPDetailedProfile
         HSP_GENDER_NOT_AVAILABLE,
     }
 
-    private int m_index;
-
     public HSPDetailedProfile(int index)
     {
-        m_index = index;
     }
 }

@@ -6,12 +6,6 @@ public class HSPPaymentProductInfo : IDisposable
     private string m_productId;
     private double m_price;
 
-    public HSPPaymentProductInfo(string productId, double price)
-    {
-        m_productId = productId;
-        m_price = price;
-    }
-
     public string GetProductID() { return m_productId; }
 
     public double GetPrice() { return m_price; }

@@ -16,7 +16,6 @@ public class HSPResult : IDisposable
     public const int HSPRESULT_FAIL_INTERNAL_PROBLEM = 1;
     public const int HSPRESULT_FAIL_INVALID_STATE = 2;
     public const int HSPRESULT_FAIL_BAD_REQUEST = 3;
-    public const int HSPRESULT_FAIL_NOT_LOGGED_IN = 4;
     public const int HSPRESULT_FAIL_MAINTENANCE = 5;
     public const int HSPRESULT_FAIL_ILLEGAL_THREAD_CALL = 6;
     public const int HSPRESULT_FAIL_NOT_SUPPORTED = 7;

@@ -44,7 +44,7 @@ namespace Player
             EngineHost.Boot(className);
             EngineHost.Frame();
             string line;
-            while ((line = input.ReadLine()) != null && !EngineHost.QuitRequested)
+            while ((line = input.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -112,7 +112,7 @@ namespace Player
 
         static void Frames(int n)
         {
-            for (int i = 0; i < n && !EngineHost.QuitRequested; i++)
+            for (int i = 0; i < n; i++)
             {
                 EngineHost.Frame();
                 // Network and file work run in real time: give them a moment each frame.
@@ -128,7 +128,7 @@ namespace Player
             int n;
             if (w.Length == 2 && int.TryParse(w[0], out n)) { cap = n; rest = w[1]; }
             int from = EngineHost.LogCount;
-            for (int i = 0; i < cap && !EngineHost.QuitRequested; i++)
+            for (int i = 0; i < cap; i++)
             {
                 Frames(1);
                 foreach (string l in EngineHost.LogSince(from))

@@ -1,25 +1,19 @@
 // Stand-in for the Unity engine: audio clips and sources. Nothing is heard; a source reports playing
 // until its clip's length has passed in game time, or it is stopped.
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
     public partial class AudioClip : Object
     {
         public float length { get; internal set; }
-        public int frequency { get; internal set; }
-        public int samples { get; internal set; }
-        public int channels { get; internal set; }
 
         /// <summary>Reads the length from a RIFF/WAVE header; other data gives a one-second clip.</summary>
         public static AudioClip FromBytes(string name, byte[] data)
         {
-            AudioClip c = new AudioClip { name = name, length = 1f, frequency = 44100, channels = 1 };
+            AudioClip c = new AudioClip { name = name, length = 1f };
             if (data != null && data.Length >= 44 && data[0] == 'R' && data[8] == 'W')
             {
-                c.channels = BitConverter.ToInt16(data, 22);
-                c.frequency = BitConverter.ToInt32(data, 24);
                 int byteRate = BitConverter.ToInt32(data, 28);
                 int pos = 12;
                 while (pos + 8 <= data.Length)
@@ -33,7 +27,6 @@ namespace UnityEngine
                     pos += 8 + len;
                 }
             }
-            c.samples = (int)(c.length * c.frequency);
             return c;
         }
     }
@@ -44,19 +37,14 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool mute;
         public bool playOnAwake;
         public float time;
         bool m_playing;
 
         public bool isPlaying { get { return m_playing; } }
         public void Play() { m_playing = clip != null; time = 0; EngineHost.Audio(this); }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { m_playing = false; time = 0; }
         public void Pause() { m_playing = false; }
-        public void UnPause() { m_playing = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
 
         /// <summary>Advances the play position by one frame of game time.</summary>
         internal void Advance(float dt)
@@ -69,10 +57,5 @@ namespace UnityEngine
                 else { m_playing = false; time = 0; }
             }
         }
-    }
-
-    public partial class AudioListener : Behaviour
-    {
-        public static float volume = 1;
     }
 }

@@ -14,9 +14,6 @@ namespace UnityEngine
             if (obj == null) return;
             obj.OnDestroyed();
         }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         internal virtual void OnDestroyed() { m_destroyed = true; }
 
@@ -29,18 +26,13 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
     }
 
     public partial class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         internal override void OnDestroyed()
         {
             base.OnDestroyed();
@@ -60,8 +52,6 @@ namespace UnityEngine
     public partial class MonoBehaviour : Behaviour
     {
         internal bool m_started;
-        public void Invoke(string method, float time) { EngineHost.Later(time, () => EngineHost.Send(this, method)); }
-        public void SendMessage(string method, object value) { EngineHost.Send(this, method, value); }
         internal override void OnDestroyed()
         {
             EngineHost.Send(this, "OnDestroy");
@@ -90,7 +80,6 @@ namespace UnityEngine
             s_all.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy
         {
@@ -98,7 +87,6 @@ namespace UnityEngine
         }
         public void SetActive(bool value) { m_active = value; }
         public void SetActiveRecursively(bool value) { m_active = value; }
-        public bool active { get { return m_active; } set { m_active = value; } }
 
         public Component AddComponent(Type type)
         {
@@ -115,12 +103,6 @@ namespace UnityEngine
             foreach (Component c in m_components) if (c is T) return (T)c;
             return null;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         public static GameObject Find(string name)
         {
@@ -145,31 +127,26 @@ namespace UnityEngine
         Transform m_parent;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Vector3 localEulerAngles;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent
         {
             get { return m_parent; }
             set { SetParent(value); }
         }
-        /// <summary>As in Unity, the world position stays unless worldPositionStays is false.</summary>
-        public void SetParent(Transform p, bool worldPositionStays = true)
+        /// <summary>As in Unity, the world position stays.</summary>
+        public void SetParent(Transform p)
         {
             Vector3 world = position;
             if (m_parent != null) m_parent.m_children.Remove(this);
             m_parent = p;
             if (p != null) p.m_children.Add(this);
-            if (worldPositionStays) position = world;
+            position = world;
         }
-        public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int i) { return m_children[i]; }
         public Vector3 position
         {
             get { return m_parent == null ? localPosition : m_parent.position + localPosition; }
             set { localPosition = m_parent == null ? value : value - m_parent.position; }
         }
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
     }
 }

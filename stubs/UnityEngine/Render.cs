@@ -5,23 +5,16 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public partial class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public partial class Texture : Object { }
 
     public partial class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
 
-        /// <summary>Reads the size from a PNG header; any other data keeps the size.</summary>
+        /// <summary>Nothing is decoded: true for PNG data.</summary>
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            return true;
+            return data != null && data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
         }
 
         /// <summary>A blank PNG of the given size (the renderer's stand-in for captured frames).</summary>
@@ -70,58 +63,31 @@ namespace UnityEngine
 
     public partial class Material : Object
     {
-        public Shader shader;
         public Texture mainTexture;
         public Color color = Color.white;
-        public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = Vector2.one;
-        public int renderQueue;
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material src) { shader = src.shader; mainTexture = src.mainTexture; color = src.color; }
+        public Material(Shader shader) { }
     }
 
     public partial class Renderer : Component
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public partial class MeshRenderer : Renderer { }
 
-    public partial class Mesh : Object
-    {
-        public Vector3[] vertices;
-        public Vector2[] uv;
-        public int[] triangles;
-        public Color[] colors;
-        public void Clear() { vertices = null; uv = null; triangles = null; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
-    }
-
-    public partial class MeshFilter : Component
-    {
-        public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
-    }
-
-    public partial class Font : Object { }
-
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextAlignment { Left, Center, Right }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Bold }
 
     public partial class TextMesh : Component
     {
         public string text = "";
         public int fontSize;
-        public float characterSize = 1;
         public float lineSpacing = 1;
         public TextAnchor anchor;
         public TextAlignment alignment;
         public FontStyle fontStyle;
-        public Font font;
         public Color color = Color.white;
     }
 
@@ -133,7 +99,6 @@ namespace UnityEngine
 
     public partial class Camera : Behaviour
     {
-        public static Camera main { get; internal set; }
         public float orthographicSize;
         public bool orthographic;
     }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Resources (files shipped in the Resources folder next to the game),
-// WWW (HTTP through .NET's HttpClient, which honours the http_proxy setting) and PlayerPrefs.
+// Stand-in for the Unity engine: Resources (files shipped in the Resources folder next to the game)
+// and WWW (HTTP GET through .NET's HttpClient, which honours the http_proxy setting).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,23 +58,12 @@ namespace UnityEngine
             if (Array.IndexOf(SOUND, ext) >= 0) return AudioClip.FromBytes(name, data);
             return new TextAsset { name = name, bytes = data };
         }
-
-        public static void UnloadAsset(Object asset) { }
-        public static void UnloadUnusedAssets() { }
-    }
-
-    public partial class WWWForm
-    {
-        internal readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string name, string value) { m_fields.Add(new KeyValuePair<string, string>(name, value)); }
-        public void AddField(string name, int value) { AddField(name, value.ToString()); }
     }
 
     /// <summary>One HTTP request, run in the background; the game polls isDone each frame.</summary>
     public partial class WWW : IDisposable
     {
         static readonly HttpClient s_client = new HttpClient();
-        readonly Task m_task;
         volatile bool m_done;
         long m_total = -1, m_read;
         public string url { get; private set; }
@@ -82,24 +71,17 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
         public Dictionary<string, string> responseHeaders { get; private set; }
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
-        public WWW(string url, WWWForm form)
+        public WWW(string url)
         {
             this.url = url;
-            HttpContent content = form == null ? null : new FormUrlEncodedContent(form.m_fields);
-            m_task = Task.Run(() => Run(content));
-        }
-        public WWW(string url, byte[] postData)
-        {
-            this.url = url;
-            m_task = Task.Run(() => Run(postData == null ? null : new ByteArrayContent(postData)));
+            Task.Run(() => Run());
         }
 
-        async Task Run(HttpContent content)
+        async Task Run()
         {
             try
             {
-                HttpRequestMessage req = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = content };
+                HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Get, url);
                 using (HttpResponseMessage res = await s_client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead))
                 {
                     responseHeaders = new Dictionary<string, string>();
@@ -127,61 +109,6 @@ namespace UnityEngine
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_done ? 1f : m_total > 0 ? (float)m_read / m_total : 0f; } }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                if (bytes != null) t.LoadImage(bytes);
-                return t;
-            }
-        }
-        public AudioClip audioClip { get { return AudioClip.FromBytes(Path.GetFileName(url), bytes); } }
-        public AudioClip GetAudioClip(bool threeD) { return audioClip; }
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return audioClip; }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
         public void Dispose() { }
-
-        /// <summary>For tests and the host: block until the request ends.</summary>
-        public void Wait() { m_task.Wait(); }
-    }
-
-    /// <summary>Kept in a file under persistentDataPath.</summary>
-    public static partial class PlayerPrefs
-    {
-        static Dictionary<string, string> s_values;
-        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
-        static Dictionary<string, string> Values
-        {
-            get
-            {
-                if (s_values == null)
-                {
-                    s_values = new Dictionary<string, string>();
-                    if (File.Exists(FilePath))
-                        foreach (string l in File.ReadAllLines(FilePath))
-                        {
-                            int i = l.IndexOf('\t');
-                            if (i > 0) s_values[l.Substring(0, i)] = l.Substring(i + 1);
-                        }
-                }
-                return s_values;
-            }
-        }
-        public static string GetString(string key, string def = "") { string v; return Values.TryGetValue(key, out v) ? v : def; }
-        public static int GetInt(string key, int def = 0) { string v; int i; return Values.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : def; }
-        public static void SetString(string key, string value) { Values[key] = value; }
-        public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
-        public static void Save()
-        {
-            List<string> lines = new List<string>();
-            foreach (var kv in Values) lines.Add(kv.Key + "\t" + kv.Value);
-            File.WriteAllLines(FilePath, lines);
-        }
-        internal static void Reset() { s_values = null; }
     }
 }

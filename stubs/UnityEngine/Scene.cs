@@ -2,8 +2,8 @@
 // game's common sounds). They are only stored; nothing is heard.
 namespace UnityEngine
 {
-    public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioVelocityUpdateMode { Auto }
+    public enum AudioRolloffMode { Linear }
 
     public partial class AudioSource
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using System.Threading;
 using PrileLin;
 using UnityEngine;
 using Xunit;
@@ -19,86 +18,48 @@ namespace MilaLia.Tests
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "milalia_collection_" + Guid.NewGuid().ToString("N"));
         private readonly SceneMng m_mng = new SceneMng();
+        private int m_mark;     // the log line count before the last tap or scene change
 
         public CollectionTests()
         {
-            Application.persistentDataPath = m_dir;
-            GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
-            NAFileSave.Inst().Release();
-            NAFileSave.Inst().LoadInit();
+            TestHost.NewData(m_dir, true);
             GameState.DL_URL = URLDefine.BASE_URL;
-            DataBase.Inst().Release();
-            DataBase.Inst().Login().Command(0);
-            Send(DataBase.Type.Login);
-            DataBase.Inst().Master().Command(0);
-            Send(DataBase.Type.Master);
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
+            TestHost.Start(DataBase.Type.Login, DataBase.Type.Master);
+            TestHost.ResetInput();
             m_mng.Init(SceneMng.emSceneNo.Splash);
         }
 
         public void Dispose()
         {
             m_mng.Release();
-            NAFileSave.Inst().Release();
-            DataBase.Inst().Release();
-            if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
+            TestHost.EndData(m_dir);
         }
 
-        private static void Send(DataBase.Type type)
-        {
-            DataBase.Inst().Access(type);
-            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++) Thread.Sleep(10);
-            Assert.Equal(0, DataBase.Inst().ErrorCode());
-        }
-
-        /// <summary>Frames as main runs them: the scenes, the engine, then NAUtil.Proc.</summary>
         private void Run(int frames)
         {
-            for (int i = 0; i < frames; i++)
-            {
-                m_mng.Proc();
-                EngineHost.Frame();
-                NAUtil.Proc();
-            }
+            TestHost.Run(m_mng, frames);
         }
 
         private static string Screen()
         {
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            return w.ToString();
+            return TestHost.Screen();
         }
 
-        /// <summary>Runs frames (in real time, for the network) until the screen shows the text.</summary>
+        /// <summary>Runs frames until the screen shows the text.</summary>
         private void UntilScreen(string text)
         {
-            for (int i = 0; i < 2000 && !Screen().Contains(text); i++)
-            {
-                Run(1);
-                Thread.Sleep(2);
-            }
-            Assert.Contains(text, Screen());
+            TestHost.Until(m_mng, () => Screen().Contains(text));
         }
 
-        /// <summary>Runs frames until the scene has started and faded in.</summary>
+        /// <summary>Runs frames until the scene has started (since the last tap or change) and faded in.</summary>
         private void WaitScene(string name)
         {
-            int from = EngineHost.LogCount;
-            for (int i = 0; i < 2000 && !EngineHost.LogSince(from).Contains("[Scene] " + name); i++)
-            {
-                Run(1);
-                Thread.Sleep(2);
-            }
-            Assert.Contains("[Scene] " + name, EngineHost.LogSince(from));
-            Run(40);
+            TestHost.WaitScene(m_mng, m_mark, name);
         }
 
         private void Start(Scene scene)
         {
+            m_mark = EngineHost.LogCount;
             m_mng.ChangeScene(scene);
             WaitScene(scene.GetType().Name);
         }
@@ -106,18 +67,16 @@ namespace MilaLia.Tests
         /// <summary>Taps the shown text (a button's label sits at its middle).</summary>
         private void Tap(string text)
         {
-            Match m = Regex.Match(Screen(), @"pos=\((\d+),(\d+)\) size=\S+ text=""" + Regex.Escape(text) + @"""");
-            Assert.True(m.Success, text + " is not on screen");
-            EngineHost.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+            m_mark = EngineHost.LogCount;
+            Assert.True(TestHost.Tap("text=\"" + Regex.Escape(text) + "\""), text + " is not on screen");
             Run(5);
         }
 
         /// <summary>Taps the middle of the shown button of that name.</summary>
         private void TapButton(string name)
         {
-            Match m = Regex.Match(Screen(), "^" + name + @" pos=\((\d+),(\d+)\) size=\((\d+)x(\d+)\).* button=\d+\r?$", RegexOptions.Multiline);
-            Assert.True(m.Success, name + " is not on screen");
-            EngineHost.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2);
+            m_mark = EngineHost.LogCount;
+            Assert.True(TestHost.Tap("^" + name + @" .* button=\d+\r?$"), name + " is not on screen");
             Run(5);
         }
 

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Http;
 using System.Threading;
 using EVDANO.Hsp;
 using PrileLin;
@@ -18,42 +16,22 @@ namespace MilaLia.Tests
     public class ShopTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "milalia_shop_" + Guid.NewGuid().ToString("N"));
-        private readonly IWebProxy m_proxy = HttpClient.DefaultProxy;
         private SceneMng m_scene = new SceneMng();
         private DialogBase m_dialog;
 
         public ShopTests()
         {
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
-            Application.persistentDataPath = m_dir;
-            GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
-            HttpClient.DefaultProxy = new WebProxy(GameServer.Server.ProxyUrl);
-            NAFileSave.Inst().Release();
-            NAFileSave.Inst().LoadInit();
-            DataBase.Inst().Release();
+            TestHost.ResetInput();
+            TestHost.NewData(m_dir, true);
             // As main starts billing and the splash scene starts: HSP login, then the game server's login, master and user data.
             NAHspPaymentController.Initialize();
-            if (HSPCore.GetInstance() == null)
-            {
-                HSPUnityPlugin.ObjectName = "ShopTests";
-                NAHsp.Init();
-            }
-            NAHsp.Login(false);
+            TestHost.HspLogin();
             for (int i = 0; i < 100 && !NAHsp.LoginFlg(); i++)
             {
                 EngineHost.Frame();
             }
             Assert.True(NAHsp.LoginSuccessFlg(true));
-            DataBase.Inst().Login().Command(0);
-            Assert.Equal(0, Send(DataBase.Type.Login));
-            DataBase.Inst().Master().Command(0);
-            Assert.Equal(0, Send(DataBase.Type.Master));
-            DataBase.Inst().User().Command(0);
-            Assert.Equal(0, Send(DataBase.Type.User));
+            TestHost.Start(DataBase.Type.Login, DataBase.Type.Master, DataBase.Type.User);
         }
 
         public void Dispose()
@@ -63,23 +41,7 @@ namespace MilaLia.Tests
             {
                 m_dialog.Release();
             }
-            NAFileSave.Inst().Release();
-            DataBase.Inst().Release();
-            HttpClient.DefaultProxy = m_proxy;
-            if (Directory.Exists(m_dir))
-            {
-                Directory.Delete(m_dir, true);
-            }
-        }
-
-        private static int Send(DataBase.Type type)
-        {
-            DataBase.Inst().Access(type);
-            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++)
-            {
-                Thread.Sleep(10);
-            }
-            return DataBase.Inst().ErrorCode();
+            TestHost.EndData(m_dir);
         }
 
         /// <summary>Frames (in real time, for the network) with the dialog's Proc, until a new log line holds text.</summary>
@@ -111,9 +73,7 @@ namespace MilaLia.Tests
 
         private static string Screen()
         {
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            return w.ToString();
+            return TestHost.Screen();
         }
 
         private void Load(DialogBase dialog)
@@ -125,8 +85,7 @@ namespace MilaLia.Tests
 
         private static int ServerSilver()
         {
-            DataBase.Inst().User().Command(0);
-            Assert.Equal(0, Send(DataBase.Type.User));
+            TestHost.Start(DataBase.Type.User);
             return DataBase.Inst().User().User().silver;
         }
 
@@ -160,7 +119,7 @@ namespace MilaLia.Tests
 
             // The same transaction delivered again is refused and credits nothing.
             DataBase.Inst().ItemDelivery().Command(tid);
-            Assert.NotEqual(0, Send(DataBase.Type.ItemDelivery));
+            Assert.NotEqual(0, TestHost.Send(DataBase.Type.ItemDelivery));
             Assert.Equal(silver + 300, ServerSilver());
         }
 
@@ -194,13 +153,12 @@ namespace MilaLia.Tests
             Assert.False(DataBase.Inst().User().Mission().ContainsKey(1001));
             reward.Close();
             DataBase.Inst().Reward().Command(0, 1001, 0);
-            Assert.NotEqual(0, Send(DataBase.Type.Reward));
+            Assert.NotEqual(0, TestHost.Send(DataBase.Type.Reward));
 
             // Campaign 9001, cleared by reading its story: "apply now" opens its page, then claims.
             DataBase.Inst().StoryRead().Command("GJ_ST01000", -1);
-            Assert.Equal(0, Send(DataBase.Type.StoryRead));
-            DataBase.Inst().User().Command(0);
-            Assert.Equal(0, Send(DataBase.Type.User));
+            Assert.Equal(0, TestHost.Send(DataBase.Type.StoryRead));
+            TestHost.Start(DataBase.Type.User);
             Assert.Equal(tickets + 1, DataBase.Inst().User().User().tryalcnt);
             reward.Open(9001);
             EngineHost.Tap(440, 492);

@@ -16,16 +16,9 @@ namespace MilaLia.Tests
 
         public StartTests()
         {
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
+            TestHost.ResetInput();
             Directory.CreateDirectory(m_dir);
-            Application.persistentDataPath = m_dir;
-            NAFileSave.Inst().Release();
-            NAFileSave.Inst().LoadInit();
-            DataBase.Inst().Release();
+            TestHost.NewData(m_dir, false);
         }
 
         public void Dispose()
@@ -71,9 +64,7 @@ namespace MilaLia.Tests
             {
                 Until("\0", 5);
                 Assert.Empty(DataBase.Inst().Login().Command());
-                StringWriter w = new StringWriter();
-                EngineHost.Dump(w);
-                Assert.Contains("通信エラーが発生しました。", w.ToString());
+                Assert.Contains("通信エラーが発生しました。", TestHost.Screen());
             }
             finally
             {
@@ -84,12 +75,7 @@ namespace MilaLia.Tests
         [Fact]
         public void SameAccountKeepsTheSaveDataAndATransferClearsItThroughSceneAppInit()
         {
-            if (HSPCore.GetInstance() == null)
-            {
-                HSPUnityPlugin.ObjectName = "StartTests";
-                NAHsp.Init();
-            }
-            NAHsp.Login(false);
+            TestHost.HspLogin();
             NAFileSave.Inst().FileSave(NAFileSave.Type.Option);
             m_scene.Init(SceneMng.emSceneNo.Splash);
             m_scene.ChangeScene(new SceneOther(m_scene));

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Threading;
 using PrileLin;
 using UnityEngine;
 using Xunit;
@@ -22,74 +21,40 @@ namespace MilaLia.Tests
 
         public StoryScenesTests()
         {
-            Application.persistentDataPath = m_dir;
-            GameServer.Server.Start(Path.Combine(m_dir, "server", "state.json"));
-            NAFileSave.Inst().Release();
-            NAFileSave.Inst().LoadInit();
+            TestHost.NewData(m_dir, true);
             GameState.DL_URL = URLDefine.BASE_URL;
-            DataBase.Inst().Release();
-            DataBase.Inst().Login().Command(0);
-            Send(DataBase.Type.Login);
+            TestHost.Start(DataBase.Type.Login);
             // The player's silver on the server: 300.
             GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["silver"] = 300;
-            DataBase.Inst().Master().Command(0);
-            Send(DataBase.Type.Master);
-            DataBase.Inst().User().Command(0);
-            Send(DataBase.Type.User);
-            DataBase.Inst().StoryInfo().Command(0);
-            Send(DataBase.Type.StoryInfo);
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
+            TestHost.Start(DataBase.Type.Master, DataBase.Type.User, DataBase.Type.StoryInfo);
+            TestHost.ResetInput();
             m_mng.Init(SceneMng.emSceneNo.Splash);
         }
 
         public void Dispose()
         {
             m_mng.Release();
-            NAFileSave.Inst().Release();
-            DataBase.Inst().Release();
-            if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
+            TestHost.EndData(m_dir);
         }
 
-        private static void Send(DataBase.Type type)
-        {
-            DataBase.Inst().Access(type);
-            for (int i = 0; i < 500 && !DataBase.Inst().IsDone(); i++) Thread.Sleep(10);
-            Assert.Equal(0, DataBase.Inst().ErrorCode());
-        }
-
-        /// <summary>Frames as main runs them, in real time for the network.</summary>
         private void Run(int frames)
         {
-            for (int i = 0; i < frames; i++)
-            {
-                m_mng.Proc();
-                EngineHost.Frame();
-                NAUtil.Proc();
-                Thread.Sleep(1);
-            }
+            TestHost.Run(m_mng, frames);
         }
 
         private static string Screen()
         {
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            return w.ToString();
+            return TestHost.Screen();
         }
 
         private void Until(Func<bool> done)
         {
-            for (int i = 0; i < 3000 && !done(); i++) Run(1);
-            Assert.True(done(), Screen());
+            TestHost.Until(m_mng, done);
         }
 
         private void WaitScene(string name)
         {
-            Until(() => EngineHost.LogSince(m_mark).Contains("[Scene] " + name));
-            Run(40);
+            TestHost.WaitScene(m_mng, m_mark, name);
         }
 
         private static string Button(int id)
@@ -100,10 +65,8 @@ namespace MilaLia.Tests
         /// <summary>Taps the middle of the shown object whose line matches (a button's tag or label).</summary>
         private void Tap(string pattern)
         {
-            Match m = Regex.Match(Screen(), @"pos=\((\d+),(\d+)\) size=\((\d+)x(\d+)\)[^\n]*" + pattern, RegexOptions.Multiline);
-            Assert.True(m.Success, pattern + " is not on screen:\n" + Screen());
             m_mark = EngineHost.LogCount;
-            EngineHost.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2);
+            Assert.True(TestHost.Tap(pattern), pattern + " is not on screen:\n" + Screen());
             Run(5);
         }
 

@@ -19,11 +19,7 @@ namespace MilaLia.Tests
 
         public StoryTests()
         {
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
+            TestHost.ResetInput();
             Directory.CreateDirectory(m_dir);
             Application.persistentDataPath = m_dir;
             NAFileSave.Inst().Release();
@@ -79,9 +75,7 @@ namespace MilaLia.Tests
 
         private static string Shown()
         {
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            return w.ToString();
+            return TestHost.Screen();
         }
 
         private const string PAGES =

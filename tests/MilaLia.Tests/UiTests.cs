@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using PrileLin;
 using UnityEngine;
 using Xunit;
@@ -15,11 +13,7 @@ namespace MilaLia.Tests
     {
         public UiTests()
         {
-            while (EngineHost.InputPending)
-            {
-                EngineHost.Frame();
-            }
-            NATouch.Initialize();
+            TestHost.ResetInput();
         }
 
         /// <summary>Runs frames as main does: the owner's step, then NAUtil.Proc.</summary>
@@ -36,11 +30,7 @@ namespace MilaLia.Tests
         /// <summary>Taps the middle of the object that `dump` shows with this name and tag.</summary>
         private static void TapDumped(string name, string tag)
         {
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            Match m = Regex.Match(w.ToString(), "^" + name + @" pos=\((\d+),(\d+)\) size=\((\d+)x(\d+)\).* " + tag + "$", RegexOptions.Multiline);
-            Assert.True(m.Success, name + " " + tag + " is not on screen");
-            EngineHost.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2);
+            Assert.True(TestHost.Tap("^" + name + " .* " + tag + "$"), name + " " + tag + " is not on screen");
         }
 
         [Fact]
@@ -77,15 +67,11 @@ namespace MilaLia.Tests
             dialog.Open();
 
             dialog.setTerm("月見");
-            StringWriter w = new StringWriter();
-            EngineHost.Dump(w);
-            Assert.Contains("text=\"月見(つきみ)\"", w.ToString());
-            Assert.Contains("text=\"月を眺める\"", w.ToString());
+            Assert.Contains("text=\"月見(つきみ)\"", TestHost.Screen());
+            Assert.Contains("text=\"月を眺める\"", TestHost.Screen());
 
             dialog.setTerm("花見");
-            w = new StringWriter();
-            EngineHost.Dump(w);
-            Assert.DoesNotContain("月", w.ToString());
+            Assert.DoesNotContain("月", TestHost.Screen());
             dialog.Release();
             DataBase.Inst().Release();
         }

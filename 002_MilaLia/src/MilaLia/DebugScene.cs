@@ -50,14 +50,6 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
         void Button()
         {
             for (int i = 0; i < m_button.Length; ++i)

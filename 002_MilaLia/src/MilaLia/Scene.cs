@@ -16,6 +16,9 @@ namespace MilaLia
         protected internal NAWipe m_fade;
 
         HKADefine.emErrorType m_errorType = HKADefine.emErrorType.NON;
+        /// <summary>What FadeIn hands over to once the fade has ended, and where FadeOut goes.</summary>
+        CommonFunc m_fadeInNext;
+        Scene m_fadeOutNext;
 
         public Scene()
         {
@@ -39,8 +42,13 @@ namespace MilaLia
         {
         }
 
+        /// <summary>Runs the current step function.</summary>
         public virtual void Proc()
         {
+            if (m_mainFunc != null)
+            {
+                m_mainFunc();
+            }
         }
 
         public virtual void Gui()
@@ -54,6 +62,68 @@ namespace MilaLia
         /// <summary>Called as the scene ends, before Release: the last report to the server.</summary>
         public virtual void EndConnect()
         {
+        }
+
+        /// <summary>Steps from the next Proc on: a fade in, then next each frame once it has ended.</summary>
+        protected void FadeIn(CommonFunc next)
+        {
+            m_fadeInNext = next;
+            m_mainFunc = FadeInStart;
+        }
+
+        void FadeInStart()
+        {
+            m_fade.FadeIn(0, true);
+            m_mainFunc = FadeInWait;
+        }
+
+        void FadeInWait()
+        {
+            if (!m_fade.EndFlg())
+            {
+                m_mainFunc = m_fadeInNext;
+            }
+        }
+
+        /// <summary>Steps from the next Proc on: a fade out, then the change to next once it has ended.</summary>
+        protected void FadeOut(Scene next)
+        {
+            m_fadeOutNext = next;
+            m_mainFunc = FadeOutStart;
+        }
+
+        void FadeOutStart()
+        {
+            m_fade.FadeOut(0);
+            m_mainFunc = FadeOutWait;
+        }
+
+        void FadeOutWait()
+        {
+            if (!m_fade.EndFlg())
+            {
+                m_scene.ChangeScene(m_fadeOutNext);
+                m_mainFunc = null;
+            }
+        }
+
+        /// <summary>A text mesh at a layout part, anchored at the given point of it.</summary>
+        protected static NATextMesh Text(NAMesh mesh, NATextMesh.AnchorType anchor = NATextMesh.AnchorType.LEFT_MID, float size = 18)
+        {
+            NATextMesh text = new NATextMesh();
+            text.SetPositionToNAMesh(mesh, anchor, true);
+            text.FontSize(size);
+            return text;
+        }
+
+        /// <summary>Releases the text mesh, if there is one, and forgets it.</summary>
+        protected static void ReleaseText(ref NATextMesh text)
+        {
+            if (text != null)
+            {
+                text.Release();
+                text = null;
+            }
         }
 
         /// <summary>

@@ -55,9 +55,7 @@ namespace MilaLia
 
         public override void Init()
         {
-            m_titleText = new NATextMesh();
-            m_titleText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_film.txtbox_title), NATextMesh.AnchorType.LEFT_MID, true);
-            m_titleText.FontSize(18);
+            m_titleText = Text(m_layout.GetMesh((int)layOut_film.txtbox_title));
             foreach (FilmMst data in DataBase.Inst().Master().Film().Values)
             {
                 foreach (FilmList film in data.list)
@@ -68,15 +66,13 @@ namespace MilaLia
                     }
                 }
             }
-            m_countText = new NATextMesh();
-            m_countText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_film.txt_js), NATextMesh.AnchorType.CENTER_MID, true);
-            m_countText.FontSize(18);
+            m_countText = Text(m_layout.GetMesh((int)layOut_film.txt_js), NATextMesh.AnchorType.CENTER_MID);
 
             if (m_pictureMax > 0)
             {
                 ShowPicture(0);
             }
-            m_mainFunc = FadeIn;
+            FadeIn(Updata);
         }
 
         public override void Release()
@@ -91,38 +87,8 @@ namespace MilaLia
                 m_fileMng.Release();
                 m_fileMng = null;
             }
-            if (m_titleText != null)
-            {
-                m_titleText.Release();
-                m_titleText = null;
-            }
-            if (m_countText != null)
-            {
-                m_countText.Release();
-                m_countText = null;
-            }
-        }
-
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        private void FadeIn()
-        {
-            m_fade.FadeIn(0, true);
-            m_mainFunc = FadeInWait;
-        }
-
-        private void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Updata;
-            }
+            ReleaseText(ref m_titleText);
+            ReleaseText(ref m_countText);
         }
 
         private void Updata()
@@ -130,34 +96,19 @@ namespace MilaLia
             m_layout.Proc();
         }
 
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                if (m_gachaInfo != null)
-                {
-                    m_scene.ChangeScene(new SceneGachaResult(m_scene, m_gachaInfo.id, true, 2, m_gachaInfo));
-                }
-                else
-                {
-                    m_scene.ChangeScene(new SceneCollectionBase(m_scene, CollectionMenu.emMenuType.AnimeFilm, m_currentPage, m_characterID, true));
-                }
-                m_mainFunc = null;
-            }
-        }
-
         private void OnButton(NAButton button)
         {
             if (button.GetVarInt() == (int)layOut_film.btn_back)
             {
                 CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
-                m_mainFunc = FadeOut;
+                if (m_gachaInfo != null)
+                {
+                    FadeOut(new SceneGachaResult(m_scene, m_gachaInfo.id, true, 2, m_gachaInfo));
+                }
+                else
+                {
+                    FadeOut(new SceneCollectionBase(m_scene, CollectionMenu.emMenuType.AnimeFilm, m_currentPage, m_characterID, true));
+                }
             }
             else if (m_pictureMax > 0)
             {

@@ -33,14 +33,6 @@ namespace MilaLia
             m_mainFunc = Change;
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
         private void Change()
         {
             m_scene.ChangeScene(SceneMng.emSceneNo.Splash);

@@ -40,8 +40,6 @@ namespace MilaLia
         private List<string> m_idList = new List<string>();
         private List<string> m_nameList = new List<string>();
 
-        private Scene m_nextScene;
-
         public SceneCollectionBase(SceneMng scene, CollectionMenu.emMenuType type, int page, int characterID, bool bReturn)
         {
             m_scene = scene;
@@ -90,26 +88,14 @@ namespace MilaLia
             {
                 ShowTop();
             }
-            m_mainFunc = FadeIn;
+            FadeIn(Updata);
         }
 
         public override void Release()
         {
-            if (m_titleText != null)
-            {
-                m_titleText.Release();
-                m_titleText = null;
-            }
-            if (m_topPageText != null)
-            {
-                m_topPageText.Release();
-                m_topPageText = null;
-            }
-            if (m_charaPageText != null)
-            {
-                m_charaPageText.Release();
-                m_charaPageText = null;
-            }
+            ReleaseText(ref m_titleText);
+            ReleaseText(ref m_topPageText);
+            ReleaseText(ref m_charaPageText);
             if (m_base != null)
             {
                 m_base.Release();
@@ -137,48 +123,11 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        private void FadeIn()
-        {
-            m_fade.FadeIn(0, true);
-            m_mainFunc = FadeInWait;
-        }
-
-        private void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Updata;
-            }
-        }
-
         private void Updata()
         {
             m_base.Proc();
             m_top.Proc();
             m_chara.Proc();
-        }
-
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_scene.ChangeScene(m_nextScene);
-                m_mainFunc = null;
-            }
         }
 
         /// <summary>Back, and the tabs (anime film, voice, drama CD).</summary>
@@ -193,8 +142,7 @@ namespace MilaLia
                         ShowTop();
                         return;
                     }
-                    m_nextScene = new SceneMenuTop(m_scene);
-                    m_mainFunc = FadeOut;
+                    FadeOut(new SceneMenuTop(m_scene));
                     return;
                 case (int)layOut_collection_base.btn_story:
                     SetType(CollectionMenu.emMenuType.AnimeFilm);
@@ -263,15 +211,16 @@ namespace MilaLia
         {
             NAFileMng fileMng = new NAFileMng();
             string id = m_idList[index];
+            Scene next;
             if (m_type == CollectionMenu.emMenuType.AnimeFilm)
             {
                 if (fileMng.CheckDir("film/" + id))
                 {
-                    m_nextScene = new SceneAnimeFilm(m_scene, m_characterID, id, null, m_currentPage);
+                    next = new SceneAnimeFilm(m_scene, m_characterID, id, null, m_currentPage);
                 }
                 else
                 {
-                    m_nextScene = new SceneAnimeFilmDownLoad(m_scene, m_characterID, id, null, m_currentPage);
+                    next = new SceneAnimeFilmDownLoad(m_scene, m_characterID, id, null, m_currentPage);
                 }
             }
             else
@@ -284,14 +233,14 @@ namespace MilaLia
                 // The same check SceneVoice makes before stepping to a track.
                 if (fileMng.CheckFile("cd/header/" + id, 4))
                 {
-                    m_nextScene = new SceneVoice(m_scene, m_characterID, index, list, string.Empty, SceneVoice.emReturnType.Collection, fileMng, m_currentPage);
+                    next = new SceneVoice(m_scene, m_characterID, index, list, string.Empty, SceneVoice.emReturnType.Collection, fileMng, m_currentPage);
                 }
                 else
                 {
-                    m_nextScene = new SceneVoiceDownLoad(m_scene, m_characterID, index, list, string.Empty, SceneVoice.emReturnType.Collection, m_currentPage, fileMng);
+                    next = new SceneVoiceDownLoad(m_scene, m_characterID, index, list, string.Empty, SceneVoice.emReturnType.Collection, m_currentPage, fileMng);
                 }
             }
-            m_mainFunc = FadeOut;
+            FadeOut(next);
         }
 
         /// <summary>Picks the kind of entries and the characters that have some.</summary>
@@ -405,12 +354,5 @@ namespace MilaLia
             return "ボイス";
         }
 
-        private static NATextMesh Text(NAMesh mesh)
-        {
-            NATextMesh text = new NATextMesh();
-            text.SetPositionToNAMesh(mesh, NATextMesh.AnchorType.LEFT_MID, true);
-            text.FontSize(18);
-            return text;
-        }
     }
 }

@@ -7,18 +7,27 @@ namespace MilaLia
     /// <summary>
     /// A gacha's result screen as the voice, film and story scenes come back to it
     /// (layOut_gacha_result): the gacha's name and its items from the master data, six a page. No
-    /// gacha is drawn here. Back and menu go to the top menu.
+    /// gacha is drawn here. Back and menu go to the top menu. SceneGacha_minicolle shows its own
+    /// layout through the protected constructor.
     /// </summary>
     public class SceneGachaResult : Scene
     {
-        private const int ITEM_MAX = 6;
-        private const int ITEM_IMAGE = (int)layOut_gacha_result.sam_tme_01;
-        private const int ITEM_TEXT = (int)layOut_gacha_result.txtbox_01;
+        private string m_layoutName;
+        /// <summary>Items a page, and the parts of the first item's image and text.</summary>
+        private int m_itemMax;
+        private int m_itemImageNo;
+        private int m_itemTextNo;
+        /// <summary>The parts of the title, caption (-1: none), page and menu (-1: none).</summary>
+        private int m_titleNo;
+        private int m_captionNo;
+        private int m_pageNo;
+        private int m_menuNo;
 
         private NALayOut m_layout;
         private NATextMesh m_titleText;
+        private NATextMesh m_captionText;
         private NATextMesh m_pageText;
-        private NATextMesh[] m_itemText = new NATextMesh[ITEM_MAX];
+        private NATextMesh[] m_itemText;
 
         private string m_gachaID;
         private List<GachaItemList> m_itemList = new List<GachaItemList>();
@@ -29,15 +38,35 @@ namespace MilaLia
         /// gachaInfo are what the callers had; the screen is the same for all.
         /// </summary>
         public SceneGachaResult(SceneMng scene, string gachaID, bool bReturn, int kind = 0, GachaInfo gachaInfo = null)
+            : this(scene, gachaID, "ui/gacha/gacha_result", 6, (int)layOut_gacha_result.sam_tme_01, (int)layOut_gacha_result.txtbox_01,
+                (int)layOut_gacha_result.txtbox_title, -1, (int)layOut_gacha_result.txtbox_pagea, (int)layOut_gacha_result.btn_menu)
         {
-            m_scene = scene;
+        }
+
+        /// <summary>
+        /// Another gacha layout with its parts; back and the arrows sit at the same parts in every
+        /// gacha layout (btn_back, arr_left, arr_right).
+        /// </summary>
+        protected SceneGachaResult(SceneMng scene, string gachaID, string layoutName, int itemMax, int itemImageNo, int itemTextNo,
+            int titleNo, int captionNo, int pageNo, int menuNo)
+            : base(scene)
+        {
             m_gachaID = gachaID;
+            m_layoutName = layoutName;
+            m_itemMax = itemMax;
+            m_itemImageNo = itemImageNo;
+            m_itemTextNo = itemTextNo;
+            m_titleNo = titleNo;
+            m_captionNo = captionNo;
+            m_pageNo = pageNo;
+            m_menuNo = menuNo;
+            m_itemText = new NATextMesh[itemMax];
         }
 
         public override void Load(byte count)
         {
             m_layout = new NALayOut();
-            m_layout.FileLoad("ui/gacha/gacha_result", OnButton);
+            m_layout.FileLoad(m_layoutName, OnButton);
         }
 
         public override bool IsDone(byte count)
@@ -47,21 +76,29 @@ namespace MilaLia
 
         public override void Init()
         {
-            m_titleText = Text(m_layout.GetMesh((int)layOut_gacha_result.txtbox_title));
-            m_pageText = Text(m_layout.GetMesh((int)layOut_gacha_result.txtbox_pagea));
-            for (int i = 0; i < ITEM_MAX; i++)
+            m_titleText = Text(m_layout.GetMesh(m_titleNo));
+            if (m_captionNo >= 0)
             {
-                m_itemText[i] = Text(m_layout.GetMesh(ITEM_TEXT + i));
+                m_captionText = Text(m_layout.GetMesh(m_captionNo));
+            }
+            m_pageText = Text(m_layout.GetMesh(m_pageNo));
+            for (int i = 0; i < m_itemMax; i++)
+            {
+                m_itemText[i] = Text(m_layout.GetMesh(m_itemTextNo + i));
             }
 
             GachaMst gacha;
             if (DataBase.Inst().Master().Gacha().TryGetValue(m_gachaID, out gacha))
             {
                 m_titleText.Draw(gacha.name);
+                if (m_captionText != null)
+                {
+                    m_captionText.Draw(gacha.caption);
+                }
                 m_itemList = gacha.itemlist;
             }
             ShowPage(0);
-            m_mainFunc = FadeIn;
+            FadeIn(Updata);
         }
 
         public override void Release()
@@ -71,37 +108,12 @@ namespace MilaLia
                 m_layout.Release();
                 m_layout = null;
             }
-            if (m_titleText != null)
+            ReleaseText(ref m_titleText);
+            ReleaseText(ref m_captionText);
+            ReleaseText(ref m_pageText);
+            for (int i = 0; i < m_itemMax; i++)
             {
-                m_titleText.Release();
-                m_pageText.Release();
-                for (int i = 0; i < ITEM_MAX; i++)
-                {
-                    m_itemText[i].Release();
-                }
-                m_titleText = null;
-            }
-        }
-
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        private void FadeIn()
-        {
-            m_fade.FadeIn(0, true);
-            m_mainFunc = FadeInWait;
-        }
-
-        private void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Updata;
+                ReleaseText(ref m_itemText[i]);
             }
         }
 
@@ -110,62 +122,34 @@ namespace MilaLia
             m_layout.Proc();
         }
 
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_scene.ChangeScene(new SceneMenuTop(m_scene));
-                m_mainFunc = null;
-            }
-        }
-
         private void OnButton(NAButton button)
         {
-            switch (button.GetVarInt())
+            int id = button.GetVarInt();
+            if (id == (int)layOut_gacha_result.arr_left || id == (int)layOut_gacha_result.arr_right)
             {
-                case (int)layOut_gacha_result.arr_left:
-                    CommonSE.Inst().Play(CommonSE.SE_TYPE.SE001);
-                    ShowPage(m_page - 1);
-                    break;
-                case (int)layOut_gacha_result.arr_right:
-                    CommonSE.Inst().Play(CommonSE.SE_TYPE.SE001);
-                    ShowPage(m_page + 1);
-                    break;
-                case (int)layOut_gacha_result.btn_back:
-                case (int)layOut_gacha_result.btn_menu:
-                    CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
-                    m_mainFunc = FadeOut;
-                    break;
+                CommonSE.Inst().Play(CommonSE.SE_TYPE.SE001);
+                ShowPage(m_page + (id == (int)layOut_gacha_result.arr_left ? -1 : 1));
+            }
+            else if (id == (int)layOut_gacha_result.btn_back || id == m_menuNo)
+            {
+                CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
+                FadeOut(new SceneMenuTop(m_scene));
             }
         }
 
         private void ShowPage(int page)
         {
             m_page = page;
-            for (int i = 0; i < ITEM_MAX; i++)
+            for (int i = 0; i < m_itemMax; i++)
             {
-                int no = page * ITEM_MAX + i;
-                m_layout.GetMesh(ITEM_IMAGE + i).Visible(no < m_itemList.Count);
+                int no = page * m_itemMax + i;
+                m_layout.GetMesh(m_itemImageNo + i).Visible(no < m_itemList.Count);
                 m_itemText[i].Draw(no < m_itemList.Count ? m_itemList[no].caption : string.Empty);
             }
-            int pageMax = Mathf.Max(1, (m_itemList.Count + ITEM_MAX - 1) / ITEM_MAX);
+            int pageMax = Mathf.Max(1, (m_itemList.Count + m_itemMax - 1) / m_itemMax);
             m_layout.GetButton((int)layOut_gacha_result.arr_left).Visible(page > 0);
             m_layout.GetButton((int)layOut_gacha_result.arr_right).Visible(page < pageMax - 1);
             m_pageText.Draw((page + 1) + "/" + pageMax);
-        }
-
-        private static NATextMesh Text(NAMesh mesh)
-        {
-            NATextMesh text = new NATextMesh();
-            text.SetPositionToNAMesh(mesh, NATextMesh.AnchorType.LEFT_MID, true);
-            text.FontSize(18);
-            return text;
         }
     }
 }

@@ -20,7 +20,6 @@ namespace MilaLia
         private InfoDialog m_info;
         private LoginBonusDialog m_bonus;
         private PurchaseGameMoneyDialog m_purchase;
-        private Scene m_next;
 
         public SceneMenuTop(SceneMng scene)
             : base(scene)
@@ -150,14 +149,6 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
         private void DrawSilver()
         {
             m_layout.GetButton((int)layOut_menu.btn_silver).TextDraw(DataBase.Inst().User().User().silver + TEXTDefine.CURRENCY_UNIT);
@@ -221,44 +212,30 @@ namespace MilaLia
             }
         }
 
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_scene.ChangeScene(m_next);
-                m_mainFunc = null;
-            }
-        }
-
         private void OnButton(NAButton button)
         {
             int id = button.GetVarInt();
+            Scene next;
             CommonSE.Inst().Play(id == (int)layOut_menu.btn_title ? CommonSE.SE_TYPE.SE003 : CommonSE.SE_TYPE.SE001);
             switch (id)
             {
                 case (int)layOut_menu.btn_title:
-                    m_next = new SceneTitle(m_scene);
+                    next = new SceneTitle(m_scene);
                     break;
                 case (int)layOut_menu.btn_main:
-                    m_next = new SceneSelectStory(m_scene, COMMDefine.StoryType.MainVolume, true);
+                    next = new SceneSelectStory(m_scene, COMMDefine.StoryType.MainVolume, true);
                     break;
                 case (int)layOut_menu.btn_another:
-                    m_next = new SceneSelectStory(m_scene, COMMDefine.StoryType.Extra, true);
+                    next = new SceneSelectStory(m_scene, COMMDefine.StoryType.Extra, true);
                     break;
                 case (int)layOut_menu.btn__s_collection:
-                    m_next = new SceneCollectionBase(m_scene, CollectionMenu.emMenuType.Voice, 0, 0, false);
+                    next = new SceneCollectionBase(m_scene, CollectionMenu.emMenuType.Voice, 0, 0, false);
                     break;
                 case (int)layOut_menu.btn__s_another:
-                    m_next = new SceneOther(m_scene);
+                    next = new SceneOther(m_scene);
                     break;
                 case (int)layOut_menu.btn_dictionary:
-                    m_next = new SceneDictionary(m_scene, null, true);
+                    next = new SceneDictionary(m_scene, null, true);
                     break;
                 case (int)layOut_menu.btn_s_news:
                     m_info.Open(m_bonus);
@@ -271,7 +248,7 @@ namespace MilaLia
                 default:
                     return;
             }
-            m_mainFunc = FadeOut;
+            FadeOut(next);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace MilaLia
 
             SetupPage();
             CommonBGM.Inst().Play(CommonBGM.BGM_TYPE.BGM_002);
-            m_mainFunc = FadeIn;
+            FadeIn(Update);
         }
 
         /// <summary>Shows the page's stories: title, the new mark, and the bought or for-sale mark.</summary>
@@ -93,37 +93,11 @@ namespace MilaLia
 
         public override void Release()
         {
-            if (m_pageText != null)
-            {
-                m_pageText.Release();
-                m_pageText = null;
-            }
+            ReleaseText(ref m_pageText);
             if (m_layout != null)
             {
                 m_layout.Release();
                 m_layout = null;
-            }
-        }
-
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        void FadeIn()
-        {
-            m_fade.FadeIn();
-            m_mainFunc = FadeInWait;
-        }
-
-        void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Update;
             }
         }
 

@@ -121,14 +121,6 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
         private void Change()
         {
             m_scene.ChangeScene(new SceneOpening(m_scene));

@@ -63,14 +63,6 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
         void waitCommunicateGetDownLoadPath()
         {
             if (DataBase.Inst().IsDone())

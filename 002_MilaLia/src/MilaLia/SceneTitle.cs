@@ -13,7 +13,6 @@ namespace MilaLia
         private NALayOut m_layout;
         private NATextMesh m_verText;
         private NATextMesh m_idText;
-        private Scene m_next;
 
         public SceneTitle(SceneMng scene)
             : base(scene)
@@ -35,28 +34,18 @@ namespace MilaLia
         {
             m_layout.GetButton((int)layOut_title.btn_hsp).Visible(false);
 
-            m_verText = new NATextMesh();
-            m_verText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_title.txt_ver), NATextMesh.AnchorType.LEFT_MID);
+            m_verText = Text(m_layout.GetMesh((int)layOut_title.txt_ver), NATextMesh.AnchorType.LEFT_MID, 12);
             m_verText.Draw("Ver." + DeviceMemory.BundleVersion());
-            m_idText = new NATextMesh();
-            m_idText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_title.txt_id), NATextMesh.AnchorType.LEFT_MID);
+            m_idText = Text(m_layout.GetMesh((int)layOut_title.txt_id), NATextMesh.AnchorType.LEFT_MID, 12);
             m_idText.Draw("ID:" + DataBase.Inst().User().User().id);
 
-            m_mainFunc = FadeIn;
+            FadeIn(Update);
         }
 
         public override void Release()
         {
-            if (m_verText != null)
-            {
-                m_verText.Release();
-                m_verText = null;
-            }
-            if (m_idText != null)
-            {
-                m_idText.Release();
-                m_idText = null;
-            }
+            ReleaseText(ref m_verText);
+            ReleaseText(ref m_idText);
             if (m_layout != null)
             {
                 m_layout.Release();
@@ -64,46 +53,9 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        private void FadeIn()
-        {
-            m_fade.FadeIn(0, true);
-            m_mainFunc = FadeInWait;
-        }
-
-        private void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Update;
-            }
-        }
-
         private void Update()
         {
             m_layout.Proc();
-        }
-
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_scene.ChangeScene(m_next);
-                m_mainFunc = null;
-            }
         }
 
         /// <summary>Yes deletes the downloads and starts again from the splash scene.</summary>
@@ -130,16 +82,13 @@ namespace MilaLia
             switch (button.GetVarInt())
             {
                 case (int)layOut_title.btn_start:
-                    m_next = new SceneMenuTop(m_scene);
-                    m_mainFunc = FadeOut;
+                    FadeOut(new SceneMenuTop(m_scene));
                     break;
                 case (int)layOut_title.btn_op:
-                    m_next = new SceneOpening(m_scene);
-                    m_mainFunc = FadeOut;
+                    FadeOut(new SceneOpening(m_scene));
                     break;
                 case (int)layOut_title.btn_yobi:
-                    m_next = new DebugScene(m_scene);
-                    m_mainFunc = FadeOut;
+                    FadeOut(new DebugScene(m_scene));
                     break;
                 case (int)layOut_title.btn_renew:
                     CommonDialog.Inst().Open(CommonDialog.emType.YesNo, CommonDialog.emSize.Large);

@@ -49,12 +49,9 @@ namespace MilaLia
             m_name[0] = user.lastname;
             m_name[1] = user.firstname;
 
-            m_titleText = new NATextMesh();
-            m_titleText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_you_info.txtbox_title), NATextMesh.AnchorType.LEFT_MID);
-            m_titleText.FontSize(18);
+            m_titleText = Text(m_layout.GetMesh((int)layOut_you_info.txtbox_title));
             m_titleText.Draw(TEXTDefine.YOU_INFO_STR);
-            m_idText = new NATextMesh();
-            m_idText.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_you_info.txt_id), NATextMesh.AnchorType.LEFT_MID);
+            m_idText = Text(m_layout.GetMesh((int)layOut_you_info.txt_id), NATextMesh.AnchorType.LEFT_MID, 12);
             m_idText.Draw("ID:" + user.id);
 
             m_layout.GetButton((int)layOut_you_info.t_box_00).TextDraw(m_name[0]);
@@ -63,21 +60,13 @@ namespace MilaLia
             m_layout.GetButton((int)layOut_you_info.btn_mail).TextDraw(TEXTDefine.MAIL_ENTRY_STR);
             m_layout.GetButton((int)layOut_you_info.btn_silver).TextDraw(TEXTDefine.YOU_INFO_TRANSFER_BTN_STR);
 
-            m_mainFunc = FadeIn;
+            FadeIn(Update);
         }
 
         public override void Release()
         {
-            if (m_titleText != null)
-            {
-                m_titleText.Release();
-                m_titleText = null;
-            }
-            if (m_idText != null)
-            {
-                m_idText.Release();
-                m_idText = null;
-            }
+            ReleaseText(ref m_titleText);
+            ReleaseText(ref m_idText);
             if (m_layout != null)
             {
                 m_layout.Release();
@@ -85,46 +74,9 @@ namespace MilaLia
             }
         }
 
-        public override void Proc()
-        {
-            if (m_mainFunc != null)
-            {
-                m_mainFunc();
-            }
-        }
-
-        private void FadeIn()
-        {
-            m_fade.FadeIn(0, true);
-            m_mainFunc = FadeInWait;
-        }
-
-        private void FadeInWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_mainFunc = Update;
-            }
-        }
-
         private void Update()
         {
             m_layout.Proc();
-        }
-
-        private void FadeOut()
-        {
-            m_fade.FadeOut(0);
-            m_mainFunc = FadeOutWait;
-        }
-
-        private void FadeOutWait()
-        {
-            if (!m_fade.EndFlg())
-            {
-                m_scene.ChangeScene(new SceneOther(m_scene));
-                m_mainFunc = null;
-            }
         }
 
         /// <summary>The keyboard is finished when it is done or dismissed; its text goes to m_input.</summary>
@@ -224,7 +176,7 @@ namespace MilaLia
             switch (id)
             {
                 case (int)layOut_you_info.btn_back:
-                    m_mainFunc = FadeOut;
+                    FadeOut(new SceneOther(m_scene));
                     break;
                 case (int)layOut_you_info.t_box_00:
                 case (int)layOut_you_info.t_box_01:

@@ -26,12 +26,9 @@ namespace Hanoi
         NICKNAME,
         BIRTH,
         GENDER,
-        STATUS_MESSAGE,
     }
 
     public enum ImageType
     {
-        JPG,
-        PNG,
     }
 }

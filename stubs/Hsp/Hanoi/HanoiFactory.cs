@@ -10,9 +10,6 @@ namespace Hanoi
         {
             DEBUG,
             INFO,
-            WARN,
-            ERROR,
-            NONE,
         }
 
         public static class OrangeLog
