@@ -1,5 +1,5 @@
 // Stand-in for the game server's command handlers: answers each "<name>.privilix?..." command of
-// /work/dev/PROTOCOL.md from the master data and the player state, and changes the state as the
+// the game (replies as the *Interface.ConvertData methods read them) from the master data and the player state, and changes the state as the
 // command says (silver spent, story owned, ticket used, reward claimed, name saved, ...). It never
 // charges money: silver comes only from item delivery of a transaction the store stand-in completed.
 using System;
