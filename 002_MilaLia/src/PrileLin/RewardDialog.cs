@@ -753,16 +753,16 @@ namespace PrileLin
 					NAFileSave.Inst().FileSave( NAFileSave.Type.Menu );
 
 					string msg = DataBase.Inst().ErrorMsg();
-					// This check is always true inside the error branch, so the server's message
-					// is always replaced. The "later" text below takes priority over both.
-					if( DataBase.Inst().ErrorCode() != 0 ) {
+					// Only a network failure (-1) replaces the server's message; the "later" text
+					// is its campaign form.
+					if( DataBase.Inst().ErrorCode() == -1 ) {
 						msg = "通信に失敗しました。\n通信状態の良い場所でメニュ\n"
 							+ "ー画面の「報酬再受取ボタン\n"
 							+ "」を押して受け取ってくださ\n"
 							+ "い。";
 					}
 
-					if( m_entry_after == true ) {
+					if( m_entry_after == true && DataBase.Inst().ErrorCode() == -1 ) {
 						msg = "通信に失敗しました。\n後で再度ダイアログが\n表示されます。";
 					}
 
