@@ -1536,12 +1536,16 @@ namespace MilaLia
         }
 
         /// <summary>
-        /// This step only processes the dialog. Nothing here leaves it, so after an error the
-        /// screen stays inside the dialog.
+        /// Runs the error dialog; its OK closes it and the page takes input again.
         /// </summary>
         private void errorDialogWait()
         {
             PrileLin.CommonDialog.Inst().Proc();
+            if (PrileLin.CommonDialog.Inst().Result != PrileLin.DialogBase.emResult.None)
+            {
+                PrileLin.CommonDialog.Inst().Close();
+                m_mainFunc = Update;
+            }
         }
 
         private void waitOverWriteDialog()
