@@ -317,9 +317,8 @@ namespace MilaLia
 												NAFileSave.Inst().VersionListSave();
 										}
 
-                                        // The completion report always sends type 4, even for
-                                        // packs that were requested with type 5.
-                                        DataBase.Inst().Complete().Command(4, m_voicePlayList[m_startIndex]);
+                                        // The completion report sends the type the pack was requested with.
+                                        DataBase.Inst().Complete().Command(m_cancel_type, m_voicePlayList[m_startIndex]);
                                         DataBase.Inst().Access(DataBase.Type.CompleteDL);
 
 										// The scene change waits until the server answers the
