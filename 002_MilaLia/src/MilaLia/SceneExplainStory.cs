@@ -1032,12 +1032,13 @@ namespace MilaLia
                 // データが取れてるならStringBuilderでつなげてデータ量を表示する
                 if (info.list.Count == 0)
                 {
+                    // A finished story shows "read" in place of "continue", as an owned one does.
                     m_startButton.Visible(true);
                     if (m_StoryType != COMMDefine.StoryType.Extra)
                     {
-                        m_continueButton.Visible(true);
+                        m_continueButton.Visible(!m_bFinished);
                     }
-                    m_endButton.Visible(false);
+                    m_endButton.Visible(m_bFinished);
                     m_startButton.SetValid(false);
                     m_startButton.ButtonType((int)PrileLin.ButtonBase.ButtonType.DEFAULT);
                     m_continueButton.SetValid(m_isNothingSaveFile);
