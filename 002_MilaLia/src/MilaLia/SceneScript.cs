@@ -237,9 +237,12 @@ namespace MilaLia
                     // 読込が全部終了している
                     break;
                 // A load count of 1 means one load is still pending, so playback is started
-                // through ScriptLoad.
+                // through ScriptLoad; a script that failed to load stays in Error.
                 case (byte)1:
-                    m_mainFunc = new CommonFunc(ScriptLoad);
+                    if (m_script != null)
+                    {
+                        m_mainFunc = new CommonFunc(ScriptLoad);
+                    }
                     break;
             }
         }
@@ -288,8 +291,8 @@ namespace MilaLia
             }
             else
             {                
-                // Load type 1 lets Error resume Main once the error clears; with 0, Error never
-                // leaves.
+                // Load type 1 lets Error resume Main once the error clears; with 0, Error leaves
+                // the story.
                 m_loadType = 1;
                 m_mainFunc = new CommonFunc(Error);
             }
@@ -766,8 +769,8 @@ namespace MilaLia
                 }
                 else
                 {
-                    // A read error or empty data sends playback to Error, which never resumes
-                    // because m_loadType is still 0.
+                    // A read error or empty data sends playback to Error, which goes back to the
+                    // story once the error is answered, because m_loadType is still 0.
                     SetErrorType(HKADefine.emErrorType.NetBinary, HKADefine.emErrorProcType.IsDone);
                     m_mainFunc = new CommonFunc(Error);
                 }
@@ -786,6 +789,12 @@ namespace MilaLia
                     m_script.ErrorUnlock();
                     m_mainFunc = new CommonFunc(Main);
                 }
+            }
+            else if (IsError() == false)
+            {
+                // No script was loaded: leave as quitting from the menu does.
+                m_menuFlg = true;
+                m_mainFunc = new CommonFunc(FadeOutStart);
             }
         }
 
