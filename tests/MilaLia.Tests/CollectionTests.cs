@@ -147,14 +147,15 @@ namespace MilaLia.Tests
         [Fact]
         public void TrackGetsItsOwnPackWhoseFirstVersionStaysRecorded()
         {
-            // A drama CD's pack is asked for as a CD (type 5) by the track's id; the character comes
-            // from the id's tag.
+            // A drama CD's pack is asked for and reported as a CD (type 5) by the track's id; the
+            // character comes from the id's tag.
             string header = Path.Combine(m_dir, "cd/header/YKRcd01.dat");
             Start(new SceneVoiceDownLoad(m_mng, -1, 0, new Dictionary<int, string> { { 0, "YKRcd01" } }, "", SceneVoice.emReturnType.Collection, 0));
             Assert.Contains("type=5&name=YKRcd01", DataBase.Inst().GetDL().Command());
             Download();
             WaitScene("SceneVoice");
             Assert.True(File.Exists(header));
+            Assert.NotNull(GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["downloads"]["5/YKRcd01"]);
 
             // Fetched again after the server raised its version: the first one stays recorded.
             Entry("cd", "YKRcd01")["ver"] = "2";

@@ -137,6 +137,26 @@ namespace MilaLia.Tests
         }
 
         [Fact]
+        public void RefusedRewardClaimShowsTheServersMessage()
+        {
+            RewardDialog reward = new RewardDialog(ref m_scene);
+            Load(reward);
+            reward.Init();
+            // Claimed since the mission list came: the server refuses with its own message.
+            DataBase.Inst().Reward().Command(0, 1001, 0);
+            Assert.Equal(0, TestHost.Send(DataBase.Type.Reward));
+            reward.Open(1001, true);
+            EngineHost.Tap(568, 492);
+            for (int i = 0; i < 300 && !Screen().Contains("text=\"報酬を受け取れません。\""); i++)
+            {
+                Until("\0", 1);
+            }
+            Assert.Contains("text=\"報酬を受け取れません。\"", Screen());
+            EngineHost.Tap(568, 460);
+            Assert.True(UntilResult());
+        }
+
+        [Fact]
         public void MissionRewardIsClaimedOnceAndTheCacheUpdatedACampaignOpensItsPage()
         {
             RewardDialog reward = new RewardDialog(ref m_scene);

@@ -103,6 +103,34 @@ namespace MilaLia.Tests
         }
 
         [Fact]
+        public void FinishedFreeStoryOffersReadInPlaceOfContinue()
+        {
+            // As the save after the route ending leaves it: finished, the position past the last chapter.
+            GameState.ScriptFileID("GJ_ST01000", 0, 0, 3, 1, 0);
+            GameState.Scriptinish(true);
+            NAFileSave.Inst().ScriptSave().scriptData = GameState.GetScriptPlayData();
+            NAFileSave.Inst().ScriptSave("GJ_ST01000");
+            GameState.Scriptinish(false);
+            OpenStory("GJ_ST01000");
+            Assert.DoesNotMatch("(?m)" + Button(7), Screen());
+            Tap(Button(11));
+            Until(() => Screen().Contains("物語前編を読了しました。"));
+        }
+
+        [Fact]
+        public void ScriptThatCannotBeLoadedEndsInTheErrorDialogWhoseOkGoesBackToTheStory()
+        {
+            // Chapter 2 of the free story is not on the device.
+            GameState.ScriptFileID("GJ_ST01000", 0, 0, 2, 1, 0);
+            m_mark = EngineHost.LogCount;
+            m_mng.ChangeScene(new ScriptStart(m_mng, null, false));
+            WaitScene("SceneScript");
+            Until(() => Screen().Contains("データの取得が必要です。"));
+            Tap("text=\"ＯＫ\"");
+            WaitScene("SceneExplainStory");
+        }
+
+        [Fact]
         public void StoryOnSaleOpensTheShopOnTooLittleSilverAndIsReadableOnceBought()
         {
             OpenStory("GJ_ST01010");
