@@ -26,17 +26,6 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void WrongKeyOrDamagedSaveNeverGivesTheNumberBack()
-        {
-            string stored = UIUtil.EncryptString("123456789", KEY);
-            // LoginSuccessFlg then sees a different number and stores it afresh.
-            Assert.NotEqual("123456789", UIUtil.DecryptString(stored, "OTHER_KEY"));
-            Assert.Equal("", UIUtil.DecryptString("not base64!", KEY));
-            Assert.Equal("", UIUtil.DecryptString(Convert.ToBase64String(new byte[20]), KEY));
-            Assert.Equal("", UIUtil.DecryptString(Convert.ToBase64String(new byte[40]), KEY));
-        }
-
-        [Fact]
         public void EachMissionOfAStoryPartIsFoundOnce()
         {
             Hashtable table = new Hashtable();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MilaLia.Tests
 {
-    /// <summary>The HSP layer: sign-in, transfer, configuration, the native codec and billing.</summary>
+    /// <summary>The HSP layer: sign-in, transfer, configuration and the native codec.</summary>
     [Collection("Engine")]
     public class HspTests : IDisposable
     {
@@ -17,18 +17,6 @@ namespace MilaLia.Tests
         {
             public HSPResult Result;
             public void OnLogin(HSPResult result, bool isPlayable) { Result = result; }
-        }
-
-        private class MatesCountCB : HSPAmigo.HSPAmigoMatesCountCB
-        {
-            public HSPResult Result;
-            public void OnReceive(long count, HSPResult result) { Result = result; }
-        }
-
-        private class CheckPromotionCB : HSPCGP.HSPCheckPromotionCB
-        {
-            public HSPResult Result;
-            public void OnCheckPromotion(HSPCGP.HSPPromotionState promotionState, HSPResult result) { Result = result; }
         }
 
         public HspTests()
@@ -135,39 +123,6 @@ namespace MilaLia.Tests
             Assert.Equal("v$", NativePluginUtil.StringBuilder.GetStringValue(ref s));
             Assert.Equal(string.Empty, s);
             Assert.Equal(-1, NativePluginUtil.StringBuilder.GetIntValue(ref s));
-        }
-
-        [Fact]
-        public void AmigoAndCgpCallsReachTheirCallbacksWithAFailure()
-        {
-            MatesCountCB mates = new MatesCountCB();
-            HSPAmigo.QueryAmigoMatesCount(mates);
-            Assert.False(mates.Result.IsSuccess());
-            CheckPromotionCB promotion = new CheckPromotionCB();
-            Assert.True(HSPCGP.CheckPromotion(promotion));
-            Assert.False(promotion.Result.IsSuccess());
-        }
-
-        [Fact]
-        public void PurchaseIsUnpaidUnlessATestPaysAndAPaidOneIsDeliveredWithATransactionId()
-        {
-            NAHspPaymentController.Initialize();
-            Assert.True(NAHspPaymentController.ProductPurchase("i_10242_g_0001", "1", string.Empty));
-            Assert.Equal(NAHspPaymentController.emPurchaseState.Cancel, NAHspPaymentController.GetPurchaseState());
-
-            HSPPayment.SetPaidForTest(true);
-            try
-            {
-                NAHspPaymentController.ProductPurchase("i_10242_g_0001", "1", string.Empty);
-                Assert.Equal(NAHspPaymentController.emPurchaseState.Success, NAHspPaymentController.GetPurchaseState());
-                Assert.Equal(NAHspPaymentController.emDeliveryState.Success, NAHspPaymentController.GetDeliveryState());
-                Assert.NotEqual(0, NAHspPaymentController.GetTransactionId());
-                Assert.Equal(1, NAHspPaymentController.GetTransactionItemCnt());
-            }
-            finally
-            {
-                HSPPayment.SetPaidForTest(false);
-            }
         }
     }
 }

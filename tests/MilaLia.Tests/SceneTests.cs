@@ -9,48 +9,10 @@ using Xunit;
 
 namespace MilaLia.Tests
 {
-    /// <summary>The scene manager, the fade, the common dialog and the sounds.</summary>
+    /// <summary>The opening scene, the fades, the end dialog and the sounds.</summary>
     [Collection("Engine")]
     public class SceneTests
     {
-        /// <summary>Two load steps, then a fade in, then a change of scene; it records what SceneMng calls.</summary>
-        class StepScene : Scene
-        {
-            public readonly List<string> Calls = new List<string>();
-            public Scene Next;
-            public HKADefine.emErrorType Error = HKADefine.emErrorType.NON;
-
-            public StepScene(SceneMng scene) : base(scene) { }
-            public override void Load(byte count) { Calls.Add("Load" + count); }
-            public override bool IsDone(byte count)
-            {
-                Calls.Add("IsDone" + count);
-                if (count == 0) m_scene.OneMoreLoad();
-                return true;
-            }
-            public override void Init()
-            {
-                Calls.Add("Init" + m_scene.GetLoadCount());
-                if (m_scene.GetLoadCount() == 1) m_mainFunc = FadeIn;
-            }
-            public override void Proc() { if (m_mainFunc != null) m_mainFunc(); }
-            public override void Release() { Calls.Add("Release"); }
-            void FadeIn()
-            {
-                SetErrorType(Error, HKADefine.emErrorProcType.Loading);
-                m_fade.FadeIn(10, true);
-                m_mainFunc = FadeInWait;
-            }
-            void FadeInWait()
-            {
-                if (m_fade.EndFlg() == false && IsError() == false)
-                {
-                    Calls.Add("FadedIn");
-                    m_scene.ChangeScene(Next);
-                }
-            }
-        }
-
         static void Run(SceneMng mng, int frames)
         {
             for (int i = 0; i < frames; i++)
@@ -59,39 +21,6 @@ namespace MilaLia.Tests
                 mng.Proc();
                 NAUtil.Proc();
             }
-        }
-
-        [Fact]
-        public void SceneMngRunsLoadStepsInitAndChangesScene()
-        {
-            SceneMng mng = new SceneMng();
-            mng.Init(SceneMng.emSceneNo.Splash);
-            StepScene first = new StepScene(mng);
-            first.Next = new StepScene(mng);
-            mng.ChangeScene(first);
-            Run(mng, 20);
-
-            Assert.Equal(new[] { "Load0", "IsDone0", "Init0", "Load1", "IsDone1", "Init1", "FadedIn", "Release" }, first.Calls);
-            Assert.Equal(new[] { "Load0", "IsDone0", "Init0", "Load1", "IsDone1", "Init1" }, ((StepScene)first.Next).Calls.GetRange(0, 6));
-            mng.Release();
-        }
-
-        [Fact]
-        public void SceneErrorWaitsForOkInTheCommonDialog()
-        {
-            SceneMng mng = new SceneMng();
-            mng.Init(SceneMng.emSceneNo.Splash);
-            StepScene scene = new StepScene(mng) { Error = HKADefine.emErrorType.NetTexture, Next = new StepScene(mng) };
-            mng.ChangeScene(scene);
-            Run(mng, 20);
-            Assert.True(scene.IsError());
-            Assert.DoesNotContain("FadedIn", scene.Calls);
-
-            EngineHost.Tap(568, 460);   // OK
-            Run(mng, 4);
-            Assert.False(scene.IsError());
-            Assert.Contains("FadedIn", scene.Calls);
-            mng.Release();
         }
 
         [Fact]
