@@ -1,6 +1,7 @@
 // Stand-in for the HSP SDK's native bridge (the phone's native HSP library). Core calls go to the
 // first commit's editor implementation HspCoreImpl (sign-in on this machine through Hanoi.Orange),
-// so that HSPCore's reads of HspCoreImpl.Instance hold what the login set. Configuration values
+// so that HSPCore's reads of HspCoreImpl.Instance hold what the login set; transfer codes are
+// issued and checked by the sign-in stand-in (Hanoi.Component.Auth). Configuration values
 // are kept here. Amigo, CGP, Twitter and the core calls HspCoreImpl has no method for are not
 // available here: their callbacks get a failed HSPResult.
 using System;
@@ -69,10 +70,11 @@ namespace EVDANO.Hsp
                     core.LoadShortTermTicket((HSPCore.DataDelegate)callback);
                     break;
                 case HspCoreContract.LoadTransferKey:
-                    core.LoadTransferKey((HSPCore.DataDelegate)callback);
+                    // The sign-in stand-in issues the code that names the signed-in member.
+                    ((HSPCore.DataDelegate)callback)(new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, null), Hanoi.Component.Auth.IssueTransferKey(core.MemberNo));
                     break;
                 case HspCoreContract.TransferAccount:
-                    // The code names the account taken over; the next login signs in as it.
+                    // A code the sign-in stand-in issued names the account taken over; the next login signs in as it.
                     if (!Hanoi.Component.Auth.Transfer((string)args[0]))
                     {
                         ((HSPCore.ResultDelegate)callback)(new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_BAD_REQUEST, HSPResult.HSPRESULT_SUCCESS, "Invalid transfer key."));

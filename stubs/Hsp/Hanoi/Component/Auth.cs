@@ -2,7 +2,10 @@
 // The member number is kept for the run and, written at each login, in a small file of the
 // platform's own beside Application.persistentDataPath (the game's folder + ".hsp"), so it stays the
 // same across runs and when the game deletes its local data; each login makes a new ticket, which
-// names the member before its '-' as the game server's check of a ticket would. No server is called.
+// names the member before its '-' as the game server's check of a ticket would. Transfer codes are
+// issued here and kept, code and member a line, beside the GameServer stand-in's player state
+// (MILALIA_SERVER_STATE's folder, default server/), which every install on this machine sees.
+// No server is called.
 using System;
 using System.IO;
 using UnityEngine;
@@ -12,6 +15,8 @@ namespace Hanoi.Component
     public class Auth : IAuth
     {
         private const string MEMBER_FILE = "hsp_member.txt";
+        private const string CODES_FILE = "hsp_transfer_codes.txt";
+        private const string CODE_CHARS = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
 
         /// <summary>This machine's guest (0 until the first login or transfer of the run).</summary>
         private static long m_guestMemberNo;
@@ -77,27 +82,63 @@ namespace Hanoi.Component
         }
 
         /// <summary>
-        /// Takes over the account a transfer key (letters and digits) names: its member number is
-        /// made from the key, and the next login signs in as it. False for an empty or invalid key.
+        /// The transfer code (8 letters and digits) that names memberNo: the one issued before, or a
+        /// new one kept in the codes file.
+        /// </summary>
+        public static string IssueTransferKey(long memberNo)
+        {
+            string path = CodesFile();
+            string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+            foreach (string line in lines)
+            {
+                if (line.EndsWith(" " + memberNo))
+                {
+                    return line.Substring(0, line.IndexOf(' '));
+                }
+            }
+            string code;
+            do
+            {
+                code = string.Empty;
+                for (int i = 0; i < 8; i++)
+                {
+                    code += CODE_CHARS[System.Random.Shared.Next(CODE_CHARS.Length)];
+                }
+            }
+            while (TransferMember(lines, code) != 0);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.AppendAllText(path, code + " " + memberNo + "\n");
+            return code;
+        }
+
+        /// <summary>
+        /// Takes over the account an issued transfer code names: the next login signs in as its
+        /// member. False for any code not issued here.
         /// </summary>
         public static bool Transfer(string transferKey)
         {
-            if (string.IsNullOrEmpty(transferKey))
+            string path = CodesFile();
+            long memberNo = File.Exists(path) ? TransferMember(File.ReadAllLines(path), transferKey) : 0;
+            if (memberNo == 0)
             {
                 return false;
             }
-            ulong hash = 14695981039346656037UL;
-            foreach (char c in transferKey)
-            {
-                if (!char.IsAsciiLetterOrDigit(c))
-                {
-                    return false;
-                }
-                hash = (hash ^ c) * 1099511628211UL;
-            }
-            m_guestMemberNo = 100000000L + (long)(hash % 900000000UL);
+            m_guestMemberNo = memberNo;
             SaveMemberNo(m_guestMemberNo);
             return true;
+        }
+
+        /// <summary>The member a code names in the codes file's lines, or 0.</summary>
+        private static long TransferMember(string[] lines, string code)
+        {
+            foreach (string line in lines)
+            {
+                if (code != null && code.Length > 0 && line.StartsWith(code + " "))
+                {
+                    return long.Parse(line.Substring(code.Length + 1));
+                }
+            }
+            return 0;
         }
 
         /// <summary>The member number the file holds, or a new one if there is none.</summary>
@@ -121,6 +162,12 @@ namespace Hanoi.Component
         private static string MemberFile()
         {
             return Path.Combine(Application.persistentDataPath + ".hsp", MEMBER_FILE);
+        }
+
+        private static string CodesFile()
+        {
+            string state = Environment.GetEnvironmentVariable("MILALIA_SERVER_STATE");
+            return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(string.IsNullOrEmpty(state) ? "server/state.json" : state)), CODES_FILE);
         }
     }
 }
