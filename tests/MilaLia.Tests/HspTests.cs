@@ -69,21 +69,27 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void TransferRefusesAnEmptyCodeAndWithACodeTheForcedReLoginIsAnotherMember()
+        public void AnIssuedCodeTransfersToItsMemberAndAnInventedOrEmptyOneIsRefused()
         {
             NAHsp.Login(false);
-            string before = NAHsp.GetMemberNo();
-            Assert.NotEqual(string.Empty, before);
+            string member = NAHsp.GetMemberNo();
+            NAHsp.DispCode();
+            Assert.True(NAHsp.DispKeySuccess());
+            string code = NAHsp.DispKey();
+            Assert.Matches("^[A-Za-z0-9]{1,8}$", code);
 
-            NAHsp.TransferKey(string.Empty);
-            Assert.False(NAHsp.TransferKeySuccess());
-            Assert.Equal("無効な引継ぎコードです。", NAHsp.TransferKeyResult());
+            foreach (string invented in new[] { string.Empty, "AB12cd34" })
+            {
+                NAHsp.TransferKey(invented);
+                Assert.False(NAHsp.TransferKeySuccess());
+                Assert.Equal("無効な引継ぎコードです。", NAHsp.TransferKeyResult());
+            }
 
-            NAHsp.TransferKey("AB12cd34");
+            NAHsp.TransferKey(code);
             Assert.True(NAHsp.TransferKeySuccess());
             NAHsp.Login(false);
             Assert.True(NAHsp.LoginSuccessFlg(false));
-            Assert.NotEqual(before, NAHsp.GetMemberNo());
+            Assert.Equal(member, NAHsp.GetMemberNo());
             NAHsp.IS_CHANGED_ID = false;
         }
 

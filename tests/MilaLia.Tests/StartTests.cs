@@ -87,10 +87,11 @@ namespace MilaLia.Tests
             Assert.True(Until("SNO更新無し"));
             Assert.True(Directory.Exists(Path.Combine(m_dir, "savedata")));
 
-            // Transfer with a code: the account (member number) changes, so the data goes and the game starts again.
+            // Transfer with an issued code: the account is taken over, so the data goes and the game starts again.
+            NAHsp.DispCode();
             Tap(248, 490);
             Tap(568, 300);
-            EngineHost.Type("ABC123");
+            EngineHost.Type(NAHsp.DispKey());
             Tap(718, 462);
             Assert.True(Until("SNO更新有り"));
             Tap(568, 460);

@@ -35,7 +35,9 @@ namespace MilaLia.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "milalia_tests_" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = Path.Combine(dir, "save");
-            GameServer.Server.Start(Path.Combine(dir, "server", "state.json"));
+            // The sign-in stand-in keeps its transfer codes beside this state.
+            Environment.SetEnvironmentVariable("MILALIA_SERVER_STATE", Path.Combine(dir, "server", "state.json"));
+            GameServer.Server.Start();
             Target = new Uri(GameServer.Server.ProxyUrl);
             HttpClient.DefaultProxy = new TestHost();
             new GameObject("LoadSoundObject");
