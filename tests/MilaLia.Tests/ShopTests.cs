@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using System.Threading;
 using EVDANO.Hsp;
 using PrileLin;
@@ -10,7 +11,8 @@ namespace MilaLia.Tests
 {
     /// <summary>
     /// The gold shop (PurchaseGameMoneyDialog through NAHspPaymentController and the billing stand-in) and
-    /// the reward dialog, against the GameServer stand-in, hosted as the menu and the story result host them.
+    /// the reward dialog, against the GameServer stand-in, hosted as the menu and the story result host them
+    /// (the login bonuses through the menu itself).
     /// </summary>
     [Collection("Engine")]
     public class ShopTests : IDisposable
@@ -41,6 +43,8 @@ namespace MilaLia.Tests
             {
                 m_dialog.Release();
             }
+            m_scene.Release();
+            CommonBanner.Ins().Release();
             TestHost.EndData(m_dir);
         }
 
@@ -173,6 +177,36 @@ namespace MilaLia.Tests
             Assert.Contains("思い出開放", Screen());
             EngineHost.Tap(568, 492);
             Assert.True(UntilResult());
+        }
+
+        [Fact]
+        public void MenuClaimsEachWaitingLoginBonusOnceARefusedOneStaysWaiting()
+        {
+            // Two bonuses wait: the first day's (stamped at login, which the server then refuses) and the third day's.
+            JsonArray bonus = GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["bonus"].AsArray();
+            bonus.Add(new JsonObject { ["stampcnt"] = 3, ["bonusid"] = 2 });
+            TestHost.Start(DataBase.Type.User);
+            bonus.RemoveAt(0);
+            int from = EngineHost.LogCount;
+            m_scene.Init(SceneMng.emSceneNo.Splash);
+            m_scene.ChangeScene(new SceneMenuTop(m_scene));
+            TestHost.WaitScene(m_scene, from, "SceneMenuTop");
+
+            TestHost.Until(m_scene, () => Screen().Contains("1日目"));
+            from = EngineHost.LogCount;
+            EngineHost.Tap(568, 492);
+            // The refusal: the dialog's error text, whose OK goes on.
+            TestHost.Until(m_scene, () => EngineHost.LogSince(from).Contains("RewardInterface_Release"));
+            TestHost.Run(m_scene, 5);
+            EngineHost.Tap(568, 460);
+            TestHost.Until(m_scene, () => Screen().Contains("3日目"));
+            EngineHost.Tap(568, 492);
+            TestHost.Until(m_scene, () => !Screen().Contains("3日目"));
+            Assert.Equal(30, DataBase.Inst().User().User().point);
+            Assert.Equal(new[] { 0 }, DataBase.Inst().User().Login()[0].list.Keys);
+            Assert.Empty(bonus);
+            DataBase.Inst().Reward().Command(1, 3, 2);
+            Assert.NotEqual(0, TestHost.Send(DataBase.Type.Reward));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PrileLin;
 
 namespace MilaLia
@@ -6,13 +7,14 @@ namespace MilaLia
     /// The menu (layout "ui/menu/menu", layOut_menu): back to the title, the main and extra stories,
     /// the notices (InfoDialog, with the banners CommonBanner loads here and the login bonus card),
     /// the collection, the other menu, the dictionary and the silver shop. The shops, "play" and
-    /// "recommend" buttons and the New marks have nothing to do and stay hidden. An urgent notice is
-    /// shown once a run, when the menu first opens.
+    /// "recommend" buttons and the New marks have nothing to do and stay hidden. Each login bonus waiting
+    /// for the player is claimed through RewardDialog when the menu opens; then an urgent notice is
+    /// shown once a run.
     /// </summary>
     public class SceneMenuTop : Scene
     {
         /// <summary>The last load step.</summary>
-        private const byte LOAD_END = 5;
+        private const byte LOAD_END = 6;
 
         private static bool s_urgentShown;
 
@@ -20,6 +22,10 @@ namespace MilaLia
         private InfoDialog m_info;
         private LoginBonusDialog m_bonus;
         private PurchaseGameMoneyDialog m_purchase;
+        private RewardDialog m_reward;
+        /// <summary>The keys of User().Login()[0].list waiting when the menu opened, and the next one to open.</summary>
+        private List<int> m_bonusKeys;
+        private int m_bonusNo;
 
         public SceneMenuTop(SceneMng scene)
             : base(scene)
@@ -49,9 +55,13 @@ namespace MilaLia
                     m_bonus = new LoginBonusDialog();
                     m_bonus.Load(0);
                     break;
-                case LOAD_END:
+                case 5:
                     m_purchase = new PurchaseGameMoneyDialog(ref m_scene);
                     m_purchase.Load(0);
+                    break;
+                case LOAD_END:
+                    m_reward = new RewardDialog(ref m_scene);
+                    m_reward.Load(0);
                     break;
             }
         }
@@ -82,8 +92,11 @@ namespace MilaLia
                 case 4:
                     done = m_bonus.IsDone(0);
                     break;
+                case 5:
+                    done = m_purchase.IsDone(0);
+                    break;
                 case LOAD_END:
-                    return m_purchase.IsDone(0);
+                    return m_reward.IsDone(0);
             }
             if (done)
             {
@@ -108,6 +121,7 @@ namespace MilaLia
 
             m_info.Init();
             m_bonus.Init();
+            m_reward.Init();
 
             int[] hidden = {
                 (int)layOut_menu.btn_shop1, (int)layOut_menu.btn_shop2, (int)layOut_menu.btn_s_play, (int)layOut_menu.btn_s_recomend,
@@ -142,6 +156,11 @@ namespace MilaLia
                 m_purchase.Release();
                 m_purchase = null;
             }
+            if (m_reward != null)
+            {
+                m_reward.Release();
+                m_reward = null;
+            }
             if (m_layout != null)
             {
                 m_layout.Release();
@@ -166,6 +185,21 @@ namespace MilaLia
             {
                 return;
             }
+            m_bonusKeys = new List<int>(DataBase.Inst().User().Login()[0].list.Keys);
+            m_bonusNo = 0;
+            m_mainFunc = BonusNext;
+        }
+
+        /// <summary>Opens the next waiting login bonus; after the last, the urgent notice (once a run) or the menu.</summary>
+        private void BonusNext()
+        {
+            if (m_bonusNo < m_bonusKeys.Count)
+            {
+                int key = m_bonusKeys[m_bonusNo++];
+                m_reward.Open(DataBase.Inst().User().Login()[0].list[key], key);
+                m_mainFunc = BonusWait;
+                return;
+            }
             m_mainFunc = Update;
             if (!s_urgentShown && DataBase.Inst().Master().UrgentInfo() != null)
             {
@@ -187,6 +221,17 @@ namespace MilaLia
             if (m_info.Result == DialogBase.emResult.Yes)
             {
                 m_mainFunc = Update;
+            }
+        }
+
+        /// <summary>The reward dialog answers Yes when the bonus is claimed or its error text is closed (the bonus then stays waiting).</summary>
+        private void BonusWait()
+        {
+            m_reward.Proc();
+            if (m_reward.Result == DialogBase.emResult.Yes)
+            {
+                m_reward.Close();
+                m_mainFunc = BonusNext;
             }
         }
 
