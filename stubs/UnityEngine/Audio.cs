@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: audio clips and sources. Nothing is heard; a source reports playing
-// until its clip's length has passed in game time, or it is stopped.
+// Stand-in for the Unity engine: audio clips and sources. Nothing is heard; a source logs its clip and
+// volume where it starts, and reports playing until its clip's length has passed in game time, or it is stopped.
 using System;
 
 namespace UnityEngine
@@ -42,7 +42,7 @@ namespace UnityEngine
         bool m_playing;
 
         public bool isPlaying { get { return m_playing; } }
-        public void Play() { m_playing = clip != null; time = 0; EngineHost.Audio(this); }
+        public void Play() { m_playing = clip != null; time = 0; EngineHost.Audio(this); Debug.Log("[Audio] play " + (clip != null ? clip.name : "-") + " volume " + volume); }
         public void Stop() { m_playing = false; time = 0; }
         public void Pause() { m_playing = false; }
 

@@ -586,10 +586,29 @@ namespace NAScript
 				m_sound[s].Release();
 				m_sound[s].Initialize(FilePath(m_loadName));
 				m_sound[s].SetAudioClip(m_file[n].GetAudio());
-				m_sound[s].Volume(1.0f);
+				m_sound[s].Volume(Volume(s));
 				m_sound[s].Play();
 			}
 			m_stepFunc = m_runFunc;
+		}
+
+		/// <summary>The option's volume of m_sound[s]: the music, the effects or the voice.</summary>
+		private static float Volume(int s)
+		{
+			NAFileSave.OptionData option = NAFileSave.Inst().Option();
+			return s == 0 ? option.bgm : s == 1 ? option.se : option.voice;
+		}
+
+		/// <summary>The sounds playing now follow the option's volumes.</summary>
+		public void SetVolume()
+		{
+			for (int i = 0; i < m_sound.Length; i++)
+			{
+				if (m_sound[i] != null)
+				{
+					m_sound[i].Volume(Volume(i));
+				}
+			}
 		}
 
 		/// <summary>The path under the data folder of a file the script names, from its prefix.</summary>

@@ -70,7 +70,17 @@ namespace PrileLin
             m_play = true;
             m_sound.Stop();
             m_sound.SetAudioClip(m_clip[(int)type]);
+            Volume();
             m_sound.Play();
+        }
+
+        /// <summary>The music plays at the option's BGM volume; the one playing now follows it.</summary>
+        public void Volume()
+        {
+            if (m_sound != null)
+            {
+                m_sound.Volume(NAFileSave.Inst().Option().bgm);
+            }
         }
 
         public void Stop()

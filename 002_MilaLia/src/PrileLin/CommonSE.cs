@@ -44,6 +44,7 @@ namespace PrileLin
                 m_sound[(int)type] = sound;
             }
             sound.Stop();
+            sound.Volume(NAFileSave.Inst().Option().se);
             sound.Play();
         }
     }

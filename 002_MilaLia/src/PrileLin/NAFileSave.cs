@@ -33,6 +33,9 @@ namespace PrileLin
         public class OptionData
         {
             public byte msg = 1;    // message speed, 0 slow .. 3 no wait
+            public float bgm = 1;   // volumes 0 .. 1: music, voice, sound effects
+            public float voice = 1;
+            public float se = 1;
         }
 
         public class MenuData
