@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using PrileLin;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,28 @@ namespace MilaLia.Tests
             Assert.DoesNotContain("月", TestHost.Screen());
             dialog.Release();
             DataBase.Inst().Release();
+        }
+
+        [Fact]
+        public void DraggingAVolumeKnobSetsAndKeepsTheVolumeTheNextSoundPlaysAt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "milalia_volume_" + Guid.NewGuid().ToString("N"));
+            TestHost.NewData(dir, false);
+            SettingDialog dialog = new SettingDialog();
+            dialog.Load(0);
+            Assert.True(dialog.IsDone(0));
+            dialog.Open();
+
+            // The sound-effect knob (bar 440..840) from the right end (full, as at first start) to the middle.
+            EngineHost.Drag(840, 300, 640, 300);
+            Frames(12, dialog.Proc);
+            Assert.Contains("btn_maru_03 pos=(615,275)", TestHost.Screen());
+            dialog.Release();
+            NAFileSave.Inst().LoadInit();
+            int from = EngineHost.LogCount;
+            CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
+            Assert.Contains("[Audio] play SE003 volume 0.5", EngineHost.LogSince(from));
+            TestHost.EndData(dir);
         }
 
         [Fact]

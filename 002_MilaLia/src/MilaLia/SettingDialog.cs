@@ -1,10 +1,12 @@
 namespace MilaLia
 {
 	using PrileLin;
+	using UnityEngine;
 
 	/// <summary>
-	/// The option dialog: the message speed (Option().msg, 0 slow .. 3 no wait), kept in the option
-	/// save. Closing gives Yes.
+	/// The option dialog: the message speed (Option().msg, 0 slow .. 3 no wait) and the volumes of
+	/// the music, the voice and the sound effects (Option().bgm/voice/se, 0 .. 1, set by dragging a
+	/// knob along its bar), kept in the option save. Closing gives Yes.
 	/// </summary>
 	public class SettingDialog : DialogBase
 	{
@@ -17,9 +19,23 @@ namespace MilaLia
 			(int)layOut_setting_dialog.btn_fast,
 		};
 		private static readonly string[] SpeedName = { "おそい", "ふつう", "はやい", "瞬間" };
+		/// <summary>The volume bars and their knobs: music, voice, sound effects.</summary>
+		private static readonly int[] VolumeBar =
+		{
+			(int)layOut_setting_dialog.bg_bar_01,
+			(int)layOut_setting_dialog.bg_bar_02,
+			(int)layOut_setting_dialog.bg_bar_03,
+		};
+		private static readonly int[] VolumeKnob =
+		{
+			(int)layOut_setting_dialog.btn_maru_01,
+			(int)layOut_setting_dialog.btn_maru_02,
+			(int)layOut_setting_dialog.btn_maru_03,
+		};
 
 		private NAScript.ScriptEngine m_script;
 		private NATextMesh m_title;
+		private bool m_drag;    // a knob is being dragged
 
 		public SettingDialog()
 		{
@@ -80,6 +96,10 @@ namespace MilaLia
 		public override void Open()
 		{
 			SpeedDraw();
+			for (int i = 0; i < VolumeKnob.Length; i++)
+			{
+				VolumeDraw(i);
+			}
 			base.Open();
 		}
 
@@ -89,6 +109,7 @@ namespace MilaLia
 			if (m_layout != null)
 			{
 				m_layout.Proc();
+				VolumeDrag();
 			}
 		}
 
@@ -116,6 +137,59 @@ namespace MilaLia
 					SpeedDraw();
 				}
 			}
+		}
+
+		/// <summary>
+		/// A knob pressed and held follows the finger along its bar and sets its volume, which the
+		/// music and the story's sounds playing now take; letting go saves it.
+		/// </summary>
+		private void VolumeDrag()
+		{
+			for (int i = 0; i < VolumeKnob.Length; i++)
+			{
+				if (m_layout.GetButton(VolumeKnob[i]).TouchFlag())
+				{
+					Rect bar = m_layout.GetMesh(VolumeBar[i]).ScreenRect();
+					float volume = Mathf.Clamp01((NATouch.GetPos(0).x - bar.x) / bar.width);
+					NAFileSave.OptionData option = NAFileSave.Inst().Option();
+					if (i == 0)
+					{
+						option.bgm = volume;
+					}
+					else if (i == 1)
+					{
+						option.voice = volume;
+					}
+					else
+					{
+						option.se = volume;
+					}
+					VolumeDraw(i);
+					CommonBGM.Inst().Volume();
+					if (m_script != null)
+					{
+						m_script.SetVolume();
+					}
+					m_drag = true;
+					return;
+				}
+			}
+			if (m_drag)
+			{
+				m_drag = false;
+				NAFileSave.Inst().FileSave(NAFileSave.Type.Option);
+			}
+		}
+
+		/// <summary>The knob sits on its bar where its volume is: the left end 0, the right end 1.</summary>
+		private void VolumeDraw(int i)
+		{
+			NAFileSave.OptionData option = NAFileSave.Inst().Option();
+			float volume = i == 0 ? option.bgm : i == 1 ? option.voice : option.se;
+			Rect bar = m_layout.GetMesh(VolumeBar[i]).ScreenRect();
+			NAButton knob = m_layout.GetButton(VolumeKnob[i]);
+			Rect rect = knob.GetMesh().ScreenRect();
+			knob.SetPos(new Vector2(bar.x + bar.width * volume - rect.width / 2, rect.y));
 		}
 
 		/// <summary>The button of the speed in use is shown pressed.</summary>
