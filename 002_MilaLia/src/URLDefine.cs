@@ -17,7 +17,7 @@ public static class URLDefine
 
     //下記はあまり変更ないはず
 
-    public const string DB_URL = "http://s-genji.gameserver.devstudio.example/";
+    public const string DB_URL = "https://s-genji.gameserver.devstudio.example/";
 
 
     //ゲームプラス公式へのお問い合わせ （プレイヤーサポートなのでアットプレイヤーからなのは正常です。）

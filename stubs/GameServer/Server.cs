@@ -1,12 +1,17 @@
-// Stand-in for the game's server and its download host: a plain HTTP/1.1 server on 127.0.0.1. The
-// game's HTTP reaches it as a proxy (requests in absolute form, "GET http://host/path HTTP/1.1") or
-// directly (origin form with a Host header); it routes by host and path: the DB host answers the
-// "*.privilix?..." commands (Commands), the download and banner hosts serve files (Files).
+// Stand-in for the game's server and its download host: an HTTP/1.1 server on 127.0.0.1. The
+// game's HTTP reaches it as a proxy (requests in absolute form, "GET http://host/path HTTP/1.1"; an
+// https URL through a "CONNECT host:443" tunnel, where it answers TLS with a certificate of its own,
+// made at start for the DB host) or directly (origin form with a Host header); it routes by host and
+// path: the DB host answers the "*.privilix?..." commands (Commands) over TLS only, the download and
+// banner hosts serve files (Files).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -28,6 +33,9 @@ namespace GameServer
 
         public static string ProxyUrl { get { return "http://127.0.0.1:" + s_port; } }
 
+        /// <summary>The self-signed certificate (with its key) the DB host answers TLS with; a client trusts it as its root.</summary>
+        public static X509Certificate2 Certificate { get; private set; }
+
         /// <summary>Loads the data and the player state, listens on 127.0.0.1 and returns the port; called again, it only switches to another state file.</summary>
         public static int Start(string stateFile = null, int port = 0)
         {
@@ -41,6 +49,14 @@ namespace GameServer
                 return s_port;
             }
             Store.Load(Path.Combine(AppContext.BaseDirectory, "data"), stateFile);
+            using (RSA key = RSA.Create(2048))
+            {
+                CertificateRequest req = new CertificateRequest("CN=" + DB_HOST, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                SubjectAlternativeNameBuilder san = new SubjectAlternativeNameBuilder();
+                san.AddDnsName(DB_HOST);
+                req.CertificateExtensions.Add(san.Build());
+                Certificate = req.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+            }
             s_listener = new TcpListener(IPAddress.Loopback, port);
             s_listener.Start();
             s_port = ((IPEndPoint)s_listener.LocalEndpoint).Port;
@@ -95,40 +111,57 @@ namespace GameServer
             {
                 client.ReceiveTimeout = 30000;
                 using (client)
-                using (BufferedStream s = new BufferedStream(client.GetStream()))
-                {
-                    string line;
-                    while ((line = ReadLine(s)) != null)
-                    {
-                        if (line.Length == 0) continue;
-                        string[] rl = line.Split(' ');
-                        Dictionary<string, string> head = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                        string h;
-                        while (!string.IsNullOrEmpty(h = ReadLine(s)))
-                        {
-                            int i = h.IndexOf(':');
-                            if (i > 0) head[h.Substring(0, i).Trim()] = h.Substring(i + 1).Trim();
-                        }
-                        string v;
-                        byte[] body = new byte[head.TryGetValue("Content-Length", out v) ? int.Parse(v) : 0];
-                        for (int n = 0, r; n < body.Length; n += r)
-                            if ((r = s.Read(body, n, body.Length - n)) <= 0) return;
-                        Reply res;
-                        try { res = rl.Length < 2 ? Reply.Status(400) : Route(rl[0], rl[1], head.TryGetValue("Host", out v) ? v : "", body); }
-                        catch (Exception e) { Console.WriteLine("[GameServer] " + e); res = Reply.Status(500); }
-                        bool close = head.TryGetValue("Connection", out v) && v.Equals("close", StringComparison.OrdinalIgnoreCase);
-                        byte[] top = Encoding.ASCII.GetBytes("HTTP/1.1 " + res.code + (res.code == 200 ? " OK" : " Error") +
-                            "\r\nContent-Type: " + res.type + "\r\nContent-Length: " + res.body.Length +
-                            (close ? "\r\nConnection: close" : "") + "\r\n\r\n");
-                        s.Write(top, 0, top.Length);
-                        if (rl[0] != "HEAD") s.Write(res.body, 0, res.body.Length);
-                        s.Flush();
-                        if (close) return;
-                    }
-                }
+                    Serve(client.GetStream(), false);
             }
             catch (IOException) { }
             catch (ObjectDisposedException) { }
+            catch (System.Security.Authentication.AuthenticationException) { }
+        }
+
+        /// <summary>Answers the requests on one stream; tls tells that it is the inside of a CONNECT tunnel.</summary>
+        static void Serve(Stream stream, bool tls)
+        {
+            using (BufferedStream s = new BufferedStream(stream))
+            {
+                string line;
+                while ((line = ReadLine(s)) != null)
+                {
+                    if (line.Length == 0) continue;
+                    string[] rl = line.Split(' ');
+                    Dictionary<string, string> head = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    string h;
+                    while (!string.IsNullOrEmpty(h = ReadLine(s)))
+                    {
+                        int i = h.IndexOf(':');
+                        if (i > 0) head[h.Substring(0, i).Trim()] = h.Substring(i + 1).Trim();
+                    }
+                    string v;
+                    byte[] body = new byte[head.TryGetValue("Content-Length", out v) ? int.Parse(v) : 0];
+                    for (int n = 0, r; n < body.Length; n += r)
+                        if ((r = s.Read(body, n, body.Length - n)) <= 0) return;
+                    if (rl[0] == "CONNECT" && !tls)
+                    {
+                        byte[] ok = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+                        s.Write(ok, 0, ok.Length);
+                        s.Flush();
+                        SslStream inner = new SslStream(s);
+                        inner.AuthenticateAsServer(Certificate);
+                        Serve(inner, true);
+                        return;
+                    }
+                    Reply res;
+                    try { res = rl.Length < 2 ? Reply.Status(400) : Route(rl[0], rl[1], head.TryGetValue("Host", out v) ? v : "", body, tls); }
+                    catch (Exception e) { Console.WriteLine("[GameServer] " + e); res = Reply.Status(500); }
+                    bool close = head.TryGetValue("Connection", out v) && v.Equals("close", StringComparison.OrdinalIgnoreCase);
+                    byte[] top = Encoding.ASCII.GetBytes("HTTP/1.1 " + res.code + (res.code == 200 ? " OK" : " Error") +
+                        "\r\nContent-Type: " + res.type + "\r\nContent-Length: " + res.body.Length +
+                        (close ? "\r\nConnection: close" : "") + "\r\n\r\n");
+                    s.Write(top, 0, top.Length);
+                    if (rl[0] != "HEAD") s.Write(res.body, 0, res.body.Length);
+                    s.Flush();
+                    if (close) return;
+                }
+            }
         }
 
         static string ReadLine(Stream s)
@@ -140,8 +173,8 @@ namespace GameServer
             return b < 0 && sb.Length == 0 ? null : sb.ToString();
         }
 
-        /// <summary>Routes one request by the host and path of its URL (absolute form or Host header).</summary>
-        static Reply Route(string method, string target, string host, byte[] body)
+        /// <summary>Routes one request by the host and path of its URL (absolute form or Host header); the DB host answers over TLS only.</summary>
+        static Reply Route(string method, string target, string host, byte[] body, bool tls)
         {
             if (target.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
             {
@@ -156,7 +189,7 @@ namespace GameServer
             string path = Uri.UnescapeDataString(q < 0 ? target : target.Substring(0, q));
             Console.WriteLine("[GameServer] " + method + " " + host + target);
 
-            if (host == DB_HOST && path.EndsWith(".privilix"))
+            if (host == DB_HOST && tls && path.EndsWith(".privilix"))
             {
                 Dictionary<string, string> query = Query(q < 0 ? "" : target.Substring(q + 1), false);
                 if (body.Length > 0)

@@ -29,6 +29,9 @@ namespace Player
             int port = GameServer.Server.Start();
             Environment.SetEnvironmentVariable("http_proxy", GameServer.Server.ProxyUrl);
             Environment.SetEnvironmentVariable("HTTP_PROXY", GameServer.Server.ProxyUrl);
+            Environment.SetEnvironmentVariable("https_proxy", GameServer.Server.ProxyUrl);
+            // The phone trusts the stand-in's certificate as it trusts the real server's.
+            Environment.SetEnvironmentVariable("MILALIA_TRUSTED_CERT", GameServer.Server.Certificate.ExportCertificatePem());
             Console.WriteLine("[Player] game server stand-in on 127.0.0.1:" + port + ", save data in " + Application.persistentDataPath);
 
             TextReader input = script == null || script == "-" ? Console.In : new StreamReader(script);

@@ -1,9 +1,13 @@
 // Stand-in for the Unity engine: Resources (files shipped in the Resources folder next to the game)
-// and WWW (HTTP GET through .NET's HttpClient, which honours the http_proxy setting).
+// and WWW (HTTP GET through .NET's HttpClient, which honours the http_proxy and https_proxy settings;
+// an https server's certificate must chain to the system's roots or to the one root of the phone's
+// trust store that the setting MILALIA_TRUSTED_CERT holds in PEM form, and must name the host).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -63,7 +67,7 @@ namespace UnityEngine
     /// <summary>One HTTP request, run in the background; the game polls isDone each frame.</summary>
     public partial class WWW : IDisposable
     {
-        static readonly HttpClient s_client = new HttpClient();
+        static readonly HttpClient s_client = new HttpClient(new SocketsHttpHandler { SslOptions = { RemoteCertificateValidationCallback = Trusted } });
         volatile bool m_done;
         long m_total = -1, m_read;
         public string url { get; private set; }
@@ -104,6 +108,20 @@ namespace UnityEngine
                 bytes = new byte[0];
             }
             m_done = true;
+        }
+
+        /// <summary>A chain to the system's roots, or else to the root MILALIA_TRUSTED_CERT names; a wrong host name is refused.</summary>
+        static bool Trusted(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
+        {
+            string pem = Environment.GetEnvironmentVariable("MILALIA_TRUSTED_CERT");
+            if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(pem)) return errors == SslPolicyErrors.None;
+            using (X509Chain own = new X509Chain())
+            {
+                own.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                own.ChainPolicy.CustomTrustStore.Add(X509Certificate2.CreateFromPem(pem));
+                own.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                return own.Build(new X509Certificate2(certificate));
+            }
         }
 
         public bool isDone { get { return m_done; } }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -53,11 +54,22 @@ namespace MilaLia.Tests
                 _ = Task.Run(() =>
                 {
                     using (c)
-                    using (NetworkStream s = c.GetStream())
                     {
+                        Stream s = c.GetStream();
                         StreamReader r = new StreamReader(s, Encoding.ASCII);
                         string target = r.ReadLine().Split(' ')[1];
                         while (r.ReadLine().Length > 0) { }
+                        if (!target.StartsWith("http"))
+                        {
+                            // A CONNECT tunnel for an https URL, answered with the server stand-in's certificate.
+                            s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n\r\n"));
+                            SslStream tls = new SslStream(s);
+                            tls.AuthenticateAsServer(GameServer.Server.Certificate);
+                            s = tls;
+                            r = new StreamReader(s, Encoding.ASCII);
+                            target = "https://" + target.Split(':')[0] + r.ReadLine().Split(' ')[1];
+                            while (r.ReadLine().Length > 0) { }
+                        }
                         string path = new Uri(target).PathAndQuery;
                         s_hits.AddOrUpdate(path.Split('?')[0], 1, (k, n) => n + 1);
                         string body = s_reply(path);

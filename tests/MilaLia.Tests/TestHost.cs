@@ -40,6 +40,7 @@ namespace MilaLia.Tests
             GameServer.Server.Start();
             Target = new Uri(GameServer.Server.ProxyUrl);
             HttpClient.DefaultProxy = new TestHost();
+            Environment.SetEnvironmentVariable("MILALIA_TRUSTED_CERT", GameServer.Server.Certificate.ExportCertificatePem());
             new GameObject("LoadSoundObject");
         }
 
