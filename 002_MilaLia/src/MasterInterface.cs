@@ -103,9 +103,9 @@ public class MasterInterface : NADB {
 		// ストーリー情報
 		if (m_story != null) {
 			// Nested lists are cleared first; an entry whose storyList was never built (no
-			// "storylist" in the reply) is null here and Clear would throw.
+			// "storylist" in the reply) is null here and is skipped.
 			foreach (var i in m_story) {
-				i.storyList.Clear();
+				if (i.storyList != null) i.storyList.Clear();
 				i.storyList = null;
 			}
 			m_story.Clear();
@@ -114,9 +114,9 @@ public class MasterInterface : NADB {
 		// ガチャマスター情報
 		if (m_gacha != null) {
 			// Same rule as the story list: a gacha entry without "itemlist" has a null itemlist
-			// and would throw on Clear.
+			// and is skipped.
 			foreach (var i in m_gacha.Values) {
-				i.itemlist.Clear();
+				if (i.itemlist != null) i.itemlist.Clear();
 				i.itemlist = null;
 			}
 			m_gacha.Clear();
@@ -147,9 +147,9 @@ public class MasterInterface : NADB {
 		// スチル情報
 		if (m_still != null) {
 			// Still, film, voice and CD entries leave list null when their sub-array is missing,
-			// which this loop does not guard against.
+			// so those loops skip a null list.
 			foreach (var i in m_still.Values) {
-				i.list.Clear();
+				if (i.list != null) i.list.Clear();
 				i.list = null;
 			}
 			m_still.Clear();
@@ -163,7 +163,7 @@ public class MasterInterface : NADB {
 		// フィルム情報
 		if (m_film != null) {
 			foreach (var i in m_film.Values) {
-				i.list.Clear();
+				if (i.list != null) i.list.Clear();
 				i.list = null;
 			}
 			m_film.Clear();
@@ -172,7 +172,7 @@ public class MasterInterface : NADB {
 		// 感情ツイートボイス情報
 		if (m_voice != null) {
 			foreach (var i in m_voice.Values) {
-				i.list.Clear();
+				if (i.list != null) i.list.Clear();
 				i.list = null;
 			}
 			m_voice.Clear();
@@ -181,7 +181,7 @@ public class MasterInterface : NADB {
 		// CD情報
 		if (m_cd != null) {
 			foreach (var i in m_cd.Values) {
-				i.list.Clear();
+				if (i.list != null) i.list.Clear();
 				i.list = null;
 			}
 			m_cd.Clear();

@@ -150,6 +150,12 @@ namespace MilaLia.Tests
             Assert.Equal(new[] { "[A]", "a1", "a2", "[B]", "b1" }, master.DictionaryData().ConvertAll(d => d.word));
             Assert.False(master.DictionaryData()[0].bWord);
 
+            // Entries without their sub-lists are kept as they are, and the next reply still replaces them.
+            Send(DataBase.Type.Master, @"{""errorcode"":0,""storymst"":[{""storytype"":1}],""stillmst"":[{""characterid"":1}],""filmmst"":[{""characterid"":1}],
+""voicemst"":[{""characterid"":1}],""cdmst"":[{""characterid"":1}],""gachamst"":[{""gachaid"":""g1"",""seq"":""1"",""name"":""n"",""caption"":""c"",
+  ""allcnt"":1,""point"":1,""icon"":""i"",""cardimage"":""ci"",""startdt"":0,""enddt"":0,""newflg"":""0""}]}");
+            Assert.Null(master.Story()[0].storyList);
+            Assert.Null(master.Gacha()["g1"].itemlist);
             Send(DataBase.Type.Master, @"{""errorcode"":0,""tipsmst"":[{""seq"":9,""caption"":""only""}]}");
             Assert.Equal(9, master.Tips()[0].tipsid);
             Assert.Null(master.UrgentInfo());
