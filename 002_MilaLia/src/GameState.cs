@@ -214,9 +214,8 @@ public class GameState
         m_script.NextPart = m_script.Part;
         m_script.NextBranch = m_script.Branch;
         // The file name is built from COMMDefine tables indexed by id, kind and num, so each must
-        // be in range for its table. The number is zero-padded to two digits (No 3 gives "03").
-        // Unlike CreateScriptFileName, the part is not included here.
-        m_script.scriptFile = COMMDefine.ScriptChara[id] + COMMDefine.ScriptKind[kind] + "_" + m_script.No.ToString("D2") + COMMDefine.ScriptType[num];
+        // be in range for its table; it is the one CreateScriptFileName builds (No 3, part 1 give "_03_01").
+        m_script.scriptFile = CreateScriptFileName(id, kind, no, part, num);
     }
 
     public static string CreateScriptFileName(byte id, byte kind, byte no, byte part, byte num)

@@ -213,9 +213,8 @@ public class HSPCore
             return true;
         }
 
-        // The instance is assigned before the ObjectName check, so after a false return
-        // GetInstance() is non-null and any later CreateInstance call returns true without
-        // initializing.
+        // The instance is assigned before the ObjectName check and dropped again when it fails,
+        // so a later CreateInstance call initializes.
         HSPCore.instance = new HSPCore();
 
         HSPLog.ComponentName = "HSPUnitySDK";
@@ -242,6 +241,7 @@ public class HSPCore
         if (string.IsNullOrEmpty(HSPUnityPlugin.ObjectName))
         {
             HSPLog.Error("HSPUnityPlugin.ObjectName is empty!");
+            HSPCore.instance = null;
             return false;
         }
 
@@ -274,12 +274,14 @@ public class HSPCore
 		HSPCore.instance = new HSPCore();
         HSPLog.ComponentName = "HSPUnitySDK";
 		HSPLog.LogLevel = HSPUnityPlugin.LogLevel;
-        // DEBUG maps to HIGH and NONE to NONE; INFO and every other level collapse to LOW. Because
-        // of this, a later reading would map the level to ERROR, not INFO.
+        // DEBUG maps to HIGH, INFO to MIDDLE and NONE to NONE; every other level collapses to LOW.
         switch (HSPUnityPlugin.LogLevel)
         {
             case LogLevelType.DEBUG:
                 HSPConfiguration.LogLevel = HSPLogLevelType.HIGH;
+                break;
+            case LogLevelType.INFO:
+                HSPConfiguration.LogLevel = HSPLogLevelType.MIDDLE;
                 break;
             case LogLevelType.NONE:
                 HSPConfiguration.LogLevel = HSPLogLevelType.NONE;
@@ -304,6 +306,7 @@ public class HSPCore
 		if (string.IsNullOrEmpty(HSPUnityPlugin.ObjectName))
         {
             HSPLog.Error("HSPUnityPlugin.ObjectName is empty!");
+            HSPCore.instance = null;
             return false;
         }
 

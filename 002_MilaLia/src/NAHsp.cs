@@ -321,11 +321,11 @@ public class NAHsp
     // Snoを取得
     public static string Sno()
     {
-        if(!m_profileFlg)
+        // A failed load leaves no usable profile, so only a successful one gives the number.
+        if(!m_profileFlg || !m_profileSuccess)
         {
             return string.Empty;
         }
-        // Guarded by m_profileFlg only; on a failed load m_profile may not be usable.
         return m_profile.GetMemberNo().ToString();
     }
 

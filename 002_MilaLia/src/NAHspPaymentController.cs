@@ -98,8 +98,7 @@ public class NAHspPaymentController
                     item.Dispose();
 			    }
 
-                // An empty product list counts as a failure. If the SDK reports an error, the
-                // state stays Idle.
+                // An empty product list counts as a failure, as an error the SDK reports does.
                 if (productInfos.Count <= 0)
                 {
                     //リストが空の場合の対策
@@ -116,6 +115,9 @@ public class NAHspPaymentController
                     NAHspPaymentController.m_validationState = NAHspPaymentController.emValidationState.Failure;
                 }
 			}
+            else {
+                NAHspPaymentController.m_validationState = NAHspPaymentController.emValidationState.Failure;
+            }
 		}
 	}
 	//プロダクトバリデーション取得(android)

@@ -289,8 +289,11 @@ public class NASound
             m_flg = false;
 
             // Volume moves linearly from its current level to m_volumeMax over m_speed seconds;
-            // m_speed is 0 unless FadeSpeed was called. The previous tween reference is
-            // overwritten without being destroyed.
+            // m_speed is 0 unless FadeSpeed was called. A fade still running is ended first.
+            if(tweens != null)
+            {
+                tweens.destroy();
+            }
             tweens = new GoTween(
                             m_audiosource,
                             m_speed,
@@ -318,6 +321,10 @@ public class NASound
             m_FadeIn = false;
             m_flg = false;
 
+            if(tweens != null)
+            {
+                tweens.destroy();
+            }
             tweens = new GoTween(
                                 m_audiosource,
                                 m_speed,

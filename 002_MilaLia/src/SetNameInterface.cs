@@ -24,7 +24,7 @@ public class SetNameInterface : NADB {
 		lastName = System.BitConverter.ToString(utf8);
 
 		// 16進数文字列のハイフンを、urlエンコードのパーセンテージに変える
-		lastName = "%" + lastName.Replace("-", "%");
+		lastName = utf8.Length == 0 ? string.Empty : "%" + lastName.Replace("-", "%");
 
 		// utf-8で文字コードを取得
 		byte[] utf82 = System.Text.Encoding.UTF8.GetBytes(firstName);
@@ -33,7 +33,7 @@ public class SetNameInterface : NADB {
 		firstName = System.BitConverter.ToString(utf82);
 
 		// 16進数文字列のハイフンを、urlエンコードのパーセンテージに変える
-		firstName = "%" + firstName.Replace("-", "%");
+		firstName = utf82.Length == 0 ? string.Empty : "%" + firstName.Replace("-", "%");
 
 
 		// ブラウザ用コマンド

@@ -220,7 +220,7 @@ namespace GameServer
             return d;
         }
 
-        /// <summary>Percent-decodes as UTF-8; a "%" without two hex digits is dropped (SetNameInterface sends "" as "%").</summary>
+        /// <summary>Percent-decodes as UTF-8; a "%" without two hex digits is dropped.</summary>
         static string Decode(string v)
         {
             List<byte> b = new List<byte>();

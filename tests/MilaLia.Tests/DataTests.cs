@@ -192,9 +192,9 @@ namespace MilaLia.Tests
             setName.Command("山田", "A b", "INV1");
             Assert.EndsWith("&lastname=%E5%B1%B1%E7%94%B0&firstname=%41%20%62&invcode=INV1", setName.Command());
             Assert.StartsWith("setName.privilix?", setName.Command());
-            // An empty name leaves a bare "%" (the first commit's form).
+            // An empty name is sent empty.
             setName.Command("", "B", "");
-            Assert.Contains("&lastname=%&firstname=%42&", setName.Command());
+            Assert.Contains("&lastname=&firstname=%42&", setName.Command());
             DataBase.Inst().Release();
         }
 

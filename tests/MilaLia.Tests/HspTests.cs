@@ -82,6 +82,40 @@ namespace MilaLia.Tests
         }
 
         [Fact]
+        public void CreateInstanceWithoutAnObjectNameFailsAndALaterCallInitializes()
+        {
+            typeof(HSPCore).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            HSPUnityPlugin.ObjectName = string.Empty;
+            HSPUnityPlugin.GameId = null;
+            Assert.False(HSPCore.CreateInstance(0, "YOUR_GAME_ID", "1.0.0"));
+            HSPUnityPlugin.ObjectName = "HspTests";
+            Assert.True(HSPCore.CreateInstance(0, "YOUR_GAME_ID", "1.0.0"));
+            Assert.Equal("YOUR_GAME_ID", HSPUnityPlugin.GameId);
+        }
+
+        [Fact]
+        public void ProfileTakesAZeroPaddedBirthDateAndAFailedLoadGivesNoSno()
+        {
+            NAHsp.Login(false);
+            HspProfileImpl.Instance.ReportBirthDate(1990, 3, 5, HSPCallbackHandler.RegisterCallback(null));
+            Assert.Equal("19900305", Hanoi.Orange.PlayerProfile(Hanoi.PlayerInfoType.BIRTH));
+
+            NAHsp.Profile();
+            Assert.Equal(NAHsp.GetMemberNo(), NAHsp.Sno());
+            new NAHspCallBack.LoadMyProfileCB().OnMyProfileLoad(null, new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, 0, "failed"));
+            Assert.Equal(string.Empty, NAHsp.Sno());
+            NAHsp.IS_HSP = false;
+        }
+
+        [Fact]
+        public void ProductValidationThatTheStoreRefusesEndsInFailure()
+        {
+            NAHspPaymentController.Initialize();
+            Assert.True(NAHspPaymentController.RequestProductValidation(new[] { "gold_100" }));
+            Assert.Equal(NAHspPaymentController.emValidationState.Failure, NAHspPaymentController.GetValidationState());
+        }
+
+        [Fact]
         public void ConfigurationKeepsZoneAndLogLevelStringsAndTheEditorSideRefusesARealZone()
         {
             HSPConfiguration.LogLevel = HSPLogLevelType.MIDDLE;

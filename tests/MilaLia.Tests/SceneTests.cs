@@ -109,6 +109,15 @@ namespace MilaLia.Tests
             for (int i = 0; i < 20; i++) EngineHost.Frame();
             Assert.True(sound.EndFlg());
             Assert.Equal(1f, sound.Volume());
+
+            // A fade-in started while a fade-out runs takes over: the sound plays on at full volume.
+            sound.Loop(true);
+            sound.FadeOut();
+            for (int i = 0; i < 5; i++) EngineHost.Frame();
+            sound.FadeIn();
+            for (int i = 0; i < 20; i++) EngineHost.Frame();
+            Assert.True(sound.IsPlaying());
+            Assert.Equal(1f, sound.Volume());
             sound.Release();
             UnityEngine.Object.Destroy(holder);
         }

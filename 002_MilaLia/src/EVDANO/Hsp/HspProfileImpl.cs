@@ -332,9 +332,8 @@ namespace EVDANO.Hsp
 
         public void ReportBirthDate(int year, int month, int day, int handle)
         {
-            // There is no zero padding, so 1990, 3, 5 becomes "199035", and different dates can
-            // produce the same string (1990-1-12 and 1990-11-2 both become "1990112").
-            string date = string.Format("{0}{1}{2}", year, month, day);
+            // Month and day are zero-padded: 1990, 3, 5 becomes "19900305".
+            string date = string.Format("{0}{1:D2}{2:D2}", year, month, day);
             Orange.ModifyAge(date,
                 delegate(OrangeResult result)
                 {
