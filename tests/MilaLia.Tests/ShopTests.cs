@@ -141,11 +141,19 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void RefusedRewardClaimShowsTheServersMessage()
+        public void RefusedRewardClaimShowsTheServersMessageAfterAClaimedClearedMission()
         {
+            // Missions 2001 and 3001 cleared (clear entries 0 and 1); 2001's claim removes entry 0.
+            JsonObject missions = new JsonObject { ["2001"] = "cleared", ["3001"] = "cleared" };
+            GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["missions"] = missions;
+            TestHost.Start(DataBase.Type.User);
             RewardDialog reward = new RewardDialog(ref m_scene);
             Load(reward);
             reward.Init();
+            reward.Open(2001);
+            EngineHost.Tap(568, 492);
+            Assert.True(UntilResult());
+            reward.Close();
             // Claimed since the mission list came: the server refuses with its own message.
             DataBase.Inst().Reward().Command(0, 1001, 0);
             Assert.Equal(0, TestHost.Send(DataBase.Type.Reward));
@@ -158,6 +166,8 @@ namespace MilaLia.Tests
             Assert.Contains("text=\"報酬を受け取れません。\"", Screen());
             EngineHost.Tap(568, 460);
             Assert.True(UntilResult());
+            // The refused mission is kept as cleared beside 3001.
+            Assert.Equal(2, DataBase.Inst().User().Clear().Count);
         }
 
         [Fact]

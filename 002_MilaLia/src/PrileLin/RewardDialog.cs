@@ -806,11 +806,13 @@ namespace PrileLin
 							var clearInfo			= new ClearInfo();
 							clearInfo.id			= m_missionID;
 
-							// Uses the current Count as the new key. If earlier removals left gaps
-							// in the keys, this can collide with an existing key and Add would
-							// throw.
-							DataBase.Inst().User().Clear().Add(
-								DataBase.Inst().User().Clear().Count ,clearInfo );
+							// Earlier claims may have removed entries, so the first unused key from
+							// Count up is taken.
+							int key = DataBase.Inst().User().Clear().Count;
+							while( DataBase.Inst().User().Clear().ContainsKey( key ) ) {
+								key++;
+							}
+							DataBase.Inst().User().Clear().Add( key ,clearInfo );
 						}
 					}
 				}
