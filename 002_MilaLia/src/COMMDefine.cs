@@ -103,7 +103,7 @@ public static class COMMDefine
 		"", "1", "2", "3",
 	};
 
-	/// <summary>Gold of the five packs of the gold shop (buttons 27 to 31), also shown as their yen price.</summary>
+	/// <summary>Gold and yen price of the five packs of the gold shop (buttons 27 to 31) until the store's product list replaces them.</summary>
 	public static readonly int[] PRICE_LIST = new int[] {
 		100, 300, 500, 1000, 3000,
 	};

@@ -96,12 +96,18 @@ namespace MilaLia.Tests
         [Fact]
         public void UnpaidPurchaseAddsNoGoldAndAPaidOneIsDeliveredAndCreditedOnce()
         {
+            // The store's second pack: 330 gold for 360 yen.
+            JsonNode product = GameServer.Store.Data["products"][1];
+            product["price"] = 360;
+            product["value"] = 330;
             PurchaseGameMoneyDialog shop = new PurchaseGameMoneyDialog(ref m_scene);
             Load(shop);
             shop.Open();
             Assert.True(Until("ProductInterface_Release"));
             Until("\0", 5);
-            Assert.Contains("text=\"¥300\"", Screen());
+            Assert.Contains("text=\"¥360\"", Screen());
+            Assert.Contains("text=\"330金\"", Screen());
+            Assert.Contains("text=\"100金\"", Screen());
             int silver = DataBase.Inst().User().User().silver;
 
             // The billing stand-in answers "user cancelled": the shop waits for another choice.
@@ -118,13 +124,15 @@ namespace MilaLia.Tests
             long tid = NAHspPaymentController.GetTransactionId();
             GameServer.Server.Paid(tid, "milalia.silver.300");
             Assert.True(UntilResult());
-            Assert.Equal(silver + 300, DataBase.Inst().User().User().silver);
+            Assert.Equal(silver + 330, DataBase.Inst().User().User().silver);
             shop.Close();
 
             // The same transaction delivered again is refused and credits nothing.
             DataBase.Inst().ItemDelivery().Command(tid);
             Assert.NotEqual(0, TestHost.Send(DataBase.Type.ItemDelivery));
-            Assert.Equal(silver + 300, ServerSilver());
+            Assert.Equal(silver + 330, ServerSilver());
+            product["price"] = 300;
+            product["value"] = 300;
         }
 
         [Fact]

@@ -200,8 +200,8 @@ namespace PrileLin
 			m_layout.GetButton(5).TextFontSize( 6.4f );
 
 			// Both panel loops index these arrays with i from 0 to 4, so PRICE_LIST must hold at
-			// least five entries.
-			m_gList = COMMDefine.PRICE_LIST;
+			// least five entries. Each list is a copy, because the store's values replace them.
+			m_gList = (int[])COMMDefine.PRICE_LIST.Clone();
 			// 各パネルのパーツの初期化.
 			for(int i = 0; i < m_gTextBoxsID.Length; i++)
 			{
@@ -218,7 +218,7 @@ namespace PrileLin
 			}
 		
 			// 各値段パネル等のパーツの初期化.
-			m_priceList = COMMDefine.PRICE_LIST;
+			m_priceList = (int[])COMMDefine.PRICE_LIST.Clone();
 			for(int i = 0; i < m_moneyTextBoxsID.Length; i++)
 			{
 				// テキストボックス.
@@ -539,15 +539,17 @@ namespace PrileLin
 		{
 			Loading.Inst().OFF();
 
-			// Store prices are copied by position. If the store returns fewer prices than
-			// m_priceList holds, the later slots keep their earlier value and a log line is
-			// written.
+			// Store prices and gold amounts are copied by position. If the store returns fewer
+			// products than m_priceList holds, the later slots keep their earlier value and a log
+			// line is written.
 			List<int> priceList = DataBase.Inst().Product().PriceList();
+			List<int> gList = DataBase.Inst().Product().GList();
 			for(int i = 0; i < m_priceList.Length; i++)
 			{
 				if( priceList.Count > i )
 				{
 					m_priceList[i] = priceList[i];
+					m_gList[i] = gList[i];
 				}
 				else
 				{
