@@ -435,9 +435,11 @@ namespace PrileLin
 			if( m_type == emType.Shortage )
 			{
 				m_explanationTextMesh.Align( (int)NATextMesh.emAlign.Center );
-				// Only the Shortage type replaces the explanation text. With Normal, the text from
-				// earlier is kept.
 				m_explanationTextMesh.Draw( "金が不足しています。購入してください。\n（未成年者の方は、購入前に保護者の許可を得てください。）" );
+			}
+			else
+			{
+				m_explanationTextMesh.Draw( "購入したい金を選んでください。" );
 			}
 
 			// The age alert is shown first. Its outcome is read in CheckArertView.
