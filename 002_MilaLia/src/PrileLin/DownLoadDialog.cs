@@ -48,8 +48,8 @@ namespace PrileLin
 			m_id = -1;
 			m_type = type;
 			m_tipsIndex = -1;
-			// Keeps the screen awake during the download. It is restored only when the player
-			// presses OK after completion.
+			// Keeps the screen awake during the download. It is restored when the player presses
+			// Cancel or, after completion, OK.
 			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;;
 		}
 	
@@ -185,8 +185,8 @@ namespace PrileLin
 			{
 				m_result = emResult.Yes;
 	            CommonSE.Inst().Play(CommonSE.SE_TYPE.SE008);
-	            UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.SystemSetting;;
 			}
+			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.SystemSetting;;
 		}
 	
 		/// <summary>
