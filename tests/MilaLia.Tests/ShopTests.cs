@@ -96,12 +96,18 @@ namespace MilaLia.Tests
         [Fact]
         public void UnpaidPurchaseAddsNoGoldAndAPaidOneIsDeliveredAndCreditedOnce()
         {
+            // The store's second pack: 330 gold for 360 yen.
+            JsonNode product = GameServer.Store.Data["products"][1];
+            product["price"] = 360;
+            product["value"] = 330;
             PurchaseGameMoneyDialog shop = new PurchaseGameMoneyDialog(ref m_scene);
             Load(shop);
             shop.Open();
             Assert.True(Until("ProductInterface_Release"));
             Until("\0", 5);
-            Assert.Contains("text=\"¥300\"", Screen());
+            Assert.Contains("text=\"¥360\"", Screen());
+            Assert.Contains("text=\"330金\"", Screen());
+            Assert.Contains("text=\"100金\"", Screen());
             int silver = DataBase.Inst().User().User().silver;
 
             // The billing stand-in answers "user cancelled": the shop waits for another choice.
@@ -118,13 +124,15 @@ namespace MilaLia.Tests
             long tid = NAHspPaymentController.GetTransactionId();
             GameServer.Server.Paid(tid, "milalia.silver.300");
             Assert.True(UntilResult());
-            Assert.Equal(silver + 300, DataBase.Inst().User().User().silver);
+            Assert.Equal(silver + 330, DataBase.Inst().User().User().silver);
             shop.Close();
 
             // The same transaction delivered again is refused and credits nothing.
             DataBase.Inst().ItemDelivery().Command(tid);
             Assert.NotEqual(0, TestHost.Send(DataBase.Type.ItemDelivery));
-            Assert.Equal(silver + 300, ServerSilver());
+            Assert.Equal(silver + 330, ServerSilver());
+            product["price"] = 300;
+            product["value"] = 300;
         }
 
         [Fact]
@@ -141,11 +149,19 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void RefusedRewardClaimShowsTheServersMessage()
+        public void RefusedRewardClaimShowsTheServersMessageAfterAClaimedClearedMission()
         {
+            // Missions 2001 and 3001 cleared (clear entries 0 and 1); 2001's claim removes entry 0.
+            JsonObject missions = new JsonObject { ["2001"] = "cleared", ["3001"] = "cleared" };
+            GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["missions"] = missions;
+            TestHost.Start(DataBase.Type.User);
             RewardDialog reward = new RewardDialog(ref m_scene);
             Load(reward);
             reward.Init();
+            reward.Open(2001);
+            EngineHost.Tap(568, 492);
+            Assert.True(UntilResult());
+            reward.Close();
             // Claimed since the mission list came: the server refuses with its own message.
             DataBase.Inst().Reward().Command(0, 1001, 0);
             Assert.Equal(0, TestHost.Send(DataBase.Type.Reward));
@@ -158,6 +174,8 @@ namespace MilaLia.Tests
             Assert.Contains("text=\"報酬を受け取れません。\"", Screen());
             EngineHost.Tap(568, 460);
             Assert.True(UntilResult());
+            // The refused mission is kept as cleared beside 3001.
+            Assert.Equal(2, DataBase.Inst().User().Clear().Count);
         }
 
         [Fact]
