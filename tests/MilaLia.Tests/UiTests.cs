@@ -78,6 +78,29 @@ namespace MilaLia.Tests
         }
 
         [Fact]
+        public void GlossaryOfExactlyTenRowsOpensAndScrollsWithoutAScrollBar()
+        {
+            // Two initials of four words each: ten rows, all in view.
+            ArrayList words = new ArrayList();
+            for (int i = 0; i < 8; i++)
+            {
+                words.Add(new Hashtable { { "initial", i < 4 ? "あ" : "つ" }, { "name", "語" + i }, { "furigana", "ご" }, { "description", "説明" + i } });
+            }
+            DataBase.Inst().Master().ConvertData(new Hashtable { { "worddictionarymst", words } });
+            SceneMng mng = new SceneMng();
+            mng.Init(SceneMng.emSceneNo.Splash);
+            mng.ChangeScene(new SceneDictionary(mng, null, true));
+            TestHost.Run(mng, 40);
+            EngineHost.Drag(200, 400, 200, 200);
+            TestHost.Run(mng, 20);
+
+            Assert.Contains("text=\" 語7\"", TestHost.Screen());
+            Assert.DoesNotMatch("(?m)^scroll_bar ", TestHost.Screen());
+            mng.Release();
+            DataBase.Inst().Release();
+        }
+
+        [Fact]
         public void DraggingAVolumeKnobSetsAndKeepsTheVolumeTheNextSoundPlaysAt()
         {
             string dir = Path.Combine(Path.GetTempPath(), "milalia_volume_" + Guid.NewGuid().ToString("N"));

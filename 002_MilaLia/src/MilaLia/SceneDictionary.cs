@@ -301,9 +301,9 @@ namespace MilaLia
 					{
 						m_textL[n].Draw(string.Empty);
 					}
-					// 426 is the thumb's travel in pixels. This divides by m_scrollMax, which is
-					// zero when m_rowMax is exactly 10.
-					if(m_rowMax >= m_maxCellVisible-1)
+					// 426 is the thumb's travel in pixels, divided over m_scrollMax, which is
+					// above zero only when there are more than 10 rows.
+					if(m_rowMax > m_maxCellVisible-1)
 					{
 						// スライドバーの位置
 						// 先頭判定 768 - 342 = 426
@@ -381,7 +381,7 @@ namespace MilaLia
 				i++;
 			}
 		
-			if(m_rowMax < m_maxCellVisible-1)
+			if(m_rowMax <= m_maxCellVisible-1)
 			{
 				m_scroll_bar.Visible(false);
 			}
