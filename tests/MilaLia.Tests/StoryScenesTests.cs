@@ -131,6 +131,28 @@ namespace MilaLia.Tests
         }
 
         [Fact]
+        public void MemoriesOfAFinalChapterWhoseFirstRouteIsNeverListedShowItsOtherRoute()
+        {
+            // GJ_ST01011: label 3 (its last chapter has one part), whose chapter 11 route 0 is not listed.
+            System.Text.Json.Nodes.JsonNode story = GameServer.Store.Data["master"]["storymst"][0]["storylist"][1].DeepClone();
+            story["storyid"] = "GJ_ST01011";
+            story["label"] = 3;
+            story["chaptercnt"] = 11;
+            GameServer.Store.Data["master"]["storymst"][0]["storylist"].AsArray().Add(story);
+            TestHost.Start(DataBase.Type.Master);
+            NAFileSave.Inst().addRoute(11, 0);
+            NAFileSave.Inst().addRoute(11, 1);
+            m_mark = EngineHost.LogCount;
+            m_mng.ChangeScene(new SceneMemories(m_mng, COMMDefine.StoryType.MainVolume, COMMDefine.StoryPurchase.VoiceOff, "GJ_ST01011"));
+            WaitScene("SceneMemories");
+
+            // The chapter's label beside its part button, and no second label.
+            Assert.Contains("text=\"最終話A\"", Screen());
+            Assert.Single(Regex.Matches(Screen(), "text=\"最終話"));
+            Assert.Single(Regex.Matches(Screen(), "text=\"パート1\""));
+        }
+
+        [Fact]
         public void StoryOnSaleOpensTheShopOnTooLittleSilverAndIsReadableOnceBought()
         {
             OpenStory("GJ_ST01010");

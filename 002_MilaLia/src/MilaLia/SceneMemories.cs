@@ -80,8 +80,7 @@ namespace MilaLia
                         for (int progress = 1; progress <= maxpart; progress++)
                         {
                             // When isDustData excludes a chapter/branch, no part entries are added
-                            // for it. If maxpart is 1, the filler entry below is still added,
-                            // which leaves a lone entry that can shift the slot pairing.
+                            // for it, and no filler entry either.
                             if (isDustData(m_storyID, cnt, branch) == false)
                             {
                                 MemoriesList data = new MemoriesList();
@@ -98,7 +97,7 @@ namespace MilaLia
                         // which SetupPage relies on when it draws one chapter label per pair of
                         // buttons. The filler's button is hidden and its branch is -1, so no route
                         // suffix is drawn.
-                        if (maxpart == 1)
+                        if (maxpart == 1 && isDustData(m_storyID, cnt, branch) == false)
                         {
                             //単シナリオはもう一個追加
                             MemoriesList data = new MemoriesList();
