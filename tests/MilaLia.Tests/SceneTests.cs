@@ -39,8 +39,9 @@ namespace MilaLia.Tests
             List<string> lines = EngineHost.LogSince(log);
             int opening = lines.IndexOf("[Scene] SceneOpening");
             Assert.True(opening >= 0);
-            Assert.True(lines.IndexOf("[Movie] " + movie + ".mp4") > opening);
-            Assert.True(lines.IndexOf("[Scene] SceneTitle") > lines.IndexOf("[Movie] " + movie + ".mp4"));
+            // The file as it was saved, with no extension.
+            Assert.True(lines.IndexOf("[Movie] " + movie) > opening);
+            Assert.True(lines.IndexOf("[Scene] SceneTitle") > lines.IndexOf("[Movie] " + movie));
             mng.Release();
             Directory.Delete(Application.persistentDataPath, true);
         }

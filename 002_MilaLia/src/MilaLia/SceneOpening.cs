@@ -99,8 +99,8 @@ namespace MilaLia
             NADebug.Log("movie_init");
             CommonBGM.Inst().Stop();
 
-            // On iOS 8 and later the movie is passed as a file URL with no extension; earlier
-            // versions get the plain path with ".mp4" appended.
+            // On iOS 8 and later the movie is passed as a file URL; earlier versions get the plain
+            // path. Both name the file as it was saved, with no extension.
             if (NAUtil.iosVer() >= 8)
             {
                 // CancelOnInput lets a tap end playback early.
@@ -108,7 +108,7 @@ namespace MilaLia
             }
             else
             {
-                Handheld.PlayFullScreenMovie(this.m_dirPath+".mp4", Color.black, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.AspectFit);
+                Handheld.PlayFullScreenMovie(this.m_dirPath, Color.black, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.AspectFit);
             }
 
             // The next Proc goes straight to the title scene, with no fade.
