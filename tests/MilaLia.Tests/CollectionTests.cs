@@ -145,7 +145,7 @@ namespace MilaLia.Tests
         }
 
         [Fact]
-        public void TrackGetsItsOwnPackWhoseFirstVersionStaysRecorded()
+        public void TrackGetsItsOwnPackWhoseNewVersionIsRecordedWhenFetchedAgain()
         {
             // A drama CD's pack is asked for and reported as a CD (type 5) by the track's id; the
             // character comes from the id's tag.
@@ -157,16 +157,16 @@ namespace MilaLia.Tests
             Assert.True(File.Exists(header));
             Assert.NotNull(GameServer.Store.State["users"][DataBase.Inst().Login().UID()]["downloads"]["5/YKRcd01"]);
 
-            // Fetched again after the server raised its version: the first one stays recorded.
+            // Fetched again after the server raised its version: the new one is recorded and saved.
             Entry("cd", "YKRcd01")["ver"] = "2";
             File.Delete(header);
             Start(new SceneVoiceDownLoad(m_mng, -1, 0, new Dictionary<int, string> { { 0, "YKRcd01" } }, "", SceneVoice.emReturnType.Collection, 0));
             Download();
             WaitScene("SceneVoice");
-            Assert.Equal("2", DataBase.Inst().GetDL().Ver());
+            NAFileSave.Inst().VersionListLoad();
             FileData data = Assert.Single(NAFileSave.Inst().VersionList().cd);
             Assert.Equal("YKRcd01", data.name);
-            Assert.Equal("1", data.ver);
+            Assert.Equal("2", data.ver);
 
             TapButton("btn_back");
             WaitScene("SceneCollectionBase");

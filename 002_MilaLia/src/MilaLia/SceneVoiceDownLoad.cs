@@ -300,12 +300,13 @@ namespace MilaLia
 
 										bool flag = true;
 
-										// A name already in the cd list keeps its stored entry and
-										// version; only a new name is added and saved.
+										// A name already in the cd list keeps its entry and takes the
+										// new version; only a new name is added. Either is saved.
 										for (int i = 0; i < NAFileSave.Inst().VersionList().cd.Count; i++)
 										{
 												if (NAFileSave.Inst().VersionList().cd[i].name.CompareTo(data.name) == 0)
 												{
+														NAFileSave.Inst().VersionList().cd[i].ver = data.ver;
 														flag = false;
 												}
 										}
@@ -313,9 +314,9 @@ namespace MilaLia
 										if (flag)
 										{
 												NAFileSave.Inst().VersionList().cd.Add(data);
-
-												NAFileSave.Inst().VersionListSave();
 										}
+
+										NAFileSave.Inst().VersionListSave();
 
                                         // The completion report sends the type the pack was requested with.
                                         DataBase.Inst().Complete().Command(m_cancel_type, m_voicePlayList[m_startIndex]);
