@@ -181,13 +181,14 @@ namespace MilaLia
 					data.ver = DataBase.Inst().GetDL().Ver();
 					data.name = m_filmID;
 					
-					// Adds a version entry only for a new film name. An existing entry keeps its
-					// old version.
+					// Adds a version entry only for a new film name. An existing entry takes the
+					// new version. Either is saved.
 					bool isNew = true;
 					for(int i = 0; i < NAFileSave.Inst().VersionList().film.Count; i++)
 					{
 						if(NAFileSave.Inst().VersionList().film[i].name.CompareTo(data.name) == 0)
 						{
+							NAFileSave.Inst().VersionList().film[i].ver = data.ver;
 							isNew = false;
 						}
 					}
@@ -195,8 +196,8 @@ namespace MilaLia
 					if(isNew)
 					{
 						NAFileSave.Inst().VersionList().film.Add(data);
-						NAFileSave.Inst().VersionListSave();
 					}
+					NAFileSave.Inst().VersionListSave();
 					
 					// Confirms completion with the server after saving locally. The move to the
 					// film scene waits for that reply.
