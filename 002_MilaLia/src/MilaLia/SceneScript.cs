@@ -94,6 +94,11 @@ namespace MilaLia
                 m_fileMng.Release();
                 m_fileMng = null;
             }
+            if (m_file != null)
+            {
+                m_file.Release();
+                m_file = null;
+            }
             if (m_end != null)
             {
                 m_end.Release();
