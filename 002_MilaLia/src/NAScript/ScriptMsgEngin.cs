@@ -507,6 +507,10 @@ namespace NAScript
 				}
 				m_msg[i+1].Draw(m_str);
 			}
+			// Typing goes on with the next chunk that comes, from its first character.
+			m_no = m_text.Count;
+			m_msgCnt = 0;
+			m_str = string.Empty;
 		}
 
 		public int getDicHit( Vector2 pos)
