@@ -435,8 +435,8 @@ namespace MilaLia {
 
         void FadeInWait()
         {
-            // Runs while the fade is not yet reported ended by EndFlg, and keeps polling until the
-            // hold time has passed.
+            // EndFlg is true while the fade runs, so this runs once the fade is over, and keeps
+            // polling until the hold time has passed.
             if( m_fade.EndFlg() == false )
             {
 				DateTime stopTime = DateTime.Now;
