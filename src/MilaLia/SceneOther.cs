@@ -125,7 +125,7 @@ namespace MilaLia
             {
                 m_titleTextMesh = new NATextMesh();
                 m_titleTextMesh.Anchor(0);
-                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(12), NATextMesh.AnchorType.LEFT_MID, true);
+                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_other.txtbox_title), NATextMesh.AnchorType.LEFT_MID, true);
                 m_titleTextMesh.FontSize(18);
             }
 
@@ -133,7 +133,7 @@ namespace MilaLia
 
             // The first menu button is layout button 3; each pass of the loop moves on by one, so
             // i = 8 uses button 11.
-            int nIndex = 3;
+            int nIndex = (int)layOut_other.btn_01;
 
             for (int i = 0; i < SceneOther.BUTTON_MAX; ++i)
             {
@@ -172,13 +172,13 @@ namespace MilaLia
                 nDispFlg = invcode.dispflg;
             }
 
-            m_layout.GetButton(11).Visible(true);
+            m_layout.GetButton((int)layOut_other.btn_09).Visible(true);
 
             if(nDispFlg == 0)
             {
-                m_layout.GetButton(5).Visible(false);
-                m_layout.GetButton(6).Visible(false);
-                m_layout.GetButton(11).Visible(false);
+                m_layout.GetButton((int)layOut_other.btn_03).Visible(false);
+                m_layout.GetButton((int)layOut_other.btn_06).Visible(false);
+                m_layout.GetButton((int)layOut_other.btn_09).Visible(false);
             }
    
             // The transfer dialog is initialised here because its load finished in pass 2.
