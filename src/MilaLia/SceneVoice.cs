@@ -145,8 +145,8 @@ namespace MilaLia
             m_parent.layer = 15;
             m_layout.SetParent(m_parent, 0.0f);
 
-            m_playButton = m_layout.GetButton(5);
-            m_stopButton = m_layout.GetButton(6);
+            m_playButton = m_layout.GetButton((int)layOut_play_dialog.btn_play);
+            m_stopButton = m_layout.GetButton((int)layOut_play_dialog.btn_stop);
 
             // The list is indexed 0..Count-1 by the arrow buttons, so its keys are expected to be
             // contiguous from 0.
@@ -155,7 +155,7 @@ namespace MilaLia
             m_currentPlayIndex = m_startIndex;
             string voiceID = m_voicePlayList[m_currentPlayIndex];
 
-            m_chara = m_layout.GetMesh(11);
+            m_chara = m_layout.GetMesh((int)layOut_play_dialog.chara);
             Rect uv = m_chara.UV();
             int x = 0;
             // Even IDs use the right half of the character texture: UV x starts at 512 instead of
@@ -215,8 +215,8 @@ namespace MilaLia
             // the state given to them here.
             if(m_playMax <= 1)
             {
-                m_layout.GetButton(4).SetValid(true); // 矢印右
-                m_layout.GetButton(7).SetValid(true); // 矢印左
+                m_layout.GetButton((int)layOut_play_dialog.btn_playback).SetValid(true); // 矢印右
+                m_layout.GetButton((int)layOut_play_dialog.btn_playnext).SetValid(true); // 矢印左
             }
 
             if(m_fileMng == null)
@@ -350,7 +350,7 @@ namespace MilaLia
         {
             switch(m_id)
             {
-            case 3:
+            case (int)layOut_play_dialog.btn_back:
                 NAUtil.Orientation(ScreenOrientation.LandscapeLeft);
 				if(m_type == emReturnType.Collection)
                 {
@@ -366,10 +366,10 @@ namespace MilaLia
                     m_scene.ChangeScene(new SceneGachaResult(m_scene, m_gachaID, true));
                 }
                 return;
-            case 5:
+            case (int)layOut_play_dialog.btn_play:
                 playSound();
                 break;
-            case 6:
+            case (int)layOut_play_dialog.btn_stop:
                 // Only stops the audio; the buttons are swapped back by the end check in Updata on
                 // the next frame.
                 if(m_sound != null)
@@ -378,7 +378,7 @@ namespace MilaLia
                 }
                 break;
 
-            case 4:
+            case (int)layOut_play_dialog.btn_playback:
                 // Button 4 steps back; at index 0 it stays on the current track.
                 if((m_currentPlayIndex - 1) < 0)
                 {
@@ -388,7 +388,7 @@ namespace MilaLia
                 m_currentPlayIndex--;
                 checkFile();
                 return;
-            case 7:
+            case (int)layOut_play_dialog.btn_playnext:
                 // Button 7 steps forward; at the last index it stays on the current track.
                 if((m_currentPlayIndex + 1) >= m_playMax)
                 {
@@ -422,7 +422,7 @@ namespace MilaLia
             m_id = button.GetVarInt();
             // Only the back button (3) plays the sound effect and fades out; the others are
             // handled at once in Change.
-            if(m_id == 3)
+            if(m_id == (int)layOut_play_dialog.btn_back)
             {
                 CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
                 m_mainFunc = FadeOut;
@@ -590,7 +590,7 @@ namespace MilaLia
             {
                 m_titleTextMesh = new NATextMesh();
                 // どこにどの文字を出したいかを設定
-                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(10), NATextMesh.AnchorType.LEFT_UP, true);
+                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_play_dialog.txtbox_title), NATextMesh.AnchorType.LEFT_UP, true);
                 m_titleTextMesh.ColorNo(1);
                 m_titleTextMesh.FontSize(13.0f);
             }
@@ -617,7 +617,7 @@ namespace MilaLia
             {
                 m_titleTextMesh = new NATextMesh();
                 // どこにどの文字を出したいかを設定
-                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(10), NATextMesh.AnchorType.LEFT_UP, true);
+                m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_play_dialog.txtbox_title), NATextMesh.AnchorType.LEFT_UP, true);
                 m_titleTextMesh.ColorNo(1);
                 m_titleTextMesh.FontSize(13.0f);
             }
