@@ -142,7 +142,7 @@ namespace MilaLia
 
             m_parent = new GameObject();
             m_parent.name = "parent";
-            m_parent.layer = 15;
+            m_parent.layer = (int)LAYERDefine.emLayerID.UI;
             m_layout.SetParent(m_parent, 0.0f);
 
             m_playButton = m_layout.GetButton((int)layOut_play_dialog.btn_play);
