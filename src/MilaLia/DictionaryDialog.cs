@@ -53,7 +53,7 @@ namespace MilaLia
 				m_text[j] = new NATextMesh();
 				// Mesh indices 4 and 5 must exist in the layout; index 4 takes the word and
 				// reading, index 5 the explanation.
-				m_text[j].SetPositionToNAMesh(m_layout.GetMesh(4+j), NATextMesh.AnchorType.LEFT_UP);
+				m_text[j].SetPositionToNAMesh(m_layout.GetMesh((int)layOut_dialog_dictionary.txt_upper + j), NATextMesh.AnchorType.LEFT_UP);
 				m_text[j].Align(PrileLin.TextAlign.Left);
 				m_text[j].ColorNo(0);
 				m_text[j].FontSize(13);
@@ -61,10 +61,10 @@ namespace MilaLia
 			}
 		
 			// ボタンの表示設定
-			m_layout.GetButton(1).TextDraw("とじる");
-			m_layout.GetButton(1).TextColor(0);
-			m_layout.GetButton(2).TextDraw("用語辞典");
-			m_layout.GetButton(2).TextColor(0);
+			m_layout.GetButton((int)layOut_dialog_dictionary.btn_close).TextDraw("とじる");
+			m_layout.GetButton((int)layOut_dialog_dictionary.btn_close).TextColor(0);
+			m_layout.GetButton((int)layOut_dialog_dictionary.btn_dictionary).TextDraw("用語辞典");
+			m_layout.GetButton((int)layOut_dialog_dictionary.btn_dictionary).TextColor(0);
 		
 			m_parent.transform.position = new UnityEngine.Vector3(0, 0, 5);
 			m_stop_se = true;
@@ -139,10 +139,10 @@ namespace MilaLia
 			{
 				// Button 1 gives No (close) and button 2 gives Yes; other ids leave the result
 				// unchanged.
-				case 1:
+				case (int)layOut_dialog_dictionary.btn_close:
 					m_result = emResult.No;
 					break;
-				case 2:
+				case (int)layOut_dialog_dictionary.btn_dictionary:
 				{
 					m_result = emResult.Yes;
 					break;

@@ -91,7 +91,7 @@ namespace MilaLia
             if(m_scene.GetLoadCount() == 0)
 			{
 				m_titleTextMesh = new NATextMesh();
-				m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(2), NATextMesh.AnchorType.LEFT_UP);
+				m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_dictionary.txtarea_title), NATextMesh.AnchorType.LEFT_UP);
 				m_titleTextMesh.Align(PrileLin.TextAlign.Left);
 				m_titleTextMesh.FontSize(18);
 				m_titleTextMesh.Draw("用語辞典");
@@ -107,14 +107,14 @@ namespace MilaLia
 				for(int j = 0; j < m_textR.Length; j++)
 				{
 					m_textR[j] = new NATextMesh();
-					m_textR[j].SetPositionToNAMesh(m_layout.GetMesh(3+j), NATextMesh.AnchorType.LEFT_UP);
+					m_textR[j].SetPositionToNAMesh(m_layout.GetMesh((int)layOut_dictionary.txt_upper + j), NATextMesh.AnchorType.LEFT_UP);
 					m_textR[j].Align(PrileLin.TextAlign.Left);
 					m_textR[j].ColorNo(0);
 					m_textR[j].FontSize(13);
 				}
 			
-				m_select_waku  = m_layout.GetMesh(5);
-				m_scroll_bar   = m_layout.GetButton(6);
+				m_select_waku  = m_layout.GetMesh((int)layOut_dictionary.select_waku);
+				m_scroll_bar   = m_layout.GetButton((int)layOut_dictionary.scroll_bar);
 				m_scroll_bar.TapCallBack(TapButtonScrl);
 				m_scrollBarFlg = false;
 
@@ -327,7 +327,7 @@ namespace MilaLia
 		
 		private void OnButton(NAButton button)
 		{
-            if (button.GetVarInt() == 1)
+            if (button.GetVarInt() == (int)layOut_dictionary.btn_back)
             {
                 CommonSE.Inst().Play(CommonSE.SE_TYPE.SE003);
             }
@@ -338,7 +338,7 @@ namespace MilaLia
 			
 			switch(button.GetVarInt())
 			{
-				case 1:
+				case (int)layOut_dictionary.btn_back:
 				{
 					m_mainFunc = FadeOut;
 					break;
