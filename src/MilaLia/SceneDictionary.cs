@@ -185,8 +185,8 @@ namespace MilaLia
                     CommonBGM.Inst().Stop();
                     // Drops the newest script log entry before going back to Script. This throws
                     // if the log is empty.
-                    int num = PrileLin.NAFileSave.Inst().ScriptSave().log.Count - 1;
-                    PrileLin.NAFileSave.Inst().ScriptSave().log.RemoveAt(num);
+                    int lastIndex = PrileLin.NAFileSave.Inst().ScriptSave().log.Count - 1;
+                    PrileLin.NAFileSave.Inst().ScriptSave().log.RemoveAt(lastIndex);
                     m_scene.ChangeScene(SceneMng.emSceneNo.Script);
                 }
 			}

@@ -298,7 +298,7 @@ namespace MilaLia
 
 										data.name = m_voicePlayList[m_startIndex];
 
-										bool flag = true;
+										bool isNew = true;
 
 										// A name already in the cd list keeps its entry and takes the
 										// new version; only a new name is added. Either is saved.
@@ -307,11 +307,11 @@ namespace MilaLia
 												if (NAFileSave.Inst().VersionList().cd[i].name.CompareTo(data.name) == 0)
 												{
 														NAFileSave.Inst().VersionList().cd[i].ver = data.ver;
-														flag = false;
+														isNew = false;
 												}
 										}
 
-										if (flag)
+										if (isNew)
 										{
 												NAFileSave.Inst().VersionList().cd.Add(data);
 										}
