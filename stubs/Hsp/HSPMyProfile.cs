@@ -1,5 +1,5 @@
 // Stand-in for the HSP SDK's own-profile class (HSPMyProfile): loads the logged-in member's profile
-// through the first commit's HspProfileImpl.
+// through the game's HspProfileImpl.
 using EVDANO.Hsp;
 
 public class HSPMyProfile : HSPProfile

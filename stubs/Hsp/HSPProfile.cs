@@ -1,4 +1,4 @@
-// Stand-in for the HSP SDK's member profile (HSPProfile): an index into the first commit's
+// Stand-in for the HSP SDK's member profile (HSPProfile): an index into the game's
 // HspProfileImpl, which holds the loaded profiles.
 using System.Collections.Generic;
 using EVDANO.Hsp;

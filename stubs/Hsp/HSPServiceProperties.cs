@@ -1,5 +1,5 @@
 // Stand-in for the HSP SDK's service properties (HSPServiceProperties): the launching state and
-// server addresses, read from the first commit's HspCoreImpl (Hanoi launching data).
+// server addresses, read from the game's HspCoreImpl (Hanoi launching data).
 using EVDANO.Hsp;
 
 public class HSPServiceProperties

@@ -1,5 +1,5 @@
 // Stand-in for the HSP SDK's native bridge (the phone's native HSP library). Core calls go to the
-// first commit's editor implementation HspCoreImpl (sign-in on this machine through Hanoi.Orange),
+// game's editor implementation HspCoreImpl (sign-in on this machine through Hanoi.Orange),
 // so that HSPCore's reads of HspCoreImpl.Instance hold what the login set; transfer codes are
 // issued and checked by the sign-in stand-in (Hanoi.Component.Auth). Configuration values
 // are kept here. Amigo, CGP, Twitter and the core calls HspCoreImpl has no method for are not
