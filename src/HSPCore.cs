@@ -374,9 +374,9 @@ public class HSPCore
     {
     }
 
-    private void WriteInitLog(bool ret)
+    private void WriteInitLog(bool success)
     {
-        if (ret)
+        if (success)
         {
             HSPLog.Info("Initialize success");
         }
