@@ -102,59 +102,49 @@ namespace EVDANO.Hsp
 					HSPResult hspResult = null;
 					if (result.IsSuccess())
 					{
-						string message = result.Message;
 						// Every mapped result passes HSPRESULT_SUCCESS as the third argument. Only
 						// the second argument carries the failure code.
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_MAINTENANCE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_MAINTENANCE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_MAINTENANCE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
 					{
-						string message = result.Message;
 						// For login response errors the server's detail code is passed through
 						// unchanged, instead of being mapped to an HSP code.
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2900_ERROR)
 					{
-						string message = result.Message;
 						// The 2900-series codes and age codes are reported under the launching
 						// service function, not the login service.
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_STATE_NOK, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_STATE_NOK, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2901_ERROR)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_WITHDRAW, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_WITHDRAW, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2902_ERROR)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_DROPOUT, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_DROPOUT, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_UNDER_AGE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_PARENTS_NO_AGREED, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_PARENTS_NO_AGREED, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_NOT_YET_ADULT)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_AGE_UNDER_18, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_AGE_UNDER_18, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					OnLogin(callback, HSPCore.HSPOAuthProviderType.GUEST, hspResult);
 				}
@@ -186,58 +176,47 @@ namespace EVDANO.Hsp
 					HSPResult hspResult = null;
 					if (result.IsSuccess())
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_MAINTENANCE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_MAINTENANCE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_MAINTENANCE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_ILLEGAL_ARGUMENT)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_BAD_REQUEST, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_BAD_REQUEST, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2900_ERROR)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_STATE_NOK, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_STATE_NOK, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2901_ERROR)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_WITHDRAW, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_WITHDRAW, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_2902_ERROR)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_DROPOUT, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_USER_DROPOUT, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_UNDER_AGE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_PARENTS_NO_AGREED, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_PARENTS_NO_AGREED, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_NOT_YET_ADULT)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_AGE_UNDER_18, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_AGE_UNDER_18, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					OnLogin(callback, providerType, hspResult);
 				},
@@ -260,23 +239,19 @@ namespace EVDANO.Hsp
 						State = HSPCore.HSPState.HSP_STATE_OFFLINE;
 						IsLoggedIn = Orange.IsLoggedIn;
 						LoginType = HSPCore.HSPLoginType.UNKNOWN;
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					// A null callback is allowed here, and the result is then dropped.
 					if (callback != null)
@@ -329,23 +304,19 @@ namespace EVDANO.Hsp
 
 					if (result.IsSuccess())
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_SUCCESS, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, HSPResult.HSPRESULT_FAIL_INVALID_STATE, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LOGINSERVICE, result.DetailCode, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 					else
 					{
-						string message = result.Message;
-						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, message);
+						hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_LAUNCHINGSERVICE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM, HSPResult.HSPRESULT_SUCCESS, result.Message);
 					}
 
 					if (callback != null)

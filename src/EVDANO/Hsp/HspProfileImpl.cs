@@ -53,9 +53,8 @@ namespace EVDANO.Hsp
 
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
 
                         foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
                         {
@@ -68,27 +67,23 @@ namespace EVDANO.Hsp
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_CLIENT_CALL_THREAD)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_ILLEGAL_THREAD_CALL,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -115,29 +110,25 @@ namespace EVDANO.Hsp
 
                         if (result.IsSuccess())
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
 
                             _detailProfileList.Add(profile);
                         }
                         else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
                         else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                      HSPResult.HSPRESULT_SUCCESS, message);
+                                                      HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
                         else
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
 
                         if (callback != null)
@@ -166,9 +157,8 @@ namespace EVDANO.Hsp
                     
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
 
                         foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
                         {
@@ -178,21 +168,18 @@ namespace EVDANO.Hsp
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -298,27 +285,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -343,27 +326,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -398,27 +377,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -441,27 +416,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
