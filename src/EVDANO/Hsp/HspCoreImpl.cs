@@ -220,7 +220,7 @@ namespace EVDANO.Hsp
 					}
 					OnLogin(callback, providerType, hspResult);
 				},
-				(string) null
+				null
 			);
 		}
 
