@@ -56,13 +56,13 @@ namespace EVDANO.Hsp
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
                         HSPResult.HSPRESULT_SUCCESS, result.Message);
 
-                        foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
+                        foreach (KeyValuePair<long, ProfileInfo> entry in profiles)
                         {
-                            _profileList.Add(obj.Value);
+                            _profileList.Add(entry.Value);
                             // IndexOf uses reference equality for ProfileInfo unless Equals is
                             // overridden. With the Add just before it, this yields the new last
                             // index.
-                            profileList.Add(new HSPProfile(_profileList.IndexOf(obj.Value)));
+                            profileList.Add(new HSPProfile(_profileList.IndexOf(entry.Value)));
                         }
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
@@ -160,10 +160,10 @@ namespace EVDANO.Hsp
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
                         HSPResult.HSPRESULT_SUCCESS, result.Message);
 
-                        foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
+                        foreach (KeyValuePair<long, ProfileInfo> entry in profiles)
                         {
-                            _profileList.Add(obj.Value);
-                            myProfileNum = _profileList.IndexOf(obj.Value);
+                            _profileList.Add(entry.Value);
+                            myProfileNum = _profileList.IndexOf(entry.Value);
                         }
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
