@@ -275,8 +275,7 @@ public class HSPCGP
             {
                 int itemIndex = NativePluginUtil.StringBuilder.GetIntValue(ref itemIndexStrings);
                 // Each returned item owns a native index, so callers should dispose each one.
-                HSPPromotionItem item = new HSPPromotionItem(itemIndex);
-                promotionItemList.Add(item);
+                promotionItemList.Add(new HSPPromotionItem(itemIndex));
             }        
             return promotionItemList;
         }

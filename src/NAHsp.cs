@@ -94,15 +94,13 @@ public class NAHsp
             NADebug.Log("HSPエラー");
         }
 
-        HSPUiLauncher launcher = HSPUiLauncher.GetInstance();
-        launcher.AddUiEventListener(new NAHspCallBack.UiEventListerner());
+        HSPUiLauncher.GetInstance().AddUiEventListener(new NAHspCallBack.UiEventListerner());
     }
 
     // HSPのメンテナンスチェック
     public static bool isMainte()
     {
-        HSPServiceProperties sdkProp = HSPCore.GetInstance().GetServiceProperties();
-        HSPServiceProperties.HSPLaunchingState emState = sdkProp.GetLaunchingState();
+        HSPServiceProperties.HSPLaunchingState emState = HSPCore.GetInstance().GetServiceProperties().GetLaunchingState();
         // Any of the three inspection states counts as maintenance; every other launching state
         // returns false.
         if((emState == HSPServiceProperties.HSPLaunchingState.HSP_LAUNCHINGSTATE_HANGAME_INSPECTION)

@@ -38,9 +38,7 @@ namespace EVDANO.Hsp
 		
         public void LoadProfile(long[] memberNos, int count, int handle)
         { 
-            List<long> list = new List<long>(memberNos);
-
-            Orange.Profile(list, 
+            Orange.Profile(new List<long>(memberNos), 
                 delegate(OrangeResult result, Dictionary<long, ProfileInfo> profiles)
                 {
                     // The callback is looked up only when the result arrives. The handle is
