@@ -38,9 +38,7 @@ namespace EVDANO.Hsp
 		
         public void LoadProfile(long[] memberNos, int count, int handle)
         { 
-            List<long> list = new List<long>(memberNos);
-
-            Orange.Profile(list, 
+            Orange.Profile(new List<long>(memberNos), 
                 delegate(OrangeResult result, Dictionary<long, ProfileInfo> profiles)
                 {
                     // The callback is looked up only when the result arrives. The handle is
@@ -53,42 +51,37 @@ namespace EVDANO.Hsp
 
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
 
-                        foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
+                        foreach (KeyValuePair<long, ProfileInfo> entry in profiles)
                         {
-                            _profileList.Add(obj.Value);
+                            _profileList.Add(entry.Value);
                             // IndexOf uses reference equality for ProfileInfo unless Equals is
                             // overridden. With the Add just before it, this yields the new last
                             // index.
-                            profileList.Add(new HSPProfile(_profileList.IndexOf(obj.Value)));
+                            profileList.Add(new HSPProfile(_profileList.IndexOf(entry.Value)));
                         }
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_CLIENT_CALL_THREAD)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_ILLEGAL_THREAD_CALL,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -115,29 +108,25 @@ namespace EVDANO.Hsp
 
                         if (result.IsSuccess())
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
 
                             _detailProfileList.Add(profile);
                         }
                         else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
                         else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                      HSPResult.HSPRESULT_SUCCESS, message);
+                                                      HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
                         else
                         {
-                            string message = result.Message;
                             hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                            HSPResult.HSPRESULT_SUCCESS, message);
+                            HSPResult.HSPRESULT_SUCCESS, result.Message);
                         }
 
                         if (callback != null)
@@ -166,33 +155,29 @@ namespace EVDANO.Hsp
                     
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
 
-                        foreach (KeyValuePair<long, ProfileInfo> obj in profiles)
+                        foreach (KeyValuePair<long, ProfileInfo> entry in profiles)
                         {
-                            _profileList.Add(obj.Value);
-                            myProfileNum = _profileList.IndexOf(obj.Value);
+                            _profileList.Add(entry.Value);
+                            myProfileNum = _profileList.IndexOf(entry.Value);
                         }
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -298,27 +283,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -343,27 +324,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -398,27 +375,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
@@ -441,27 +414,23 @@ namespace EVDANO.Hsp
                     HSPResult hspResult = null;                
                     if (result.IsSuccess())
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_SUCCESS,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_INVALID_SDK_STATE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INVALID_STATE,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else if (result.Code == OrangeException.ERROR_LOGIN_RESPONSE)
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, result.DetailCode,
-                                                  HSPResult.HSPRESULT_SUCCESS, message);
+                                                  HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
                     else
                     {
-                        string message = result.Message;
                         hspResult = new HSPResult(HSPResult.HSPRESULT_FUNCTION_HSPSVCPROFILE, HSPResult.HSPRESULT_FAIL_INTERNAL_PROBLEM,
-                        HSPResult.HSPRESULT_SUCCESS, message);
+                        HSPResult.HSPRESULT_SUCCESS, result.Message);
                     }
 
                     if (callback != null)
