@@ -87,7 +87,7 @@ namespace PrileLin
 		{
 			base.Init();
 		
-			m_okButton = m_layout.GetButton(3);
+			m_okButton = m_layout.GetButton((int)layOut_download.btn_ok);
 			m_okButton.TextDraw("キャンセル");
 		
 			if(m_type == emType.FirstTime)
@@ -96,12 +96,12 @@ namespace PrileLin
 				m_okButton.Visible(false);
 			}
 		
-			m_textBox = m_layout.GetMesh(4);
+			m_textBox = m_layout.GetMesh((int)layOut_download.txtarea_mame);
 		
-			m_textBoxTitle = m_layout.GetMesh(1);
-			m_textBoxPercent = m_layout.GetMesh(2);
+			m_textBoxTitle = m_layout.GetMesh((int)layOut_download.txtarea_title);
+			m_textBoxPercent = m_layout.GetMesh((int)layOut_download.txtarea_dl);
 		
-			m_gauge = m_layout.GetMesh(6);
+			m_gauge = m_layout.GetMesh((int)layOut_download.bar_in);
 			m_gaugeWidth = m_gauge.UV().width;
 		
 			m_textTitle = new NATextMesh();
