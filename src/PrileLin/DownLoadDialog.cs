@@ -221,7 +221,7 @@ namespace PrileLin
 					//解凍中
 					m_textTitle.Draw("解凍中");
 					m_okButton.SetValid(true);
-					m_okButton.ButtonType(2);
+					m_okButton.ButtonType((int)ButtonBase.ButtonType.NG);
 					break;
 				}
 				case 2:
@@ -229,7 +229,7 @@ namespace PrileLin
 					//完了
 					m_textTitle.Draw("完了");
 					m_okButton.SetValid(false);
-					m_okButton.ButtonType(0);
+					m_okButton.ButtonType((int)ButtonBase.ButtonType.DEFAULT);
 					break;
 				}
 			}
