@@ -276,8 +276,8 @@ namespace PrileLin
 			
 			UnityEngine.Rect rect = m_gauge.UV();
 			// Scales width linearly. For example, 40% of a 300 px gauge is 120.
-			float percent = m_currentPercent * (m_gaugeWidth / 100f);
-			rect.Set(rect.xMin, rect.yMin, percent, rect.height);
+			float width = m_currentPercent * (m_gaugeWidth / 100f);
+			rect.Set(rect.xMin, rect.yMin, width, rect.height);
 			m_gauge.UV(rect);
 			
 			m_gauge.Size(rect);
