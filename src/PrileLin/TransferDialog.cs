@@ -63,8 +63,8 @@ namespace PrileLin{
 
 			m_layout.SetParent( m_parent ,5.0f );
 
-			m_layout.GetButton( 2 ).TextDraw( "とじる" );
-			m_layout.GetButton( 2 ).TextColor( 0 );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m0 ).TextDraw( "とじる" );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m0 ).TextColor( 0 );
 
 			SetEntryText();
 
@@ -72,7 +72,7 @@ namespace PrileLin{
 				m_titleTextMesh	= new NATextMesh();
 				m_titleTextMesh.Anchor(  ( int )NATextMesh.Anchor_Type.LEFT );
 				m_titleTextMesh.SetPositionToNAMesh(
-					m_layout.GetMesh( 4 ),
+					m_layout.GetMesh( (int)layOut_dialog_transfer.txtbox_title ),
 					NATextMesh.AnchorType.CENTER_MID ,true );
 				m_titleTextMesh.FontSize( 15.0f );
 			}
@@ -81,10 +81,10 @@ namespace PrileLin{
 			m_titleTextMesh.FontSize( 15.0f );	// サイズリセット.
 			m_titleTextMesh.Draw( "引継ぎコードを入力" );
 
-			m_layout.GetButton( 5 ).TextDraw( m_code );
-			m_layout.GetButton( 5 ).setAnchor( NATextMesh.AnchorType.LEFT_MID );
-			m_layout.GetButton( 5 ).TextFontSize( 15.0f );
-			m_layout.GetButton( 5 ).SetTextOffset( new Vector2( 15.0f ,0.0f ) );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextDraw( m_code );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).setAnchor( NATextMesh.AnchorType.LEFT_MID );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextFontSize( 15.0f );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).SetTextOffset( new Vector2( 15.0f ,0.0f ) );
 
 			Close();
 		}
@@ -93,8 +93,8 @@ namespace PrileLin{
 		private void Open_Init()
 		{
 			m_code = string.Empty;
-			m_layout.GetButton( 5 ).SetValid( false );
-			m_layout.GetButton( 5 ).TextDraw( m_code );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).SetValid( false );
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextDraw( m_code );
 			SetEntryText();
 		}
 
@@ -188,12 +188,12 @@ namespace PrileLin{
 
 				m_code = m_keyboard.text;
 				if( m_code.Length > 0 ) {
-					m_layout.GetButton( 5 ).TextDraw( m_code );
-					m_layout.GetButton( 5 ).setAnchor( NATextMesh.AnchorType.LEFT_MID );
-					m_layout.GetButton( 5 ).TextFontSize( 15.0f );
-					m_layout.GetButton( 5 ).SetTextOffset( new Vector2( 15.0f ,0.0f ) );
+					m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextDraw( m_code );
+					m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).setAnchor( NATextMesh.AnchorType.LEFT_MID );
+					m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextFontSize( 15.0f );
+					m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).SetTextOffset( new Vector2( 15.0f ,0.0f ) );
 				} else {
-					m_layout.GetButton( 5 ).TextClear();
+					m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextClear();
 				}
 
 
@@ -241,7 +241,7 @@ namespace PrileLin{
 			m_id			= button.GetVarInt();
 
 			//押したボタンに応じてSEを再生する.
-			if( m_id == 2 ) {		//とじるボタン
+			if( m_id == (int)layOut_dialog_transfer.btn_dialog_m0 ) {		//とじるボタン
 				// SEを再生する.
 				CommonSE.Inst().Play( CommonSE.SE_TYPE.SE005 );
 			} else {				//引継ぎボタン.
@@ -250,17 +250,17 @@ namespace PrileLin{
 			}
 
 			switch( m_id ) {
-				case 2 :		///閉じるボタン
+				case (int)layOut_dialog_transfer.btn_dialog_m0 :		///閉じるボタン
 					m_result		= emResult.Yes;
 
 					Close();
 					break;
-				case 5 :		///キーボード起動ボタン
+				case (int)layOut_dialog_transfer.txtbox_btn_m :		///キーボード起動ボタン
 					// Starts the keyboard from the current code so the user can edit it.
 					m_keyboard		= TouchScreenKeyboard.Open( m_code ,TouchScreenKeyboardType.Default );
 					m_proc_type		= ProcType.KeyBoad;
 					break;
-				case 3 :		///引継ぎを実施するボタン
+				case (int)layOut_dialog_transfer.btn_dialog_m3 :		///引継ぎを実施するボタン
 					if( m_code != null && m_code.Length > 0	 ) {
 						m_transfer_success		= false;
 
@@ -295,12 +295,12 @@ namespace PrileLin{
 		///入力エリアと引継ぎを実施するボタンのテキスト設定
 		private void SetEntryText()
 		{
-			m_layout.GetButton( 5 ).TextClear();
+			m_layout.GetButton( (int)layOut_dialog_transfer.txtbox_btn_m ).TextClear();
 
-			m_layout.GetButton( 3 ).TextDraw( "データの引継ぎをする" );
-			m_layout.GetButton( 3 ).TextFontSize( 8.0f );
-			m_layout.GetButton( 3 ).TextColor( 0 );
-			m_layout.GetButton( 3 ).TextAlign( (int)NATextMesh.Alignment_Type.CENTER );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m3 ).TextDraw( "データの引継ぎをする" );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m3 ).TextFontSize( 8.0f );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m3 ).TextColor( 0 );
+			m_layout.GetButton( (int)layOut_dialog_transfer.btn_dialog_m3 ).TextAlign( (int)NATextMesh.Alignment_Type.CENTER );
 		}
 
 		//-----------------------------------------------------------
