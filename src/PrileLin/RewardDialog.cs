@@ -158,38 +158,38 @@ namespace PrileLin
 
 				// レイアウトを調整
 				// マスクテクスチャ
-				m_layout.GetMesh( 0 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.bg_black ).Visible( false );
 				// 画像テクスチャ
-				m_layout.GetMesh( 1 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.dialog_L ).Visible( false );
 
 				// NEXTボタン
-				m_layout.GetButton( 2 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).Visible( false );
 				// 今応募ボタン
-				m_layout.GetButton( 3 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( false );
 				// 後でボタン
-				m_layout.GetButton( 4 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( false );
 
 				// タイトルテキスト
 				m_textMeshs[ 0 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 5 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_title ),
 					NATextMesh.AnchorType.CENTER_MID, true );
 				m_textMeshs[ 0 ].Draw( string.Empty );
 				m_textMeshs[ 0 ].Parent( m_parent );
 
-				m_layout.GetMesh( 6 ).Visible( false );
-				m_layout.GetMesh( 7 ).Visible( false );
-				m_layout.GetMesh( 8 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.ui_hukidashi ).Visible( false );
 
 				// Caption1テキスト
 				m_textMeshs[ 1 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 9 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_01 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 1 ].Draw( string.Empty );
 				m_textMeshs[ 1 ].Parent( m_parent );
 
 				// Caption2テキスト
 				m_textMeshs[ 2 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 10 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_02 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 2 ].Draw( string.Empty );
 				m_textMeshs[ 2 ].Parent( m_parent );
@@ -198,13 +198,13 @@ namespace PrileLin
 			else {
 				// レイアウトを調整
 				// マスクテクスチャ
-				m_layout.GetMesh( 0 ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.bg_black ).Visible( true );
 				// 画像テクスチャ
-				m_layout.GetMesh( 1 ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.dialog_L ).Visible( true );
 				// キャラ画像テクスチャ
-				m_layout.GetMesh( 6 ).Visible( true );
-				m_layout.GetMesh( 7 ).Visible( false );
-				m_layout.GetMesh( 8 ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.ui_hukidashi ).Visible( true );
 
 
 				// The indexer throws if missionID is not in the cached mission dictionary. The
@@ -261,11 +261,11 @@ namespace PrileLin
 
 			m_entry_after			= false;
 
-			m_layout.GetMesh( 0 ).Visible( true );
-			m_layout.GetMesh( 1 ).Visible( true );
-			m_layout.GetMesh( 6 ).Visible( true );
-			m_layout.GetMesh( 7 ).Visible( false );
-			m_layout.GetMesh( 8 ).Visible( true );
+			m_layout.GetMesh( (int)layOut_dialog_ll.bg_black ).Visible( true );
+			m_layout.GetMesh( (int)layOut_dialog_ll.dialog_L ).Visible( true );
+			m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).Visible( true );
+			m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).Visible( false );
+			m_layout.GetMesh( (int)layOut_dialog_ll.ui_hukidashi ).Visible( true );
 
 			// 別の効果音再生するため、CommonDialogの再生を止める.
 			m_stop_se				= true;
@@ -455,7 +455,7 @@ namespace PrileLin
 			switch( button.GetVarInt() ) {
 
 			// Button ids come from the layout file: 2 is NEXT/OK, 3 is "apply now", 4 is "later".
-			case 2:			/// NEXTボタン.
+			case (int)layOut_dialog_ll.btn_dialog_m0:			/// NEXTボタン.
 
 				//報酬受け取り.
 				if( m_memory_get == true ) {
@@ -477,7 +477,7 @@ namespace PrileLin
 
 				break;
 
-			case 3:				/// 今応募ボタン.
+			case (int)layOut_dialog_ll.btn_dialog_m2:				/// 今応募ボタン.
 
 				// While the game is paused, a login must finish first; HspLoginWait then opens the
 				// URL and claims the reward.
@@ -497,7 +497,7 @@ namespace PrileLin
 
 				break;
 
-			case 4:			/// 後でボタン.
+			case (int)layOut_dialog_ll.btn_dialog_m3:			/// 後でボタン.
 				// Only changes the error text shown if the claim fails.
 				m_entry_after = true;
 
@@ -568,21 +568,21 @@ namespace PrileLin
 			if( info.rewardList.Count > 0 ) {
 
 				m_textMeshs[ 0 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 5 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_title ),
 					NATextMesh.AnchorType.CENTER_MID, true );
 				m_textMeshs[ 0 ].Draw( info.rewardList[ 0 ].title );
 				m_textMeshs[ 0 ].FontSize( 15.0f );
 				m_textMeshs[ 0 ].Parent( m_parent );
 
 				m_textMeshs[ 1 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 9 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_01 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 1 ].Draw( info.rewardList[ 0 ].caption1 );
 				m_textMeshs[ 1 ].FontSize( 13.0f );
 				m_textMeshs[ 1 ].Parent( m_parent );
 
 				m_textMeshs[ 2 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 10 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_02 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 2 ].Draw( info.rewardList[ 0 ].caption2 );
 				m_textMeshs[ 2 ].FontSize( 13.0f );
@@ -591,42 +591,42 @@ namespace PrileLin
 
 			// Resets button 4 first, because the campaign branch below offsets it and the offset
 			// would otherwise build up across opens.
-			m_layout.GetButton( 4 ).SetDefaultPos();
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).SetDefaultPos();
 
 			//ミッションボーナス.
 			if( m_bonusType == BonusType.MissionBonus ) {
-				m_layout.GetButton( 2 ).Visible( true );
-				m_layout.GetButton( 3 ).Visible( false );
-				m_layout.GetButton( 4 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).Visible( true );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( false );
 
-				m_layout.GetButton( 2 ).TextDraw( "ＯＫ" );
-				m_layout.GetButton( 2 ).TextColor( (int)NAMesh.TextColor.BLACK );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextDraw( "ＯＫ" );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextColor( (int)NAMesh.TextColor.BLACK );
 			} else {
 			//キャンペーンボーナス.
-				m_layout.GetButton( 2 ).Visible( false );
+				m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).Visible( false );
 
 				// Reads rewardList[0] even when the list is empty; the Count check above does not
 				// protect this line.
 				string url = info.rewardList[ 0 ].url;
 
 				if( string.IsNullOrEmpty( url ) == true ) {
-					m_layout.GetButton( 3 ).Visible( false );
-					m_layout.GetButton( 4 ).Visible( true );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( false );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( true );
 					// With no URL, only the "later" button shows. It is moved left by 128 units so
 					// it stands alone as OK.
-					m_layout.GetButton( 4 ).SetOffset(
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).SetOffset(
 						new Vector2( -BTN_RIGHT_OFFSET ,0f ) );
 
-					m_layout.GetButton( 4 ).TextDraw( "ＯＫ" );
-					m_layout.GetButton( 4 ).TextColor( (int)NAMesh.TextColor.BLACK );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).TextDraw( "ＯＫ" );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).TextColor( (int)NAMesh.TextColor.BLACK );
 				} else {
-					m_layout.GetButton( 3 ).Visible( true );
-					m_layout.GetButton( 4 ).Visible( true );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( true );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( true );
 
-					m_layout.GetButton( 3 ).TextDraw( "今応募" );
-					m_layout.GetButton( 3 ).TextColor( (int)NAMesh.TextColor.BLACK );
-					m_layout.GetButton( 4 ).TextDraw( "後で" );
-					m_layout.GetButton( 4 ).TextColor( (int)NAMesh.TextColor.BLACK );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).TextDraw( "今応募" );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).TextColor( (int)NAMesh.TextColor.BLACK );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).TextDraw( "後で" );
+					m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).TextColor( (int)NAMesh.TextColor.BLACK );
 				}
 			}
 		}
@@ -638,30 +638,30 @@ namespace PrileLin
 				m_bonusid    = bonusinfo.bonusid;
 
 				m_textMeshs[ 0 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 5 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_title ),
 					NATextMesh.AnchorType.CENTER_MID, true );
 				m_textMeshs[ 0 ].Draw( bonusinfo.title );
 				m_textMeshs[ 0 ].Parent( m_parent );
 
 				m_textMeshs[ 1 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 9 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_01 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 1 ].Draw( bonusinfo.caption1 );
 				m_textMeshs[ 1 ].Parent( m_parent );
 
 				m_textMeshs[ 2 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 10 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_02 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 2 ].Draw( bonusinfo.caption2 );
 				m_textMeshs[ 2 ].Parent( m_parent );
 			}
 
-			m_layout.GetButton( 2 ).Visible( true );
-			m_layout.GetButton( 3 ).Visible( false );
-			m_layout.GetButton( 4 ).Visible( false );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).Visible( true );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( false );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( false );
 
-			m_layout.GetButton( 2 ).TextDraw( "ＯＫ" );
-			m_layout.GetButton( 2 ).TextColor( (int)NAMesh.TextColor.BLACK );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextDraw( "ＯＫ" );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextColor( (int)NAMesh.TextColor.BLACK );
 
 		}
 		
@@ -685,7 +685,7 @@ namespace PrileLin
 
 				// タイトルテキスト
 				m_textMeshs[ 0 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 5 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_title ),
 					NATextMesh.AnchorType.CENTER_MID, true );
 				m_textMeshs[ 0 ].Draw( "思い出開放" );
 				m_textMeshs[ 0 ].FontSize( 15.0f );
@@ -694,7 +694,7 @@ namespace PrileLin
 				// セリフテキスト
 				storyStr = string.Format( "思い出が開放されました。\n{0}から確認してみてくださいね。" ,partStr );
 				m_textMeshs[ 1 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 9 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_01 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 1 ].Draw( storyStr );
 				m_textMeshs[ 1 ].FontSize( 13.0f );
@@ -712,7 +712,7 @@ namespace PrileLin
 				
 
 				m_textMeshs[ 2 ].SetPositionToNAMesh(
-					m_layout.GetMesh( 10 ),
+					m_layout.GetMesh( (int)layOut_dialog_ll.txtarea_02 ),
 					NATextMesh.AnchorType.LEFT_UP, true );
 				m_textMeshs[ 2 ].Draw( storyStr );
 				m_textMeshs[ 2 ].FontSize( 13.0f );
@@ -721,12 +721,12 @@ namespace PrileLin
 			}
 
 			// NEXTボタンのみ表示する.
-			m_layout.GetButton( 2 ).Visible( true );
-			m_layout.GetButton( 3 ).Visible( false );
-			m_layout.GetButton( 4 ).Visible( false );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).Visible( true );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m2 ).Visible( false );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m3 ).Visible( false );
 
-			m_layout.GetButton( 2 ).TextDraw( "ＯＫ" );
-			m_layout.GetButton( 2 ).TextColor( (int)NAMesh.TextColor.BLACK );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextDraw( "ＯＫ" );
+			m_layout.GetButton( (int)layOut_dialog_ll.btn_dialog_m0 ).TextColor( (int)NAMesh.TextColor.BLACK );
 
 		}
 
@@ -949,7 +949,7 @@ namespace PrileLin
 		private void changeCharaTexture( string textureID )
 		{
 			bool	isFlip			= false;
-			Rect	uv				= m_layout.GetMesh( 6 ).UV();
+			Rect	uv				= m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).UV();
 
 			int		charaNo;
 			if( !int.TryParse( textureID ,out charaNo) ) {
@@ -973,15 +973,15 @@ namespace PrileLin
 
 			if( isFlip				)	{
 				// 切り取られた画像.右
-				m_layout.GetMesh( 6 ).Visible( false );
-				m_layout.GetMesh( 7 ).Visible( true );
-				m_layout.GetMesh( 7 ).UV( uv );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).UV( uv );
 			}
 			else	{
 				// 切り取られた画像.左
-				m_layout.GetMesh( 7 ).Visible( false );
-				m_layout.GetMesh( 6 ).Visible( true );
-				m_layout.GetMesh( 6 ).UV( uv );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme02 ).Visible( false );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).Visible( true );
+				m_layout.GetMesh( (int)layOut_dialog_ll.img_tme ).UV( uv );
 			}
 		}
 	}
