@@ -139,7 +139,7 @@ namespace PrileLin {
 			int offset = 0;
 			for( int i=0; i<INFO_NEW_MAX; i++ )
 			{
-				m_layout.GetButton(6+offset).TextColor(2);
+				m_layout.GetButton((int)layOut_dialog_info_new.txtarea_list_01 + offset).TextColor(2);
 				offset += 2;
 			}
 
@@ -152,7 +152,7 @@ namespace PrileLin {
 			}
 			if( dispflg == 0 )
 			{
-				m_layout.GetButton(3).Visible(false);
+				m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_info).Visible(false);
 			}
 		}
 		private void NewClose()
@@ -195,7 +195,7 @@ namespace PrileLin {
 
 				// 表示関係
 				m_titleTextMesh.Draw(titleStr);
-				m_detail.GetButton(8).Visible(false);
+				m_detail.GetButton((int)layOut_dialog_info.txtarea_con).Visible(false);
 				if (m_msg == null)
 				{
 					m_msg = new NAMsgTag();
@@ -207,7 +207,7 @@ namespace PrileLin {
 
 				{
 					// 先に展開しないとuv値が取れない
-					NAMesh button = m_detail.GetButton(8).GetMesh();
+					NAMesh button = m_detail.GetButton((int)layOut_dialog_info.txtarea_con).GetMesh();
 					if (button != null)
 					{
 						Rect rect = new Rect(
@@ -220,28 +220,28 @@ namespace PrileLin {
 				}
 
 				m_msg.Visible(true);
-				m_detail.GetButton(5).TextDraw("もどる");
-				m_detail.GetButton(5).TextColor(0);
-				m_detail.GetButton(6).TextDraw("とじる");
-				m_detail.GetButton(6).TextColor(0);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextDraw("もどる");
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextColor(0);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextDraw("とじる");
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextColor(0);
 
 				if (bursa)
 				{
-					m_detail.GetButton(2).Visible(true);
-					m_detail.GetButton(3).Visible(true);
-					m_detail.GetButton(4).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m1).Visible(true);
 
-					m_detail.GetButton(5).Visible(false);
-					m_detail.GetButton(6).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).Visible(false);
 				}
 				else
 				{
-					m_detail.GetButton(2).Visible(false);
-					m_detail.GetButton(3).Visible(false);
-					m_detail.GetButton(4).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m1).Visible(false);
 
-					m_detail.GetButton(5).Visible(true);
-					m_detail.GetButton(6).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).Visible(true);
 				}
 			}
 			// Set even when m_detail is null, so the dispatcher moves to the detail state
@@ -270,34 +270,34 @@ namespace PrileLin {
 					bursa = true;
 				}
 
-				m_detail.GetButton(2).Visible(false);
-				m_detail.GetButton(3).Visible(false);
-				m_detail.GetButton(4).Visible(false);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).Visible(false);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).Visible(false);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m1).Visible(false);
 
-				m_detail.GetButton(5).TextDraw("ＯＫ");
-				m_detail.GetButton(5).TextColor(0);
-				m_detail.GetButton(6).TextDraw("詳細");
-				m_detail.GetButton(6).TextColor(0);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextDraw("ＯＫ");
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextColor(0);
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextDraw("詳細");
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextColor(0);
 
 				// With a url both OK and 詳細 show; without one only OK shows, shifted right by
 				// BTN_RIGHT_OFFSET (128) to sit where the pair was centred. DetailClose puts it
 				// back with SetDefaultPos.
 				if (bursa)
 				{
-					m_detail.GetButton(5).Visible(true);
-					m_detail.GetButton(6).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).Visible(true);
 				}
 				else
 				{
-					m_detail.GetButton(5).Visible(true);
-					m_detail.GetButton(5).SetOffset(new Vector2(BTN_RIGHT_OFFSET, 0.0f));
-					m_detail.GetButton(6).Visible(false);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).Visible(true);
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).SetOffset(new Vector2(BTN_RIGHT_OFFSET, 0.0f));
+					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).Visible(false);
 				}
 
 				// 表示関係
 				m_titleTextMesh.Draw(titleStr);
-				m_detail.GetButton(8).TextFontSize(13.0f);
-				m_detail.GetButton(8).TextDraw(detailStr);
+				m_detail.GetButton((int)layOut_dialog_info.txtarea_con).TextFontSize(13.0f);
+				m_detail.GetButton((int)layOut_dialog_info.txtarea_con).TextDraw(detailStr);
 
 				// Left unchanged when there is no urgent record, so the dialog keeps its previous
 				// state and shows no detail view.
@@ -319,7 +319,7 @@ namespace PrileLin {
 			// position restored. This must run before any caller changes m_proc_type.
 			if (m_proc_type == ProcType.Emergency)
 			{
-				m_detail.GetButton(5).SetDefaultPos();
+				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).SetDefaultPos();
 			}
 		}
 		void New_Init()
@@ -327,19 +327,19 @@ namespace PrileLin {
 			base.Init();
 
 			m_layout.SetParent(m_parent, 5.0f);
-			m_layout.GetMesh(4).Visible(false);
+			m_layout.GetMesh((int)layOut_dialog_info_new.txtarea_title).Visible(false);
 
 			int offset = 0;
 			for( int i=0; i<INFO_NEW_MAX; i++ )
 			{
-				m_layout.GetButton(6 + offset).Visible(false);
-				m_layout.GetButton(6 + offset).SetValid(false);
-				m_layout.GetMesh(5+offset).Visible(false);
+				m_layout.GetButton((int)layOut_dialog_info_new.txtarea_list_01 + offset).Visible(false);
+				m_layout.GetButton((int)layOut_dialog_info_new.txtarea_list_01 + offset).SetValid(false);
+				m_layout.GetMesh((int)layOut_dialog_info_new.txtarea_day_01 + offset).Visible(false);
 				offset += 2;
 			}
 			
 			{
-				NAMesh mesh = m_layout.GetMesh(4);
+				NAMesh mesh = m_layout.GetMesh((int)layOut_dialog_info_new.txtarea_title);
 				m_titleTextMesh.setPosition(
 					mesh.Pos().x,
 					mesh.Pos().y,
@@ -355,9 +355,9 @@ namespace PrileLin {
 			// お知らせ情報をマスタから展開
 			List<InfomationMst> info = DataBase.Inst().Master().Info();
 			{
-				int base_index = 5;//お知らせ文章
+				int base_index = (int)layOut_dialog_info_new.txtarea_day_01;//お知らせ文章
 				int colm = 0;
-				int button_base = 6;//お知らせ詳細ボタン
+				int button_base = (int)layOut_dialog_info_new.txtarea_list_01;//お知らせ詳細ボタン
 				// Row i uses mesh 5+2i and button 6+2i: rows sit at mesh 5, 7, 9 and buttons 6, 8,
 				// 10. OnButton maps those same ids back to index 0, 1, 2, so the stride of 2 must
 				// stay in step.
@@ -401,16 +401,16 @@ namespace PrileLin {
 
 					//--------------------------------
 					// とじるボタン
-					m_layout.GetButton(2).TextDraw("とじる");
-					m_layout.GetButton(2).TextColor(0);
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_close).TextDraw("とじる");
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_close).TextColor(0);
 					//--------------------------------
 
 					//--------------------------------
 					// 過去のお知らせボタン
-					m_layout.GetButton(3).TextDraw("過去の\nお知らせ");
-					m_layout.GetButton(3).TextColor(0);
-					m_layout.GetButton(3).TextScale(new Vector2(0.7f, 0.7f));
-					m_layout.GetButton(3).TextAlign(NATextMesh.AlignType.CENTER);
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_info).TextDraw("過去の\nお知らせ");
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_info).TextColor(0);
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_info).TextScale(new Vector2(0.7f, 0.7f));
+					m_layout.GetButton((int)layOut_dialog_info_new.btn_dialog_info).TextAlign(NATextMesh.AlignType.CENTER);
 					//--------------------------------
 
 					base_index += 2;
@@ -421,8 +421,8 @@ namespace PrileLin {
 			// バナー展開
 			SetBanner();
 			// Banner index 0 wraps button 11 and index 1 button 12, the buttons whose taps drive them.
-			m_bannerButton.Add(new BannerButton(m_layout.GetButton(11)));
-			m_bannerButton.Add(new BannerButton(m_layout.GetButton(12)));
+			m_bannerButton.Add(new BannerButton(m_layout.GetButton((int)layOut_dialog_info_new.banner_01)));
+			m_bannerButton.Add(new BannerButton(m_layout.GetButton((int)layOut_dialog_info_new.banner_02)));
 
 			List<BannerMst> bannerData = DataBase.Inst().Master().Banner();
 			int bannerButtonCount = 0;
@@ -452,36 +452,36 @@ namespace PrileLin {
 		{
 			m_detail.SetParent(m_detail_parent, 5.0f);
 
-			m_detail.GetButton(7).Visible(false);
-			m_detail.GetButton(8).Visible(false);
+			m_detail.GetButton((int)layOut_dialog_info.txtarea_title).Visible(false);
+			m_detail.GetButton((int)layOut_dialog_info.txtarea_con).Visible(false);
 
 			//--------------------------------
 			// もどるボタンを標準表示から移動
-			m_detail.GetButton(2).TextDraw("もどる");
-			m_detail.GetButton(2).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).TextDraw("もどる");
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).TextColor(0);
 			//--------------------------------
 			//--------------------------------
 			// とじるボタンを標準表示から移動
-			m_detail.GetButton(3).TextDraw("とじる");
-			m_detail.GetButton(3).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).TextDraw("とじる");
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).TextColor(0);
 			//--------------------------------
 			//--------------------------------
 			// 詳細ボタンを標準表示から移動
-			m_detail.GetButton(4).TextDraw("詳細");
-			m_detail.GetButton(4).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m1).TextDraw("詳細");
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m1).TextColor(0);
 			//--------------------------------
 
 			//--------------------------------
-			m_detail.GetButton(5).TextDraw("もどる");
-			m_detail.GetButton(5).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextDraw("もどる");
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).TextColor(0);
 			//--------------------------------
 			//--------------------------------
-			m_detail.GetButton(6).TextDraw("とじる");
-			m_detail.GetButton(6).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextDraw("とじる");
+			m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextColor(0);
 			//--------------------------------
 			//--------------------------------
-			m_detail.GetButton(8).TextDraw("ダミー");
-			m_detail.GetButton(8).TextColor(0);
+			m_detail.GetButton((int)layOut_dialog_info.txtarea_con).TextDraw("ダミー");
+			m_detail.GetButton((int)layOut_dialog_info.txtarea_con).TextColor(0);
 			//--------------------------------
 
 			DetailClose();
@@ -493,7 +493,7 @@ namespace PrileLin {
 			{
 				m_layout.Proc();
 
-				int offset = 6;
+				int offset = (int)layOut_dialog_info_new.txtarea_list_01;
 				for( int i=0; i<INFO_NEW_MAX; i++ )
 				{
 					// Rows are tinted colour 5 while touched and 2 otherwise, every frame, which
@@ -569,8 +569,8 @@ namespace PrileLin {
 		}
 		public void SetBanner()
 		{
-			m_layout.GetButton(11).ChangeMaterial(CommonBanner.Ins().GetMaterial(1));
-			m_layout.GetButton(12).ChangeMaterial(CommonBanner.Ins().GetMaterial(2));
+			m_layout.GetButton((int)layOut_dialog_info_new.banner_01).ChangeMaterial(CommonBanner.Ins().GetMaterial(1));
+			m_layout.GetButton((int)layOut_dialog_info_new.banner_02).ChangeMaterial(CommonBanner.Ins().GetMaterial(2));
 		}
 
 		public override void Proc()
@@ -683,7 +683,7 @@ namespace PrileLin {
 			base.OnButton(button);
 			m_id = button.GetVarInt();
 
-			if( m_id == 2 )
+			if( m_id == (int)layOut_dialog_info_new.btn_dialog_close )
 			{
 				CommonSE.Inst().Play( CommonSE.SE_TYPE.SE005 );
 			}
@@ -694,17 +694,17 @@ namespace PrileLin {
 
 			// Odd ids 7 and 9 fall in the range but set no index, so m_info_index keeps its last
 			// value.
-			if (6 <= m_id && m_id <= 10)
+			if ((int)layOut_dialog_info_new.txtarea_list_01 <= m_id && m_id <= (int)layOut_dialog_info_new.txtarea_list_03)
 			{
-				if (m_id == 6)
+				if (m_id == (int)layOut_dialog_info_new.txtarea_list_01)
 				{
 					m_info_index = 0;
 				}
-				else if (m_id == 8)
+				else if (m_id == (int)layOut_dialog_info_new.txtarea_list_02)
 				{
 					m_info_index = 1;
 				}
-				else if (m_id == 10)
+				else if (m_id == (int)layOut_dialog_info_new.txtarea_list_03)
 				{
 					m_info_index = 2;
 				}
@@ -712,21 +712,21 @@ namespace PrileLin {
 				NewClose();
 				DetailOpen(); // 詳細を開く
 			}
-			else if (m_id == 2)
+			else if (m_id == (int)layOut_dialog_info_new.btn_dialog_close)
 			{
 				Close();
 			}
-			else if (m_id == 3) // 過去のお知らせ
+			else if (m_id == (int)layOut_dialog_info_new.btn_dialog_info) // 過去のお知らせ
 			{
 				// Webviewのお知らせ一覧を遷移
 				NAHsp.WebView("http://hsp.touch.hangame.co.jp/help/disp/index.nhn?bbsid=2460&docid=7780462");
 			}
-			else if (m_id == 11)
+			else if (m_id == (int)layOut_dialog_info_new.banner_01)
 			{
 				m_touch_banner_index = 0;
 				TouchBanner(m_touch_banner_index);
 			}
-			else if (m_id == 12)
+			else if (m_id == (int)layOut_dialog_info_new.banner_02)
 			{
 				m_touch_banner_index = 1;
 				TouchBanner(m_touch_banner_index);
@@ -747,19 +747,19 @@ namespace PrileLin {
 			// OK/link in the emergency state, so the m_proc_type check decides them.
 			m_id = button.GetVarInt();
 
-			if (m_id == 2) // Newに戻る
+			if (m_id == (int)layOut_dialog_info.btn_dialog_m) // Newに戻る
 			{
 				CommonSE.Inst().Play( CommonSE.SE_TYPE.SE003 );
 
 				DetailClose();
 				NewOpen();
 			}
-			else if (m_id == 3) // とじる
+			else if (m_id == (int)layOut_dialog_info.btn_dialog_m0) // とじる
 			{
 				CommonSE.Inst().Play( CommonSE.SE_TYPE.SE005 );
 				Close();
 			}
-			else if (m_id == 4)	// 公式へ
+			else if (m_id == (int)layOut_dialog_info.btn_dialog_m1)	// 公式へ
 			{
 				CommonSE.Inst().Play( CommonSE.SE_TYPE.SE001 );
 
@@ -777,14 +777,14 @@ namespace PrileLin {
 			// move the state to NewProc, so a second branch cannot also fire.
 			if( m_proc_type == ProcType.DetailProc )
 			{
-				if (m_id == 5)
+				if (m_id == (int)layOut_dialog_info.btn_dialog_m2)
 				{
 					CommonSE.Inst().Play( CommonSE.SE_TYPE.SE003 );
 
 					DetailClose();
 					NewOpen();
 				}
-				else if (m_id == 6)
+				else if (m_id == (int)layOut_dialog_info.btn_dialog_m3)
 				{
 					CommonSE.Inst().Play( CommonSE.SE_TYPE.SE005 );
 					Close();
@@ -793,12 +793,12 @@ namespace PrileLin {
 
 			if( m_proc_type == ProcType.Emergency )
 			{
-				if( m_id == 5 )
+				if( m_id == (int)layOut_dialog_info.btn_dialog_m2 )
 				{
 					CommonSE.Inst().Play( CommonSE.SE_TYPE.SE005 );
 					Close();
 				}
-				else if( m_id == 6)
+				else if( m_id == (int)layOut_dialog_info.btn_dialog_m3)
 				{
 					CommonSE.Inst().Play( CommonSE.SE_TYPE.SE001 );
 					//公式へとぶんじゃーーーーー
