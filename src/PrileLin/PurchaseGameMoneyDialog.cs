@@ -45,7 +45,11 @@ namespace PrileLin
 		/// 使い回し用のNAMeshの配列(金の数表示).
 		/// </summary>
 		readonly int[] m_gTextBoxsID = {
-			17,18,19,20,21
+			(int)layOut_dialog_silver.txtarea_g_01,
+			(int)layOut_dialog_silver.txtarea_g_02,
+			(int)layOut_dialog_silver.txtarea_g_03,
+			(int)layOut_dialog_silver.txtarea_g_04,
+			(int)layOut_dialog_silver.txtarea_g_05
 		};
 
 		/// <summary>
@@ -62,7 +66,11 @@ namespace PrileLin
 		/// 使い回しテキストボックスの配列.
 		/// </summary>                             
 		readonly int[] m_moneyTextBoxsID = {
-			22,23,24,25,26
+			(int)layOut_dialog_silver.txtarea_price_01,
+			(int)layOut_dialog_silver.txtarea_price_02,
+			(int)layOut_dialog_silver.txtarea_price_03,
+			(int)layOut_dialog_silver.txtarea_price_04,
+			(int)layOut_dialog_silver.txtarea_price_05
 		};
 
 		/// <summary>
@@ -171,12 +179,12 @@ namespace PrileLin
 			m_layout.SetParent( m_parent, 5.0f );
 			// テキストメッシュの作成.
 			m_titleTextMesh = new NATextMesh();
-			m_titleTextMesh.SetPositionToNAMesh( m_layout.GetMesh(6), NATextMesh.AnchorType.CENTER_MID );
+			m_titleTextMesh.SetPositionToNAMesh( m_layout.GetMesh((int)layOut_dialog_silver.txtarea_title), NATextMesh.AnchorType.CENTER_MID );
 			m_titleTextMesh.FontSize( 15.0f );
 			m_titleTextMesh.Draw( "金購入" );
 
 			m_explanationTextMesh= new NATextMesh();
-			m_explanationTextMesh.SetPositionToNAMesh( m_layout.GetMesh(32), NATextMesh.AnchorType.CENTER_MID );
+			m_explanationTextMesh.SetPositionToNAMesh( m_layout.GetMesh((int)layOut_dialog_silver.txtarea_txt), NATextMesh.AnchorType.CENTER_MID );
 			m_explanationTextMesh.Align( (int)NATextMesh.emAlign.Center );
 			m_explanationTextMesh.FontSize( 12.0f );
 			m_explanationTextMesh.Draw( "購入したい金を選んでください。" );
@@ -184,20 +192,20 @@ namespace PrileLin
 			// 所持金表示.
 			UserInfo userInfo = DataBase.Inst().User().User();
 			// Button 1 shows the current gold balance. Open redraws it each time the dialog opens.
-			NAButton silverButton = m_layout.GetButton( 1 );
+			NAButton silverButton = m_layout.GetButton( (int)layOut_dialog_silver.btn_silver );
 			silverButton.TextDraw( userInfo.silver.ToString() );
 			silverButton.TextColor( (int)NAFont.Color0.Brown );
 			silverButton.ButtonType( (int)NAButton.emType.Effect );
 			silverButton.SetValid( true );
 
-			m_layout.GetButton(3).TextDraw( "とじる" );
-			m_layout.GetButton(3).TextColor( (int)NAFont.Color0.Brown );
-			m_layout.GetButton(4).TextDraw( "特定商取引法\nの表記" );
-			m_layout.GetButton(4).TextColor( (int)NAFont.Color0.Brown );
-			m_layout.GetButton(4).TextFontSize( 6.4f );
-			m_layout.GetButton(5).TextDraw( "資金決済法\nに基づく表示" );
-			m_layout.GetButton(5).TextColor( (int)NAFont.Color0.Brown );
-			m_layout.GetButton(5).TextFontSize( 6.4f );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_close).TextDraw( "とじる" );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_close).TextColor( (int)NAFont.Color0.Brown );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info).TextDraw( "特定商取引法\nの表記" );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info).TextColor( (int)NAFont.Color0.Brown );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info).TextFontSize( 6.4f );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info_01).TextDraw( "資金決済法\nに基づく表示" );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info_01).TextColor( (int)NAFont.Color0.Brown );
+			m_layout.GetButton((int)layOut_dialog_silver.btn_dialog_info_01).TextFontSize( 6.4f );
 
 			// Both panel loops index these arrays with i from 0 to 4, so PRICE_LIST must hold at
 			// least five entries. Each list is a copy, because the store's values replace them.
@@ -366,7 +374,7 @@ namespace PrileLin
 			
 			switch( m_id )
 			{
-			case 3:		//とじる.
+			case (int)layOut_dialog_silver.btn_dialog_close:		//とじる.
 				m_result = emResult.Yes;
 				CommonSE.Inst().Play(CommonSE.SE_TYPE.SE005);
 				break;
@@ -395,10 +403,10 @@ namespace PrileLin
 					m_selectedPurchaseIndex = 4;
 					HspReturn();
 					break;
-				case 4:		//特定商取引法の表記.
+				case (int)layOut_dialog_silver.btn_dialog_info:		//特定商取引法の表記.
 					NAHsp.WebView( "http://static.portal.example/anipani/help/legal.html" );
 					break;
-				case 5:		//資金決済法に基づく表示.
+				case (int)layOut_dialog_silver.btn_dialog_info_01:		//資金決済法に基づく表示.
 					NAHsp.WebView( "http://hsp.touch.portal.example/help/disp/index.nhn?bbsid=2028&docid=8679197" );
 					break;
 				}
@@ -428,7 +436,7 @@ namespace PrileLin
 
 			UserInfo userInfo = DataBase.Inst().User().User();
 
-			NAButton silverButton = m_layout.GetButton( 1 );
+			NAButton silverButton = m_layout.GetButton( (int)layOut_dialog_silver.btn_silver );
 			silverButton.TextDraw( userInfo.silver.ToString() );
 			silverButton.SetValid( true );
 
