@@ -581,7 +581,7 @@ namespace NAScript
 		private void OnButton( NAButton button )
 		{
 			// ボタンID取得
-			m_buttonID = (int)button.GetVarInt();
+			m_buttonID = button.GetVarInt();
 
 			// たたみボタンではSEを出さない
 			if (m_buttonID != (int)Button.Fold)
