@@ -45,17 +45,17 @@ namespace NAScript
 			{
 				// A value of 1 means the plain style with the special colour; only 0 and 2 reach
 				// m_type unchanged.
-				byte b = byte.Parse(text);
-				byte c = 0;
-				if (b == 1)
+				byte style = byte.Parse(text);
+				byte colorNo = 0;
+				if (style == 1)
 				{
 					// 特別な効果（薄くしていき「一様に」暗くする）
-					c = 1;
-					b = 0;
+					colorNo = 1;
+					style = 0;
 				}
-				m_fade.ColorNo(c);
+				m_fade.ColorNo(colorNo);
 				m_fade.Clear();
-				m_type = b;
+				m_type = style;
 				// The curtain style runs the other way: with style 2, the plain fade-in tag fades
 				// out and the no-reset tag fades in.
 				if ((type == (int)ScriptEngine.TAG_TYPE.TAG_FADEIN_NO_RESET && m_type != 2) ||
