@@ -424,8 +424,8 @@ namespace NAScript
 						m_msgWait = 0;
 						if(m_msgCnt<m_text[m_no].Length)
 						{
-							string t = m_text[m_no][m_msgCnt].ToString();
-							m_str += t;
+							string letter = m_text[m_no][m_msgCnt].ToString();
+							m_str += letter;
 
 							// Each chunk starts where the previous one ended: x moves by the drawn
 							// width and y by m_fontOffset per line.
@@ -433,7 +433,7 @@ namespace NAScript
 
 							// ▽ starts the next line and moves to the next chunk; the marker
 							// itself is never drawn.
-							if(t=="▽")
+							if(letter=="▽")
 							{
 								m_length = 0;
 								m_msgCnt = 0;
@@ -441,7 +441,7 @@ namespace NAScript
 								m_lineCnt++;
 								m_no++;
 							}
-							else if(t=="▼")
+							else if(letter=="▼")
 							{
 								m_length = 0;
 								m_endFlg = true;
