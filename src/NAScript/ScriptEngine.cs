@@ -456,11 +456,11 @@ namespace NAScript
 			case TAG_TYPE.END:
 				// END or ENDING: the next chapter, part and branch given, or else the next part (after
 				// the story's last part, the next chapter's first).
-				int a = tag == TAG_TYPE.END ? 1 : 2;
+				int nextArg = tag == TAG_TYPE.END ? 1 : 2;
 				bool last = data.Part >= Story().partcnt;
-				data.NextNo = arg.Length > a + 2 ? byte.Parse(arg[a]) : (byte)(last ? data.No + 1 : data.No);
-				data.NextPart = arg.Length > a + 2 ? byte.Parse(arg[a + 1]) : (byte)(last ? 1 : data.Part + 1);
-				data.NextBranch = arg.Length > a + 2 ? byte.Parse(arg[a + 2]) : data.Branch;
+				data.NextNo = arg.Length > nextArg + 2 ? byte.Parse(arg[nextArg]) : (byte)(last ? data.No + 1 : data.No);
+				data.NextPart = arg.Length > nextArg + 2 ? byte.Parse(arg[nextArg + 1]) : (byte)(last ? 1 : data.Part + 1);
+				data.NextBranch = arg.Length > nextArg + 2 ? byte.Parse(arg[nextArg + 2]) : data.Branch;
 				m_endFlg = (byte)(tag == TAG_TYPE.END ? 2 : 3);
 				break;
 			}
