@@ -40,26 +40,26 @@ namespace PrileLin
 			string[] lines = file == null ? new string[0] : file.text.Split('\n');
 			foreach (string line in lines)
 			{
-				string[] f = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-				if (f.Length == 0 || f[0].StartsWith("#"))
+				string[] fields = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (fields.Length == 0 || fields[0].StartsWith("#"))
 				{
 					continue;
 				}
-				Rect rect = new Rect(Num(f[3]), Num(f[4]), Num(f[5]), Num(f[6]));
+				Rect rect = new Rect(Num(fields[3]), Num(fields[4]), Num(fields[5]), Num(fields[6]));
 				Material mat = new Material(Shader.Find("Unlit/Transparent"));
-				if (f[2] != "-")
+				if (fields[2] != "-")
 				{
-					mat.mainTexture = ResourceManager.LoadTexture(f[2]);
-					m_texture.Add(f[2]);
+					mat.mainTexture = ResourceManager.LoadTexture(fields[2]);
+					m_texture.Add(fields[2]);
 					if (fix)
 					{
-						ResourceManager.setFix(f[2] + ".png", true);
+						ResourceManager.setFix(fields[2] + ".png", true);
 					}
 				}
-				if (f[0] == "button")
+				if (fields[0] == "button")
 				{
 					NAButton button = new NAButton();
-					button.Create(f[1], mat, rect);
+					button.Create(fields[1], mat, rect);
 					button.SetVarInt(buttons.Count);
 					button.ButtonCallBack(func);
 					buttons.Add(button);
@@ -68,10 +68,10 @@ namespace PrileLin
 				else
 				{
 					NAMesh mesh = new NAMesh();
-					mesh.m_obj.name = f[1];
+					mesh.m_obj.name = fields[1];
 					mesh.SetMesh(mat, rect.width, rect.height);
 					mesh.Pos(new Vector2(rect.x, rect.y));
-					mesh.m_obj.GetComponent<MeshRenderer>().enabled = f[2] != "-";
+					mesh.m_obj.GetComponent<MeshRenderer>().enabled = fields[2] != "-";
 					buttons.Add(null);
 					meshes.Add(mesh);
 				}
