@@ -3,7 +3,7 @@ namespace PrileLin
     /// <summary>
     /// Callback that receives the button that fired.
     /// </summary>
-    public delegate void NAButtonFunc(NAButton obj);
+    public delegate void NAButtonFunc(NAButton button);
 
     /// <summary>
     /// Each button_* enum lists the touchable elements of one screen. The numbers come from the
