@@ -179,7 +179,7 @@ namespace PrileLin {
 				// a non-empty url; otherwise it shows the plain back/close pair (5 and 6). An
 				// index at or past the table size leaves title and text empty and no link.
 				string detailStr = string.Empty;
-				bool bursa = false;
+				bool hasUrl = false;
 
 				// m_info_index comes from the tapped row (0, 1 or 2), but the table may hold fewer
 				// rows than that, so the bound check keeps this from throwing.
@@ -189,7 +189,7 @@ namespace PrileLin {
 					detailStr = info[m_info_index].caption;
 					if (info[m_info_index].url.Length > 0)
 					{
-						bursa = true;
+						hasUrl = true;
 					}
 				}
 
@@ -225,7 +225,7 @@ namespace PrileLin {
 				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextDraw("とじる");
 				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).TextColor(0);
 
-				if (bursa)
+				if (hasUrl)
 				{
 					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).Visible(true);
 					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m0).Visible(true);
@@ -254,7 +254,7 @@ namespace PrileLin {
 		void Emergency_Open()
 		{
 			UrgentInfoMst info = DataBase.Inst().Master().UrgentInfo();
-			bool bursa = false;
+			bool hasUrl = false;
 			if (info != null)
 			{
 				string titleStr = info.title;
@@ -267,7 +267,7 @@ namespace PrileLin {
 
 				if (httpStr.Length > 0)
 				{
-					bursa = true;
+					hasUrl = true;
 				}
 
 				m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m).Visible(false);
@@ -282,7 +282,7 @@ namespace PrileLin {
 				// With a url both OK and 詳細 show; without one only OK shows, shifted right by
 				// BTN_RIGHT_OFFSET (128) to sit where the pair was centred. DetailClose puts it
 				// back with SetDefaultPos.
-				if (bursa)
+				if (hasUrl)
 				{
 					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m2).Visible(true);
 					m_detail.GetButton((int)layOut_dialog_info.btn_dialog_m3).Visible(true);
