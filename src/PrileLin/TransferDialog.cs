@@ -168,9 +168,8 @@ namespace PrileLin{
 					return;
 				}
 
-				byte[]		str	= System.Text.Encoding.UTF8.GetBytes( m_keyboard.text );
 				// A true result from Is_PrintStr is treated as invalid input.
-				if( NAUtil.Is_PrintStr( str ) )	{
+				if( NAUtil.Is_PrintStr( System.Text.Encoding.UTF8.GetBytes( m_keyboard.text ) ) )	{
 					CommonDialog.Inst().Open( CommonDialog.emType.OK ,CommonDialog.emSize.Small );
 					CommonDialog.Inst().SetText( "無効な文字列が含まれています。" );
 					m_proc_type = ProcType.CommonDialog;
