@@ -87,7 +87,7 @@ namespace PrileLin
 		{
 			base.Init();
 		
-			m_okButton = m_layout.GetButton(3);
+			m_okButton = m_layout.GetButton((int)layOut_download.btn_ok);
 			m_okButton.TextDraw("キャンセル");
 		
 			if(m_type == emType.FirstTime)
@@ -96,12 +96,12 @@ namespace PrileLin
 				m_okButton.Visible(false);
 			}
 		
-			m_textBox = m_layout.GetMesh(4);
+			m_textBox = m_layout.GetMesh((int)layOut_download.txtarea_mame);
 		
-			m_textBoxTitle = m_layout.GetMesh(1);
-			m_textBoxPercent = m_layout.GetMesh(2);
+			m_textBoxTitle = m_layout.GetMesh((int)layOut_download.txtarea_title);
+			m_textBoxPercent = m_layout.GetMesh((int)layOut_download.txtarea_dl);
 		
-			m_gauge = m_layout.GetMesh(6);
+			m_gauge = m_layout.GetMesh((int)layOut_download.bar_in);
 			m_gaugeWidth = m_gauge.UV().width;
 		
 			m_textTitle = new NATextMesh();
@@ -221,7 +221,7 @@ namespace PrileLin
 					//解凍中
 					m_textTitle.Draw("解凍中");
 					m_okButton.SetValid(true);
-					m_okButton.ButtonType(2);
+					m_okButton.ButtonType((int)ButtonBase.ButtonType.NG);
 					break;
 				}
 				case 2:
@@ -229,7 +229,7 @@ namespace PrileLin
 					//完了
 					m_textTitle.Draw("完了");
 					m_okButton.SetValid(false);
-					m_okButton.ButtonType(0);
+					m_okButton.ButtonType((int)ButtonBase.ButtonType.DEFAULT);
 					break;
 				}
 			}
@@ -276,8 +276,8 @@ namespace PrileLin
 			
 			UnityEngine.Rect rect = m_gauge.UV();
 			// Scales width linearly. For example, 40% of a 300 px gauge is 120.
-			float percent = m_currentPercent * (m_gaugeWidth / 100f);
-			rect.Set(rect.xMin, rect.yMin, percent, rect.height);
+			float width = m_currentPercent * (m_gaugeWidth / 100f);
+			rect.Set(rect.xMin, rect.yMin, width, rect.height);
 			m_gauge.UV(rect);
 			
 			m_gauge.Size(rect);
