@@ -294,26 +294,26 @@ namespace MilaLia
             m_bg.Pos(new UnityEngine.Vector2(0, 0));
             m_bg.Scale(new UnityEngine.Vector2(2.22f, 2.23f));
             m_bg.PosZ(0.5f);
-            m_layout.GetButton(5).Visible(false);
+            m_layout.GetButton((int)PrileLin.layOut_story_explanation.voice_sample).Visible(false);
             // The sample button is valid for stories that have a sample (m_sample_num of 1) and
             // invalid otherwise, and it starts hidden.
-            m_layout.GetButton(5).SetValid(m_sample_num == 1 ? false : true);
-            m_layout.GetButton(5).SetPos(new UnityEngine.Vector2(m_sampleVoicePosX, m_sampleVoicePosY));
-            m_layout.GetMesh(23).Visible(false);
-            m_voisceParchaseButton = m_layout.GetButton(8);
-            m_noVoisceParchaseButton = m_layout.GetButton(9);
-            m_startButton = m_layout.GetButton(6);
-            m_continueButton = m_layout.GetButton(7);
-            m_layout.GetButton(10).Visible(false);
-            m_ticketreadButton = m_layout.GetButton(13);
-            m_ticketbuyButton = m_layout.GetButton(12);
-            m_endButton = m_layout.GetButton(11);
-            m_memoriesButton = m_layout.GetButton(28);
-            m_layout.GetMesh(29).Visible(false); // New画像消しとく
+            m_layout.GetButton((int)PrileLin.layOut_story_explanation.voice_sample).SetValid(m_sample_num == 1 ? false : true);
+            m_layout.GetButton((int)PrileLin.layOut_story_explanation.voice_sample).SetPos(new UnityEngine.Vector2(m_sampleVoicePosX, m_sampleVoicePosY));
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_unopened).Visible(false);
+            m_voisceParchaseButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_common_03_l);
+            m_noVoisceParchaseButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_common_03_r);
+            m_startButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_start_01);
+            m_continueButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_next_01);
+            m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_ticket_01).Visible(false);
+            m_ticketreadButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_ticketread_01);
+            m_ticketbuyButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_ticketbuy_01);
+            m_endButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_end_01);
+            m_memoriesButton = m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_memories);
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_new_00).Visible(false); // New画像消しとく
             
 
             m_charaFileFileMng = new PrileLin.NAFileMng();
-            m_layout.GetMesh(27).Visible(false);
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_sale).Visible(false);
             List<StoryMst> story = DataBase.Inst().Master().Story();
             StoryMst storyMst = null;
             for (int i = 0; i < story.Count; ++i)
@@ -382,7 +382,7 @@ namespace MilaLia
                 m_charaFileFileMng.SetSelect(0);
                 // The character image replaces the material of layout mesh 4 only after the loader
                 // has finished.
-                m_layout.GetMesh(4).ChangeMaterial(m_charaFileFileMng.GetMaterial());
+                m_layout.GetMesh((int)PrileLin.layOut_story_explanation.story_chara).ChangeMaterial(m_charaFileFileMng.GetMaterial());
                 m_mainFunc = FadeIn;
             }
         }
@@ -817,14 +817,14 @@ namespace MilaLia
             }
 
             m_titleTextMesh = new PrileLin.NATextMesh();
-            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(20), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.txtbox_title), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
             m_titleTextMesh.Align(0);
             m_titleTextMesh.FontSize(17f);
 
             m_titleTextMesh.Draw(storyMst.storyList[m_storyID].title);
             UserInfo userInfo = DataBase.Inst().User().User();
             //現在の所持金を取得
-            m_layout.GetButton(17).TextDraw(userInfo.silver.ToString());
+            m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_silver).TextDraw(userInfo.silver.ToString());
             m_msg[0] = new PrileLin.NAMsgTag();
             // Both message tags are kept in m_msg so Release can free them.
             m_msg[0].Size(9.6f);
@@ -852,11 +852,11 @@ namespace MilaLia
             m_ticketbuyButton.Visible(false);
             m_endButton.Visible(false);
             m_memoriesButton.Visible(false);
-            m_layout.GetMesh(14).Visible(false);// ボイスあり丸
-            m_layout.GetMesh(15).Visible(false);// ボイスあり文字
-            m_layout.GetMesh(16).Visible(false);// ボイスあり読み終わった
-            m_layout.GetMesh(21).Visible(false);// 20％OFFボイスあり丸
-            m_layout.GetMesh(22).Visible(false);// 20％OFFボイスあり文字 価格
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01).Visible(false);// ボイスあり丸
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02).Visible(false);// ボイスあり文字
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_03).Visible(false);// ボイスあり読み終わった
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_01).Visible(false);// 20％OFFボイスあり丸
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_02).Visible(false);// 20％OFFボイスあり文字 価格
             if (m_leftLabelTextMesh != null)
             {
                 m_leftLabelTextMesh.Visible(false);
@@ -917,7 +917,7 @@ namespace MilaLia
                             {
                                 m_ticketreadButton.Visible(true);
                                 m_ticketbuyButton.Visible(true);
-                                m_layout.GetMesh(16).Visible(false);
+                                m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_03).Visible(false);
                             }
                         }
                     }
@@ -953,7 +953,7 @@ namespace MilaLia
                 m_memoriesButton.Visible(true);
                 if (PrileLin.NAFileSave.Inst().getMemoriesBtn() != PrileLin.NAFileSave.Inst().getMemories())
                 {
-                    m_layout.GetMesh(29).Visible(true);
+                    m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_new_00).Visible(true);
                 }
             }
         }
@@ -976,7 +976,7 @@ namespace MilaLia
             }
             
             StoryInfo info = DataBase.Inst().StoryInfo().StoryInfo(m_storyID);
-            m_layout.GetMesh(16).Visible(false);
+            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_03).Visible(false);
             if (info != null && info.list != null)
             {
                 // A locked second half hides every read and buy button and instead shows the first
@@ -1006,24 +1006,24 @@ namespace MilaLia
                     }
 
                     // おすすめボタン
-                    m_layout.GetMesh(23).Visible(true);
+                    m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_unopened).Visible(true);
                     StringBuilder sb = new StringBuilder();
                     sb.Append("前編の状態：");
                     sb.Append(m_prevNo.ToString());
                     sb.Append("話 パート");
                     sb.Append(m_prevPart.ToString());
                     m_unopenTextMesh1 = new PrileLin.NATextMesh();
-                    m_unopenTextMesh1.SetPositionToNAMesh(m_layout.GetMesh(24), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+                    m_unopenTextMesh1.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.text_unopened1), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
                     m_unopenTextMesh1.Align(0);
                     m_unopenTextMesh1.FontSize(14f);
                     m_unopenTextMesh1.Draw(sb.ToString());
                     m_unopenTextMesh2 = new PrileLin.NATextMesh();
-                    m_unopenTextMesh2.SetPositionToNAMesh(m_layout.GetMesh(25), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+                    m_unopenTextMesh2.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.text_unopened2), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
                     m_unopenTextMesh2.Align(0);
                     m_unopenTextMesh2.FontSize(11f);
                     m_unopenTextMesh2.Draw("「" + m_prevTitle + "」");
                     m_unopenTextMesh3 = new PrileLin.NATextMesh();
-                    m_unopenTextMesh3.SetPositionToNAMesh(m_layout.GetMesh(26), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+                    m_unopenTextMesh3.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.text_unopened3), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
                     m_unopenTextMesh3.Align(0);
                     m_unopenTextMesh3.FontSize(11f);
                     m_unopenTextMesh3.Draw("を読み終わると、読めるようになります。");
@@ -1065,13 +1065,13 @@ namespace MilaLia
                         if (info.list[0].price != info.list[0].listprice)
                         {
                             isSale = true;
-                            m_layout.GetMesh(15).Visible(false);
-                            m_layout.GetMesh(22).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_02).Visible(true);
                         }
                         else
                         {
-                            m_layout.GetMesh(15).Visible(true);
-                            m_layout.GetMesh(22).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_02).Visible(false);
                         }
                         string label = string.Empty;
                         if (!string.IsNullOrEmpty(info.list[0].label))
@@ -1100,7 +1100,7 @@ namespace MilaLia
                         if (m_centerLabelTextMesh == null)
                         {
                             m_centerLabelTextMesh = new PrileLin.NATextMesh();
-                            m_centerLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh(15), PrileLin.NATextMesh.AnchorType.CENTER_MID);
+                            m_centerLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02), PrileLin.NATextMesh.AnchorType.CENTER_MID);
                         }
                         m_centerLabelTextMesh.Align(1);
                         m_centerLabelTextMesh.Pos(new UnityEngine.Vector2(92f, 32f));
@@ -1117,13 +1117,13 @@ namespace MilaLia
                         if (info.list[0].price != info.list[0].listprice)
                         {
                             isSale = true;
-                            m_layout.GetMesh(14).Visible(false);
-                            m_layout.GetMesh(21).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_01).Visible(true);
                         }
                         else
                         {
-                            m_layout.GetMesh(14).Visible(true);
-                            m_layout.GetMesh(21).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_01).Visible(false);
                         }
                         string label = string.Empty;
                         if (!string.IsNullOrEmpty(info.list[0].label))
@@ -1152,7 +1152,7 @@ namespace MilaLia
                         if (m_leftLabelTextMesh == null)
                         {
                             m_leftLabelTextMesh = new PrileLin.NATextMesh();
-                            m_leftLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh(14), PrileLin.NATextMesh.AnchorType.CENTER_MID);
+                            m_leftLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01), PrileLin.NATextMesh.AnchorType.CENTER_MID);
                         }
                         m_leftLabelTextMesh.Align(1);
                         m_leftLabelTextMesh.Pos(new UnityEngine.Vector2(92f, 32f));
@@ -1171,13 +1171,13 @@ namespace MilaLia
                     if (info.list[0].price != info.list[0].listprice)
                     {
                         isSale = true;
-                        m_layout.GetMesh(14).Visible(false);
-                        m_layout.GetMesh(21).Visible(true);
+                        m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01).Visible(false);
+                        m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_01).Visible(true);
                     }
                     else
                     {
-                        m_layout.GetMesh(14).Visible(true);
-                        m_layout.GetMesh(21).Visible(false);
+                        m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01).Visible(true);
+                        m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_01).Visible(false);
                     }
                     string label = string.Empty;
                     if (!string.IsNullOrEmpty(info.list[0].label))
@@ -1206,7 +1206,7 @@ namespace MilaLia
                     if (m_leftLabelTextMesh == null)
                     {
                         m_leftLabelTextMesh = new PrileLin.NATextMesh();
-                        m_leftLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh(14), PrileLin.NATextMesh.AnchorType.CENTER_MID);
+                        m_leftLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_01), PrileLin.NATextMesh.AnchorType.CENTER_MID);
                     }
                     m_leftLabelTextMesh.Align(1);
                     m_leftLabelTextMesh.Pos(new UnityEngine.Vector2(92f, 32f));
@@ -1222,13 +1222,13 @@ namespace MilaLia
                         if (info.list[1].price != info.list[1].listprice)
                         {
                             isSale = true;
-                            m_layout.GetMesh(15).Visible(false);
-                            m_layout.GetMesh(22).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_02).Visible(true);
                         }
                         else
                         {
-                            m_layout.GetMesh(15).Visible(true);
-                            m_layout.GetMesh(22).Visible(false);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02).Visible(true);
+                            m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_limit_02).Visible(false);
                         }
                         label = string.Empty;
                         if (!string.IsNullOrEmpty(info.list[1].label))
@@ -1258,7 +1258,7 @@ namespace MilaLia
                     if (m_centerLabelTextMesh == null)
                     {
                         m_centerLabelTextMesh = new PrileLin.NATextMesh();
-                        m_centerLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh(15), PrileLin.NATextMesh.AnchorType.CENTER_MID);
+                        m_centerLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_02), PrileLin.NATextMesh.AnchorType.CENTER_MID);
                     }
                     m_centerLabelTextMesh.Align(1);
                     m_centerLabelTextMesh.Pos(new UnityEngine.Vector2(92f, 32f));
@@ -1297,14 +1297,14 @@ namespace MilaLia
                         if (m_rightLabelTextMesh == null)
                         {
                             m_rightLabelTextMesh = new PrileLin.NATextMesh();
-                            m_rightLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh(16), PrileLin.NATextMesh.AnchorType.CENTER_MID);
+                            m_rightLabelTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_03), PrileLin.NATextMesh.AnchorType.CENTER_MID);
                         }
                         m_rightLabelTextMesh.Align(1);
                         m_rightLabelTextMesh.Pos(new UnityEngine.Vector2(92f, 32f));
                         m_rightLabelTextMesh.Visible(true);
                         m_rightLabelTextMesh.Draw(sb.ToString());
                         m_rightLabelTextMesh.FontSize(8f);
-                        m_layout.GetMesh(16).Visible(true);
+                        m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_common_icon_03).Visible(true);
 
                         // With no tickets, only the buy-ticket button shows, and item 8 sets the
                         // price and the count shown in the confirm text.
@@ -1321,16 +1321,16 @@ namespace MilaLia
                             {
                                 if (itemInfo.salestate == (int)COMMDefine.ItemSale.SALE)
                                 {//セール対象
-                                    m_layout.GetMesh(27).Visible(true);
+                                    m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_sale).Visible(true);
                                 }
                                 else
                                 {
-                                    m_layout.GetMesh(27).Visible(false);
+                                    m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_sale).Visible(false);
                                 }
                             }
                             else
                             {
-                                m_layout.GetMesh(27).Visible(false);
+                                m_layout.GetMesh((int)PrileLin.layOut_story_explanation.ui_sale).Visible(false);
                             }
                         }
                         else
@@ -1372,7 +1372,7 @@ namespace MilaLia
                 case PrileLin.DialogBase.emResult.Yes://もどるボタン押下
                     {//お金情報取得しをトップの所持金更新
                         UserInfo userInfo = DataBase.Inst().User().User();
-                        m_layout.GetButton(17).TextDraw(userInfo.silver.ToString());
+                        m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_silver).TextDraw(userInfo.silver.ToString());
                         m_purchaseDialog.Close();
                         m_mainFunc = Update;
                     }
@@ -1437,7 +1437,7 @@ namespace MilaLia
                     // the buy button for the read button.
                     setParchaseButton();
                     userInfo.silver -= m_ticketPrice;
-                    m_layout.GetButton(17).TextDraw(userInfo.silver.ToString());
+                    m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_silver).TextDraw(userInfo.silver.ToString());
                     m_mainFunc = Update;
                 }
                 else
@@ -1461,7 +1461,7 @@ namespace MilaLia
                     userInfo.silver = param.silver;
                     // 画面にあるボタン系が変わると思うの
                     // 更新をかけましょう
-                    m_layout.GetButton(17).TextDraw(userInfo.silver.ToString());
+                    m_layout.GetButton((int)PrileLin.layOut_story_explanation.btn_silver).TextDraw(userInfo.silver.ToString());
                     StoryInfo info = DataBase.Inst().StoryInfo().StoryInfo(m_storyID);
                     // A possessiontype of -1 from the server means "unchanged", so the old value
                     // is kept.
