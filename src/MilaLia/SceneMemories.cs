@@ -187,17 +187,17 @@ namespace MilaLia
             //スタートボタンの作成
             for (int button_count = 0; button_count < m_startButton.Length; button_count++)
             {
-                m_startButton[button_count] = m_layout.GetButton(2 + button_count);
+                m_startButton[button_count] = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_start_01 + button_count);
             }
 
-            m_upButton = m_layout.GetButton(8);		// 上下の矢印ボタン
-            m_downButton = m_layout.GetButton(9);
+            m_upButton = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_up);		// 上下の矢印ボタン
+            m_downButton = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_down);
 
             for (int count = 0; count < m_btnNum / 2; count++)
             {
                 //章
                 m_textStory[count] = new PrileLin.NATextMesh();
-                m_textStory[count].SetPositionToNAMesh(m_layout.GetMesh((12 + count)), PrileLin.NATextMesh.AnchorType.CENTER_MID, true);
+                m_textStory[count].SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_memories.txtbox_story1 + count), PrileLin.NATextMesh.AnchorType.CENTER_MID, true);
                 m_textStory[count].ColorNo((int)NSDefine.color.BLACK);
                 m_textStory[count].Align((int)NSDefine.align.CENTER);
                 m_textStory[count].Anchor((int)NSDefine.anchor.LE);
@@ -454,7 +454,7 @@ namespace MilaLia
             }
 
             m_titleTextMesh = new PrileLin.NATextMesh();
-            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(11), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_memories.txtbox_title), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
             m_titleTextMesh.Align((int)NSDefine.align.LEFT);
             //フォントサイズの調整
             m_titleTextMesh.FontSize(17f);

@@ -233,14 +233,14 @@ namespace MilaLia {
                 // Mesh 0 takes the background and mesh 1 the text texture, in the order
                 // LoadMaterial added them.
                 m_file.SetSelect(0);
-                m_layout.GetMesh(0).ChangeMaterial(m_file.GetMaterial());
+                m_layout.GetMesh((int)layOut_story_str_end.bg_str_se).ChangeMaterial(m_file.GetMaterial());
                 m_file.SetSelect(1);
-                m_layout.GetMesh(1).ChangeMaterial(m_file.GetMaterial());
+                m_layout.GetMesh((int)layOut_story_str_end.txt_str).ChangeMaterial(m_file.GetMaterial());
 
                 if (m_chapterTextMesh == null)
                 {
                     m_chapterTextMesh = new NATextMesh();
-                    m_chapterTextMesh.SetPositionToNAMesh(m_layout.GetMesh(2), NATextMesh.AnchorType.CENTER_MID, false);
+                    m_chapterTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_story_str_end.str_chapter), NATextMesh.AnchorType.CENTER_MID, false);
                 }
                 m_chapterTextMesh.Visible(false);
 

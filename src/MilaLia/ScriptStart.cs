@@ -86,12 +86,12 @@ namespace MilaLia {
 
             m_file.SetSelect(0);
             // Only mesh 1 gets a material here; mesh 0 keeps the layout's own.
-            m_layout.GetMesh(1).ChangeMaterial(m_file.GetMaterial());
+            m_layout.GetMesh((int)layOut_story_str_end.txt_str).ChangeMaterial(m_file.GetMaterial());
 
             if (m_chapterTextMesh == null)
             {
                 m_chapterTextMesh = new NATextMesh();
-                m_chapterTextMesh.SetPositionToNAMesh(m_layout.GetMesh(2), NATextMesh.AnchorType.CENTER_MID, false);
+                m_chapterTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)layOut_story_str_end.str_chapter), NATextMesh.AnchorType.CENTER_MID, false);
             }
             m_chapterTextMesh.Visible(false);
 
