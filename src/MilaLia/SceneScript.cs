@@ -466,28 +466,28 @@ namespace MilaLia
             }
             // Each menu except skip saves the script state first, so the state can be restored
             // when the dialog closes or the player quits from it.
-            if (m_script.MenuKnd() == (byte)4)
+            if (m_script.MenuKnd() == (byte)NAScript.ScriptMsgWin.Button.Save)
             {
                 m_menuFlg = true;
                 m_script.FileSave();
                 m_save.Open();
                 m_mainFunc = new CommonFunc(Save);
             }
-            else if (m_script.MenuKnd() == (byte)5)
+            else if (m_script.MenuKnd() == (byte)NAScript.ScriptMsgWin.Button.Option)
             {
                 m_menuFlg = true;
                 m_script.FileSave();
                 m_setting.Open();
                 m_mainFunc = new CommonFunc(Option);
             }
-            else if (m_script.MenuKnd() == (byte)6)
+            else if (m_script.MenuKnd() == (byte)NAScript.ScriptMsgWin.Button.End)
             {
                 m_menuFlg = true;
                 m_script.FileSave();
                 m_end.Open();
                 m_mainFunc = new CommonFunc(End);
             }
-            else if(m_script.MenuKnd() == (byte)7)
+            else if(m_script.MenuKnd() == (byte)NAScript.ScriptMsgWin.Button.Skip)
             {
                 // Pressing skip again switches it off, and this menu kind never opens a dialog, so
                 // the script keeps running this frame.
@@ -496,7 +496,7 @@ namespace MilaLia
                 m_script.resetMenuKnd();
                 m_menuFlg = false;
             }
-            else if (m_script.MenuKnd() == (byte)8)
+            else if (m_script.MenuKnd() == (byte)NAScript.ScriptMsgWin.Button.Hist)
             {
                 m_menuFlg = true;
                 m_script.FileSave();
