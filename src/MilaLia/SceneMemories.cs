@@ -128,9 +128,9 @@ namespace MilaLia
         /// Returns true for chapter/branch pairs that must never be listed for these two specific
         /// stories.
         /// </summary>
-        bool isDustData(string m_storyID, int no, int branch)
+        bool isDustData(string storyID, int no, int branch)
         {
-            if (m_storyID.Equals("GJ_ST01011"))
+            if (storyID.Equals("GJ_ST01011"))
             {
                 if ((no == 11) && (branch == 0))
                 {
@@ -138,7 +138,7 @@ namespace MilaLia
                 }
             }
 
-            if (m_storyID.Equals("GJ_ST01021"))
+            if (storyID.Equals("GJ_ST01021"))
             {
                 if ((no == 8) && (branch == 0))
                 {
@@ -482,7 +482,7 @@ namespace MilaLia
             //スクリプトファイルのファイル名
             string name = storyMst.storyList[m_storyID].scriptfile;
             //キャラ篩い分けidの取得
-            string tmp = name.Substring(0, 3);
+            string charaStr = name.Substring(0, 3);
             string dir = "";
 
             if (m_StoryType == COMMDefine.StoryType.Extra) {
@@ -492,13 +492,13 @@ namespace MilaLia
                 dir = name.Substring(name.Length - 3, 3);
             }
 
-            int chara_id = PrileLin.NAUtil.GetScriptCharaID(tmp);
+            int chara_id = PrileLin.NAUtil.GetScriptCharaID(charaStr);
             int kind_type = PrileLin.NAUtil.GetScriptKindID(dir);
             int branch = 0;
-            tmp = PrileLin.NAUtil.GetScriptCharaName(chara_id);
+            charaStr = PrileLin.NAUtil.GetScriptCharaName(chara_id);
             PrileLin.NAFileMng fmng = new PrileLin.NAFileMng();
 
-            bool nodl = false;
+            bool isNeedDownLoad = false;
             StoryInfo distribStoryInfo = DataBase.Inst().StoryInfo().StoryInfo(m_storyID);
 
             GameState.GetScriptPlayData().fromMemories = true;
@@ -533,8 +533,8 @@ namespace MilaLia
 
             string filename = GameState.CreateScriptFileName((byte)chara_id, (byte)kind_type, (byte)no, (byte)(1), (byte)(0));
 
-            if (fmng.CheckFile("script/" + tmp + "/"+ dir + "/"+filename, 5) == false) {
-                nodl = true;
+            if (fmng.CheckFile("script/" + charaStr + "/"+ dir + "/"+filename, 5) == false) {
+                isNeedDownLoad = true;
             }
 
             int versionIndex = -1;
@@ -548,7 +548,7 @@ namespace MilaLia
             //バージョンファイルの情報が合致しなかったとき
             if (versionIndex < 0)
             {
-                nodl = true;
+                isNeedDownLoad = true;
             }
 
             if (distribStoryInfo.possessiontype == (int)COMMDefine.StoryHave.Voice)
@@ -570,13 +570,13 @@ namespace MilaLia
                         PrileLin.NAFileSave.Inst().VersionList().story[versionIndex].ver = storyVer.ToString();
                         PrileLin.NAFileSave.Inst().VersionListSave();
                     }
-                    nodl = true;
+                    isNeedDownLoad = true;
                 }
             }
 
             // Any one of three conditions sends the player to the download screen: the script file
             // is missing, the story has no version entry, or a voice story lacks its voice folder.
-            if (nodl == true) {
+            if (isNeedDownLoad == true) {
                 m_scene.ChangeScene(new SceneStoryDownLoad(m_scene, m_StoryType, m_Type, m_storyID, null, false));
                 fmng.Release();
             }

@@ -604,15 +604,15 @@ namespace MilaLia
                     // story type is looked at.
                     if (GameState.GetScriptPlayData().fromMemories == true)
                     {
-                        StoryInfo c = DataBase.Inst().StoryInfo().StoryInfo(GameState.GetScriptPlayData().label);
-                        m_scene.ChangeScene(new SceneMemories(m_scene, StoryType, (COMMDefine.StoryPurchase)c.possessiontype, GameState.GetScriptPlayData().label));
+                        StoryInfo info = DataBase.Inst().StoryInfo().StoryInfo(GameState.GetScriptPlayData().label);
+                        m_scene.ChangeScene(new SceneMemories(m_scene, StoryType, (COMMDefine.StoryPurchase)info.possessiontype, GameState.GetScriptPlayData().label));
                     }
                     else if (StoryType == COMMDefine.StoryType.Story
                         || StoryType == COMMDefine.StoryType.MainVolume
                         || StoryType == COMMDefine.StoryType.Extra)
                     {
-                        StoryInfo d = DataBase.Inst().StoryInfo().StoryInfo(GameState.GetScriptPlayData().label);
-                        m_scene.ChangeScene(new SceneExplainStory(m_scene, StoryType, (COMMDefine.StoryPurchase)d.possessiontype, GameState.GetScriptPlayData().label));
+                        StoryInfo info = DataBase.Inst().StoryInfo().StoryInfo(GameState.GetScriptPlayData().label);
+                        m_scene.ChangeScene(new SceneExplainStory(m_scene, StoryType, (COMMDefine.StoryPurchase)info.possessiontype, GameState.GetScriptPlayData().label));
                     }
                     else
                     {
@@ -666,20 +666,20 @@ namespace MilaLia
                 }
                 // Throws if no master row matched the story type, because story stays null; a
                 // label missing from storyList also throws.
-                int l = story.storyList[label].chaptercnt;
-                int p = story.storyList[label].partcnt;
+                int lastNo = story.storyList[label].chaptercnt;
+                int lastPart = story.storyList[label].partcnt;
                 if (type == COMMDefine.StoryType.MainVolume)
                 {
                     // For the last chapter of a main-volume story whose entry label is 3, the
                     // closing part is taken as 1 instead of the listed part count.
-                    if (GameState.GetScriptPlayData().No == l && story.storyList[label].label == 3)
+                    if (GameState.GetScriptPlayData().No == lastNo && story.storyList[label].label == 3)
                     {
-                        p = 1;
+                        lastPart = 1;
                     }
                 }
                 // The read state is sent only when the chapter and part just played are the last
                 // ones, so finishing an earlier part records nothing.
-                if (GameState.GetScriptPlayData().No == l && GameState.GetScriptPlayData().Part == p)
+                if (GameState.GetScriptPlayData().No == lastNo && GameState.GetScriptPlayData().Part == lastPart)
                 {
                     if (type == COMMDefine.StoryType.Story
                         || type == COMMDefine.StoryType.MainVolume)
@@ -690,7 +690,7 @@ namespace MilaLia
                     }
                     else
                     {
-                        DataBase.Inst().StoryRead().Command(label, l);
+                        DataBase.Inst().StoryRead().Command(label, lastNo);
                     }
                     DataBase.Inst().Access(DataBase.Type.StoryRead, true);
                 }
@@ -809,31 +809,31 @@ namespace MilaLia
             file = System.IO.Path.GetFileNameWithoutExtension(file);
             // Only the part before the first underscore is compared against each master entry, so
             // "bg_01" and "bg_02" both match every entry whose own first part is "bg".
-            string[] temp = file.Split(new char[] { '_' });
+            string[] fileParts = file.Split(new char[] { '_' });
             // Walks the list from the end because matching entries are removed in place; a forward
             // loop would skip the element that shifts into the removed slot.
             for (int i = PrileLin.NAFileSave.Inst().VersionList().master.Count - 1; i >= 0; i--)
             {
-                string list = PrileLin.NAFileSave.Inst().VersionList().master[i];
-                string[] check = list.Split(new char[] { '_' });
+                string entry = PrileLin.NAFileSave.Inst().VersionList().master[i];
+                string[] check = entry.Split(new char[] { '_' });
                 // Each branch maps a failed file's prefix to the master-list group that holds it,
                 // so that group is dropped from the version list and fetched again on the next
                 // check.
-                if (temp[0].CompareTo("bg") == 0)
+                if (fileParts[0].CompareTo("bg") == 0)
                 {
                     if (check[0].CompareTo("bg") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("m") == 0 || temp[0].CompareTo("emotion00") == 0)
+                else if (fileParts[0].CompareTo("m") == 0 || fileParts[0].CompareTo("emotion00") == 0)
                 {
                     if (check[0].CompareTo("chara") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("s") == 0)
+                else if (fileParts[0].CompareTo("s") == 0)
                 {
                     if (check[0].CompareTo("subchara") == 0)
                     {
@@ -844,35 +844,35 @@ namespace MilaLia
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("i") == 0)
+                else if (fileParts[0].CompareTo("i") == 0)
                 {
                     if (check[0].CompareTo("item") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("st") == 0)
+                else if (fileParts[0].CompareTo("st") == 0)
                 {
                     if (check[0].CompareTo("still") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("BGM") == 0)
+                else if (fileParts[0].CompareTo("BGM") == 0)
                 {
                     if (check[0].IndexOf("bgm") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("SE") == 0)
+                else if (fileParts[0].CompareTo("SE") == 0)
                 {
                     if (check[0].IndexOf("se") == 0)
                     {
                         PrileLin.NAFileSave.Inst().VersionList().master.RemoveAt(i);
                     }
                 }
-                else if (temp[0].CompareTo("v") == 0)
+                else if (fileParts[0].CompareTo("v") == 0)
                 {
                     // A voice failure instead lowers the stored version of the current story by
                     // one, so the version comparison sees it as outdated; "3" becomes "2".
