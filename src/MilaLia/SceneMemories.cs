@@ -62,9 +62,9 @@ namespace MilaLia
             int lastbranch = -1;
             int init = storyMst.storyList[m_storyID].chapterinit; //章の初期値を取得
 
-            for (int cnt = init; cnt <= (int)m_maxStory; cnt++)
+            for (int cnt = init; cnt <= m_maxStory; cnt++)
             {
-                int maxpart = (int)m_maxPart;
+                int maxpart = m_maxPart;
                 // When iSEndingFinal is true, the last main-volume chapter is treated as having
                 // only one part, whatever partcnt says.
                 if (iSEndingFinal(cnt)) maxpart = 1;
@@ -251,7 +251,7 @@ namespace MilaLia
         bool iSEndingFinal(int StoryNo)
         {
             if (m_StoryType == COMMDefine.StoryType.MainVolume &&
-                StoryNo == (int)m_maxStory &&
+                StoryNo == m_maxStory &&
                 m_label == (int)COMMDefine.ScriptProgress.Final
                 ) {
                 return true;
@@ -517,7 +517,7 @@ namespace MilaLia
             PrileLin.NAFileSave.Inst().ScriptSave().scriptData.voiceType = GameState.GetScriptPlayData().voiceType;
 
             //該当箇所を探す
-            int Memoriesno = (int)(m_page - 1) * m_btnNum + (m_id - 2);
+            int Memoriesno = (m_page - 1) * m_btnNum + (m_id - 2);
             int no = m_listMemories[Memoriesno].no;
             int part = m_listMemories[Memoriesno].part;
             branch = m_listMemories[Memoriesno].branch;
