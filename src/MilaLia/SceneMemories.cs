@@ -62,9 +62,9 @@ namespace MilaLia
             int lastbranch = -1;
             int init = storyMst.storyList[m_storyID].chapterinit; //章の初期値を取得
 
-            for (int cnt = init; cnt <= (int)m_maxStory; cnt++)
+            for (int cnt = init; cnt <= m_maxStory; cnt++)
             {
-                int maxpart = (int)m_maxPart;
+                int maxpart = m_maxPart;
                 // When iSEndingFinal is true, the last main-volume chapter is treated as having
                 // only one part, whatever partcnt says.
                 if (iSEndingFinal(cnt)) maxpart = 1;
@@ -128,9 +128,9 @@ namespace MilaLia
         /// Returns true for chapter/branch pairs that must never be listed for these two specific
         /// stories.
         /// </summary>
-        bool isDustData(string m_storyID, int no, int branch)
+        bool isDustData(string storyID, int no, int branch)
         {
-            if (m_storyID.Equals("GJ_ST01011"))
+            if (storyID.Equals("GJ_ST01011"))
             {
                 if ((no == 11) && (branch == 0))
                 {
@@ -138,7 +138,7 @@ namespace MilaLia
                 }
             }
 
-            if (m_storyID.Equals("GJ_ST01021"))
+            if (storyID.Equals("GJ_ST01021"))
             {
                 if ((no == 8) && (branch == 0))
                 {
@@ -187,17 +187,17 @@ namespace MilaLia
             //スタートボタンの作成
             for (int button_count = 0; button_count < m_startButton.Length; button_count++)
             {
-                m_startButton[button_count] = m_layout.GetButton(2 + button_count);
+                m_startButton[button_count] = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_start_01 + button_count);
             }
 
-            m_upButton = m_layout.GetButton(8);		// 上下の矢印ボタン
-            m_downButton = m_layout.GetButton(9);
+            m_upButton = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_up);		// 上下の矢印ボタン
+            m_downButton = m_layout.GetButton((int)PrileLin.layOut_story_memories.btn_down);
 
             for (int count = 0; count < m_btnNum / 2; count++)
             {
                 //章
                 m_textStory[count] = new PrileLin.NATextMesh();
-                m_textStory[count].SetPositionToNAMesh(m_layout.GetMesh((12 + count)), PrileLin.NATextMesh.AnchorType.CENTER_MID, true);
+                m_textStory[count].SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_memories.txtbox_story1 + count), PrileLin.NATextMesh.AnchorType.CENTER_MID, true);
                 m_textStory[count].ColorNo((int)NSDefine.color.BLACK);
                 m_textStory[count].Align((int)NSDefine.align.CENTER);
                 m_textStory[count].Anchor((int)NSDefine.anchor.LE);
@@ -251,7 +251,7 @@ namespace MilaLia
         bool iSEndingFinal(int StoryNo)
         {
             if (m_StoryType == COMMDefine.StoryType.MainVolume &&
-                StoryNo == (int)m_maxStory &&
+                StoryNo == m_maxStory &&
                 m_label == (int)COMMDefine.ScriptProgress.Final
                 ) {
                 return true;
@@ -454,7 +454,7 @@ namespace MilaLia
             }
 
             m_titleTextMesh = new PrileLin.NATextMesh();
-            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh(11), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
+            m_titleTextMesh.SetPositionToNAMesh(m_layout.GetMesh((int)PrileLin.layOut_story_memories.txtbox_title), PrileLin.NATextMesh.AnchorType.LEFT_UP, true);
             m_titleTextMesh.Align((int)NSDefine.align.LEFT);
             //フォントサイズの調整
             m_titleTextMesh.FontSize(17f);
@@ -482,7 +482,7 @@ namespace MilaLia
             //スクリプトファイルのファイル名
             string name = storyMst.storyList[m_storyID].scriptfile;
             //キャラ篩い分けidの取得
-            string tmp = name.Substring(0, 3);
+            string charaStr = name.Substring(0, 3);
             string dir = "";
 
             if (m_StoryType == COMMDefine.StoryType.Extra) {
@@ -492,13 +492,13 @@ namespace MilaLia
                 dir = name.Substring(name.Length - 3, 3);
             }
 
-            int chara_id = PrileLin.NAUtil.GetScriptCharaID(tmp);
+            int chara_id = PrileLin.NAUtil.GetScriptCharaID(charaStr);
             int kind_type = PrileLin.NAUtil.GetScriptKindID(dir);
             int branch = 0;
-            tmp = PrileLin.NAUtil.GetScriptCharaName(chara_id);
+            charaStr = PrileLin.NAUtil.GetScriptCharaName(chara_id);
             PrileLin.NAFileMng fmng = new PrileLin.NAFileMng();
 
-            bool nodl = false;
+            bool isNeedDownLoad = false;
             StoryInfo distribStoryInfo = DataBase.Inst().StoryInfo().StoryInfo(m_storyID);
 
             GameState.GetScriptPlayData().fromMemories = true;
@@ -517,7 +517,7 @@ namespace MilaLia
             PrileLin.NAFileSave.Inst().ScriptSave().scriptData.voiceType = GameState.GetScriptPlayData().voiceType;
 
             //該当箇所を探す
-            int Memoriesno = (int)(m_page - 1) * m_btnNum + (m_id - 2);
+            int Memoriesno = (m_page - 1) * m_btnNum + (m_id - 2);
             int no = m_listMemories[Memoriesno].no;
             int part = m_listMemories[Memoriesno].part;
             branch = m_listMemories[Memoriesno].branch;
@@ -533,8 +533,8 @@ namespace MilaLia
 
             string filename = GameState.CreateScriptFileName((byte)chara_id, (byte)kind_type, (byte)no, (byte)(1), (byte)(0));
 
-            if (fmng.CheckFile("script/" + tmp + "/"+ dir + "/"+filename, 5) == false) {
-                nodl = true;
+            if (fmng.CheckFile("script/" + charaStr + "/"+ dir + "/"+filename, 5) == false) {
+                isNeedDownLoad = true;
             }
 
             int versionIndex = -1;
@@ -548,7 +548,7 @@ namespace MilaLia
             //バージョンファイルの情報が合致しなかったとき
             if (versionIndex < 0)
             {
-                nodl = true;
+                isNeedDownLoad = true;
             }
 
             if (distribStoryInfo.possessiontype == (int)COMMDefine.StoryHave.Voice)
@@ -570,13 +570,13 @@ namespace MilaLia
                         PrileLin.NAFileSave.Inst().VersionList().story[versionIndex].ver = storyVer.ToString();
                         PrileLin.NAFileSave.Inst().VersionListSave();
                     }
-                    nodl = true;
+                    isNeedDownLoad = true;
                 }
             }
 
             // Any one of three conditions sends the player to the download screen: the script file
             // is missing, the story has no version entry, or a voice story lacks its voice folder.
-            if (nodl == true) {
+            if (isNeedDownLoad == true) {
                 m_scene.ChangeScene(new SceneStoryDownLoad(m_scene, m_StoryType, m_Type, m_storyID, null, false));
                 fmng.Release();
             }
