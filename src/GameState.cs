@@ -196,14 +196,14 @@ public class GameState
     /// <summary>
     /// スクリプトファイルの指定
     /// </summary>
-    public static void ScriptFileID(string label, byte id, byte kind, byte no, byte part, byte num) {
+    public static void ScriptFileID(string label, byte id, byte kind, byte no, byte part, byte branch) {
         m_script.flg = 0;
         m_script.label = label;
         m_script.Heroine = id;
         m_script.Kind = kind;
         m_script.No = no;
         m_script.Part = part;
-        m_script.Branch = num;
+        m_script.Branch = branch;
         // A new script starts with state -1, not finished, at line 0. flg 0 means no saved
         // in-script position yet.
         m_script.state = -1;
@@ -213,17 +213,17 @@ public class GameState
         m_script.NextNo = m_script.No;
         m_script.NextPart = m_script.Part;
         m_script.NextBranch = m_script.Branch;
-        // The file name is built from COMMDefine tables indexed by id, kind and num, so each must
+        // The file name is built from COMMDefine tables indexed by id, kind and branch, so each must
         // be in range for its table; it is the one CreateScriptFileName builds (No 3, part 1 give "_03_01").
-        m_script.scriptFile = CreateScriptFileName(id, kind, no, part, num);
+        m_script.scriptFile = CreateScriptFileName(id, kind, no, part, branch);
     }
 
-    public static string CreateScriptFileName(byte id, byte kind, byte no, byte part, byte num)
+    public static string CreateScriptFileName(byte id, byte kind, byte no, byte part, byte branch)
     {
         string fileName = string.Empty;
         // Episode and part are each zero-padded to two digits: no 1 and part 2 give "_01_02"
         // between the chara/kind prefix and the type suffix.
-        fileName = COMMDefine.ScriptChara[id] + COMMDefine.ScriptKind[kind] + "_" + no.ToString("D2") + "_" + part.ToString("D2") + COMMDefine.ScriptType[num];
+        fileName = COMMDefine.ScriptChara[id] + COMMDefine.ScriptKind[kind] + "_" + no.ToString("D2") + "_" + part.ToString("D2") + COMMDefine.ScriptType[branch];
         return fileName;
     }
 
