@@ -18,22 +18,22 @@ public class SetNameInterface : NADB {
 	// コマンド作成
 	public void Command(string lastName, string firstName, string invcode) {
 		// utf-8で文字コードを取得
-		byte[] utf8 = System.Text.Encoding.UTF8.GetBytes(lastName);
+		byte[] lastNameUtf8 = System.Text.Encoding.UTF8.GetBytes(lastName);
 
 		// バイト配列を16進数の文字列に変換
-		lastName = System.BitConverter.ToString(utf8);
+		lastName = System.BitConverter.ToString(lastNameUtf8);
 
 		// 16進数文字列のハイフンを、urlエンコードのパーセンテージに変える
-		lastName = utf8.Length == 0 ? string.Empty : "%" + lastName.Replace("-", "%");
+		lastName = lastNameUtf8.Length == 0 ? string.Empty : "%" + lastName.Replace("-", "%");
 
 		// utf-8で文字コードを取得
-		byte[] utf82 = System.Text.Encoding.UTF8.GetBytes(firstName);
+		byte[] firstNameUtf8 = System.Text.Encoding.UTF8.GetBytes(firstName);
 
 		// バイト配列を16進数の文字列に変換
-		firstName = System.BitConverter.ToString(utf82);
+		firstName = System.BitConverter.ToString(firstNameUtf8);
 
 		// 16進数文字列のハイフンを、urlエンコードのパーセンテージに変える
-		firstName = utf82.Length == 0 ? string.Empty : "%" + firstName.Replace("-", "%");
+		firstName = firstNameUtf8.Length == 0 ? string.Empty : "%" + firstName.Replace("-", "%");
 
 
 		// ブラウザ用コマンド
