@@ -460,23 +460,23 @@ public class MasterInterface : NADB {
 					// Keyed by storyid; a repeated id within one storytype makes Add throw and
 					// aborts the rest of ConvertData.
 					data.storyList = new Dictionary<string, StoryList>();
-					foreach (Hashtable sink in _sList) {
-						string _id = sink ["storyid"].ToString ();
+					foreach (Hashtable entry in _sList) {
+						string _id = entry ["storyid"].ToString ();
 						StoryList _new = new StoryList ();
 						_new.id = _id;
-						_new.scriptfile = sink ["scriptfile"].ToString ();
-						_new.label = Convert.ToInt32 (sink ["label"]);
-						_new.chapterinit = Convert.ToInt32 (sink ["chapterinit"]);
-						_new.chaptercnt = Convert.ToInt32 (sink ["chaptercnt"]);
-						_new.partcnt = Convert.ToInt32 (sink ["partcnt"]);
-						_new.seq = Convert.ToInt32 (sink ["seq"]);
-						_new.title = sink ["title"].ToString ();
-						_new.text = sink ["text"].ToString ();
-						_new.caption = sink ["caption"].ToString ();
-						_new.icon = sink ["icon"].ToString ();
-						_new.image = sink ["charaimg"].ToString ();
-						_new.newflg = Convert.ToInt32 (sink ["newflg"]);
-						_new.ver = sink ["ver"].ToString ();
+						_new.scriptfile = entry ["scriptfile"].ToString ();
+						_new.label = Convert.ToInt32 (entry ["label"]);
+						_new.chapterinit = Convert.ToInt32 (entry ["chapterinit"]);
+						_new.chaptercnt = Convert.ToInt32 (entry ["chaptercnt"]);
+						_new.partcnt = Convert.ToInt32 (entry ["partcnt"]);
+						_new.seq = Convert.ToInt32 (entry ["seq"]);
+						_new.title = entry ["title"].ToString ();
+						_new.text = entry ["text"].ToString ();
+						_new.caption = entry ["caption"].ToString ();
+						_new.icon = entry ["icon"].ToString ();
+						_new.image = entry ["charaimg"].ToString ();
+						_new.newflg = Convert.ToInt32 (entry ["newflg"]);
+						_new.ver = entry ["ver"].ToString ();
 						data.storyList.Add (_id, _new);
 					}
 				}
@@ -626,14 +626,14 @@ public class MasterInterface : NADB {
 				ArrayList _list = still ["stilllist"] as ArrayList;
 				if(_list != null){
 					data.list = new List<StillList>();
-					foreach (Hashtable sink in _list) {
+					foreach (Hashtable entry in _list) {
 						StillList _new = new StillList ();
-						_new.id = sink ["stillid"].ToString ();
-						_new.name = sink ["stillname"].ToString ();
-						_new.condition = sink ["condition"].ToString ();
-						_new.caption = sink ["caption"].ToString ();
-						_new.image = sink ["image"].ToString ();
-						_new.ver = sink ["ver"].ToString ();
+						_new.id = entry ["stillid"].ToString ();
+						_new.name = entry ["stillname"].ToString ();
+						_new.condition = entry ["condition"].ToString ();
+						_new.caption = entry ["caption"].ToString ();
+						_new.image = entry ["image"].ToString ();
+						_new.ver = entry ["ver"].ToString ();
 						data.list.Add (_new);
 					}
 				}
@@ -682,14 +682,14 @@ public class MasterInterface : NADB {
 				ArrayList _list = film ["filmlist"] as ArrayList;
 				if(_list != null){
 					data.list = new List<FilmList>();
-					foreach (Hashtable sink in _list) {
+					foreach (Hashtable entry in _list) {
 						FilmList _new = new FilmList ();
-						_new.id = sink ["filmid"].ToString ();
-						_new.name = sink ["filmname"].ToString ();
-						_new.condition = sink ["condition"].ToString ();
-						_new.caption = sink ["caption"].ToString ();
-						_new.image = sink ["image"].ToString ();
-						_new.ver = sink ["ver"].ToString ();
+						_new.id = entry ["filmid"].ToString ();
+						_new.name = entry ["filmname"].ToString ();
+						_new.condition = entry ["condition"].ToString ();
+						_new.caption = entry ["caption"].ToString ();
+						_new.image = entry ["image"].ToString ();
+						_new.ver = entry ["ver"].ToString ();
 						data.list.Add (_new);
 					}
 				}
@@ -714,14 +714,14 @@ public class MasterInterface : NADB {
 				ArrayList _list = voice ["voicelist"] as ArrayList;
 				if(_list != null){
 					data.list = new List<VoiceList>();
-					foreach (Hashtable sink in _list) {
+					foreach (Hashtable entry in _list) {
 						VoiceList _new = new VoiceList ();
-						_new.id = sink ["voiceid"].ToString ();
-						_new.name = sink ["voicename"].ToString ();
-						_new.condition = sink ["condition"].ToString ();
-						_new.caption = sink ["caption"].ToString ();
-						_new.image = sink ["image"].ToString ();
-						_new.ver = sink ["ver"].ToString ();
+						_new.id = entry ["voiceid"].ToString ();
+						_new.name = entry ["voicename"].ToString ();
+						_new.condition = entry ["condition"].ToString ();
+						_new.caption = entry ["caption"].ToString ();
+						_new.image = entry ["image"].ToString ();
+						_new.ver = entry ["ver"].ToString ();
 						data.list.Add (_new);
 					}
 				}
@@ -746,14 +746,14 @@ public class MasterInterface : NADB {
 				ArrayList _list = cd ["cdlist"] as ArrayList;
 				if(_list != null){
 					data.list = new List<CDList>();
-					foreach (Hashtable sink in _list) {
+					foreach (Hashtable entry in _list) {
 						CDList _new = new CDList ();
-						_new.id = sink ["cdid"].ToString ();
-						_new.name = sink ["cdname"].ToString ();
-						_new.condition = sink ["condition"].ToString ();
-						_new.caption = sink ["caption"].ToString ();
-						_new.image = sink ["image"].ToString ();
-						_new.ver = sink ["ver"].ToString ();
+						_new.id = entry ["cdid"].ToString ();
+						_new.name = entry ["cdname"].ToString ();
+						_new.condition = entry ["condition"].ToString ();
+						_new.caption = entry ["caption"].ToString ();
+						_new.image = entry ["image"].ToString ();
+						_new.ver = entry ["ver"].ToString ();
 						data.list.Add (_new);
 					}
 				}
