@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: the AudioSource settings NASound makes (helper "scene", for the
-// game's common sounds). They are only stored; nothing is heard.
+// Stand-in for the Unity engine: the AudioSource settings NASound makes for the game's common
+// sounds. They are only stored; nothing is heard.
 namespace UnityEngine
 {
     public enum AudioVelocityUpdateMode { Auto }

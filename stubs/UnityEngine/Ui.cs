@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the Rect member the screens call on mesh rectangles (helper "ui").
+// Stand-in for the Unity engine: the Rect member the screens call on mesh rectangles.
 namespace UnityEngine
 {
     public partial struct Rect
