@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public partial class AudioClip : Object
+    public class AudioClip : Object
     {
         public float length { get; internal set; }
 
@@ -31,7 +31,10 @@ namespace UnityEngine
         }
     }
 
-    public partial class AudioSource : Behaviour
+    public enum AudioVelocityUpdateMode { Auto }
+    public enum AudioRolloffMode { Linear }
+
+    public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
@@ -39,6 +42,16 @@ namespace UnityEngine
         public bool loop;
         public bool playOnAwake;
         public float time;
+        // The settings NASound makes for the game's common sounds: only stored.
+        public AudioVelocityUpdateMode velocityUpdateMode;
+        public float spatialBlend;
+        public float panStereo;
+        public float dopplerLevel = 1;
+        public float minDistance = 1;
+        public float maxDistance = 500;
+        public AudioRolloffMode rolloffMode;
+        public int priority = 128;
+        public bool bypassEffects;
         bool m_playing;
 
         public bool isPlaying { get { return m_playing; } }

@@ -6,21 +6,21 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended }
     public enum TouchScreenKeyboardType { Default, EmailAddress }
 
-    public partial struct Touch
+    public struct Touch
     {
         /// <summary>Screen pixels, origin at the bottom left (as in Unity).</summary>
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public static partial class Input
+    public static class Input
     {
         internal static List<Touch> s_touches = new List<Touch>();
         public static Touch[] touches { get { return s_touches.ToArray(); } }
     }
 
     /// <summary>The on-screen keyboard: the Player's `type TEXT` gives the open keyboard TEXT and closes it.</summary>
-    public partial class TouchScreenKeyboard
+    public class TouchScreenKeyboard
     {
         internal static TouchScreenKeyboard s_open;
         public string text;

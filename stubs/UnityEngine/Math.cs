@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public partial struct Vector2
+    public struct Vector2
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
@@ -14,7 +14,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
     }
 
-    public partial struct Vector3
+    public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
@@ -30,7 +30,7 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
     }
 
-    public partial struct Color
+    public struct Color
     {
         public float r, g, b;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; }
@@ -39,16 +39,23 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1, 1); } }
     }
 
-    public partial struct Rect
+    public struct Rect
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public void Set(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
         public float xMin { get { return x; } }
         public float yMin { get { return y; } }
         public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
     }
 
-    public static partial class Mathf
+    public static class Mathf
     {
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -56,7 +63,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
     }
 
-    public static partial class Random
+    public static class Random
     {
         /// <summary>Seeded, so that runs of the Player repeat.</summary>
         static System.Random s_rand = new System.Random(1);

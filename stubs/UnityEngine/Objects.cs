@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Object
+    public class Object
     {
         public string name;
         internal bool m_destroyed;
@@ -30,7 +30,7 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
     }
 
-    public partial class Component : Object
+    public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
         internal override void OnDestroyed()
@@ -40,7 +40,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class Behaviour : Component
+    public class Behaviour : Component
     {
         public bool enabled = true;
     }
@@ -49,7 +49,7 @@ namespace UnityEngine
     /// The engine calls Start, Update, OnGUI, OnApplicationPause and OnDestroy by name; EngineHost does
     /// that for every live behaviour, in the order they were added.
     /// </summary>
-    public partial class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Behaviour
     {
         internal bool m_started;
         internal override void OnDestroyed()
@@ -59,7 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class GameObject : Object
+    public class GameObject : Object
     {
         /// <summary>Every live object, in creation order: what `dump` walks.</summary>
         internal static readonly List<GameObject> s_all = new List<GameObject>();
@@ -121,7 +121,7 @@ namespace UnityEngine
     }
 
     /// <summary>Position and scale in screen pixels; a child's position is relative to its parent's.</summary>
-    public partial class Transform : Component
+    public class Transform : Component
     {
         internal readonly List<Transform> m_children = new List<Transform>();
         Transform m_parent;

@@ -10,13 +10,13 @@ namespace UnityEngine
     public enum FullScreenMovieControlMode { CancelOnInput }
     public enum FullScreenMovieScalingMode { AspectFit }
 
-    public static partial class SleepTimeout
+    public static class SleepTimeout
     {
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
-    public static partial class Application
+    public static class Application
     {
         static string s_dataPath;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -52,7 +52,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class Screen
+    public static class Screen
     {
         public static int width { get { return 1136; } }
         public static int height { get { return 640; } }
@@ -61,20 +61,20 @@ namespace UnityEngine
     }
 
     /// <summary>Game time advances by a fixed 1/30 s a frame, so that runs repeat.</summary>
-    public static partial class Time
+    public static class Time
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
-    public static partial class Debug
+    public static class Debug
     {
         public static void Log(object message) { EngineHost.WriteLog(message == null ? "Null" : message.ToString()); }
     }
 
     /// <summary>Immediate-mode GUI: a button is pressed when a tap begins inside it this frame.</summary>
-    public static partial class GUI
+    public static class GUI
     {
         public static bool Button(Rect position, string text)
         {
@@ -83,7 +83,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class Handheld
+    public static class Handheld
     {
         /// <summary>Logs the movie in place of playing it; the game goes on in the next frame.</summary>
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
@@ -93,13 +93,13 @@ namespace UnityEngine
         }
     }
 
-    public static partial class SystemInfo
+    public static class SystemInfo
     {
         public static string operatingSystem { get { return "Android OS 4.4"; } }
     }
 
     /// <summary>Plain stand-in of the Android Java bridge: no Java runs here; calls answer the default.</summary>
-    public partial class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject : IDisposable
     {
         protected readonly string m_className;
         public AndroidJavaObject(string className, params object[] args) { m_className = className; }
@@ -108,7 +108,7 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    public partial class AndroidJavaClass : AndroidJavaObject
+    public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className) { }
     }

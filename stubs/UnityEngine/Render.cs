@@ -5,9 +5,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public partial class Texture : Object { }
+    public class Texture : Object { }
 
-    public partial class Texture2D : Texture
+    public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { }
 
@@ -56,31 +56,31 @@ namespace UnityEngine
         }
     }
 
-    public partial class Shader : Object
+    public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
-    public partial class Material : Object
+    public class Material : Object
     {
         public Texture mainTexture;
         public Color color = Color.white;
         public Material(Shader shader) { }
     }
 
-    public partial class Renderer : Component
+    public class Renderer : Component
     {
         public bool enabled = true;
         public Material material;
     }
 
-    public partial class MeshRenderer : Renderer { }
+    public class MeshRenderer : Renderer { }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextAlignment { Left, Center, Right }
     public enum FontStyle { Bold }
 
-    public partial class TextMesh : Component
+    public class TextMesh : Component
     {
         public string text = "";
         public int fontSize;
@@ -91,19 +91,19 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public partial class TextAsset : Object
+    public class TextAsset : Object
     {
         public byte[] bytes { get; internal set; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
     }
 
-    public partial class Camera : Behaviour
+    public class Camera : Behaviour
     {
         public float orthographicSize;
         public bool orthographic;
     }
 
-    public static partial class GL
+    public static class GL
     {
         public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
     }

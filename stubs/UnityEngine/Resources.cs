@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public static partial class Resources
+    public static class Resources
     {
         static readonly string[] TEXT = { ".txt", ".bytes", ".json", ".csv", ".xml" };
         static readonly string[] IMAGE = { ".png", ".jpg" };
@@ -65,7 +65,7 @@ namespace UnityEngine
     }
 
     /// <summary>One HTTP request, run in the background; the game polls isDone each frame.</summary>
-    public partial class WWW : IDisposable
+    public class WWW : IDisposable
     {
         static readonly HttpClient s_client = new HttpClient(new SocketsHttpHandler { SslOptions = { RemoteCertificateValidationCallback = Trusted } });
         volatile bool m_done;
