@@ -11,11 +11,11 @@ public static class LAYERDefine
         /// <summary>
         /// Unity layer numbers from 0 to 31; each member picks which camera draws the element.
         /// </summary>
-        First = (byte)8,	//Use PopupPicture
+        First = 8,	//Use PopupPicture
         UI    = 15,
 
-        Dialog   = (byte)16, //ダイアログ
-        Loading  = (byte)30, //ローディング時のカメラ  
+        Dialog   = 16, //ダイアログ
+        Loading  = 30, //ローディング時のカメラ  
         /// <summary>
         /// MAX follows Loading, so it is 31.
         /// </summary>
@@ -24,6 +24,6 @@ public static class LAYERDefine
         /// <summary>
         /// Num is the layer count, 32.
         /// </summary>
-        Num = (byte)32,
+        Num = 32,
     };
 }

@@ -122,7 +122,7 @@ namespace MilaLia
             // it depends on step 1 having built the script.
             switch (count)
             {
-                case (byte)0:
+                case 0:
                     m_fileMng = new PrileLin.NAFileMng();
                     m_fileMng.Add("Texture/unique/texture_unique_03");
                     m_fileMng.Add("chara/emotion00");
@@ -131,26 +131,26 @@ namespace MilaLia
                     m_fileMng.SetSelect(0);
                     m_fileMng.LoadStart(false, 0);
                     break;
-                case (byte)1:
+                case 1:
                     FileLoad();
                     break;
-                case (byte)2:
+                case 2:
                     m_save = new SaveDialog(false, 0);
-                    m_save.Load((byte)2);
+                    m_save.Load(2);
                     break;
-                case (byte)3:
+                case 3:
                     m_setting = new SettingDialog(m_script);
-                    m_setting.Load((byte)3);
+                    m_setting.Load(3);
                     break;
-                case (byte)4:
+                case 4:
                     m_log = new TextLogDialog();
                     m_log.Load(4);
                     break;
-                case (byte)5:
+                case 5:
                     m_end = new EndDialog();
                     m_end.Load(5);
                     break;
-                case (byte)6:
+                case 6:
                     m_dictionary = new DictionaryDialog();
                     m_dictionary.Load(6);
                     break;
@@ -170,7 +170,7 @@ namespace MilaLia
             }
             switch (count)
             {
-                case (byte)0:
+                case 0:
                     m_fileMng.Proc();
                     if (m_fileMng.EndFlg() != false)
                     {
@@ -186,43 +186,43 @@ namespace MilaLia
                         return true;
                     }
                     break;
-                case (byte)1:
+                case 1:
                     if (FileLoadWait() != false)
                     {
                         m_scene.OneMoreLoad();
                         return true;
                     }
                     break;
-                case (byte)2:
-                    if (m_save.IsDone((byte)2) != false)
+                case 2:
+                    if (m_save.IsDone(2) != false)
                     {
                         m_scene.OneMoreLoad();
                         return true;
                     }
                     break;
-                case (byte)3:
-                    if (m_setting.IsDone((byte)3) != false)
+                case 3:
+                    if (m_setting.IsDone(3) != false)
                     {
                         m_scene.OneMoreLoad();
                         return true;
                     }
                     break;
-                case (byte)4:
-                    if (m_log.IsDone((byte)4) != false)
+                case 4:
+                    if (m_log.IsDone(4) != false)
                     {
                         m_scene.OneMoreLoad();
                         return true;
                     }
                     break;
-                case (byte)5:
-                    if (m_end.IsDone((byte)5) != false)
+                case 5:
+                    if (m_end.IsDone(5) != false)
                     {
                         m_scene.OneMoreLoad();
                         return true;
                     }
                     break;
-                case (byte)6:
-                    if (m_dictionary.IsDone((byte)6) != false)
+                case 6:
+                    if (m_dictionary.IsDone(6) != false)
                     {
                         return true;
                     }
@@ -238,12 +238,12 @@ namespace MilaLia
             byte count = m_scene.GetLoadCount();
             switch (count)
             {
-                case (byte)0:
+                case 0:
                     // 読込が全部終了している
                     break;
                 // A load count of 1 means one load is still pending, so playback is started
                 // through ScriptLoad; a script that failed to load stays in Error.
-                case (byte)1:
+                case 1:
                     if (m_script != null)
                     {
                         m_mainFunc = new CommonFunc(ScriptLoad);
@@ -457,10 +457,10 @@ namespace MilaLia
             // replace that step.
             switch (m_script.EndFlg())
             {
-                case (byte)2:
+                case 2:
                     m_mainFunc = new CommonFunc(FadeOutStart);
                     break;
-                case (byte)3:
+                case 3:
                     m_mainFunc = new CommonFunc(FadeOutStart);
                     break;
             }
